@@ -1,0 +1,9 @@
+namespace ElleZa
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class MediaScannerHelper
+    {
+    }
+}

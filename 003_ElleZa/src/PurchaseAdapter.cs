@@ -1,0 +1,6 @@
+namespace ElleZa
+{
+    public class PurchaseAdapter
+    {
+    }
+}

@@ -1,0 +1,186 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.Widget;
+using System.Collections.Generic;
+using SQLite.Net;
+using System.Linq;
+
+namespace ElleZa
+{
+    /// <summary>
+    /// List adapter for the questionnaire setup screen: each row shows a question with its type and
+    /// choices, an active check box, and up/down buttons that swap its order with the neighbouring
+    /// question in the database.
+    /// </summary>
+    class QuestionnaireListItemAdapter : BaseAdapter<Questionnaire>
+    {
+        CheckBox activeCheckBox;
+        Button btnUp;
+        Button btnDown;
+        TextView questionPrompt;
+        TextView questionOptions;
+        Activity context = null;
+        /// <summary>
+        /// Holds the caller's list; the up/down handlers replace it with a sorted copy, so after a
+        /// move it is no longer the caller's instance.
+        /// </summary>
+        List<Questionnaire> items = new List<Questionnaire>();
+        LeadCaptureActivity leadCaptureActivity;
+
+        public QuestionnaireListItemAdapter(Activity context, List<Questionnaire> items, LeadCaptureActivity leadA)
+        {
+            this.context = context;
+            this.items = items;
+            leadCaptureActivity = leadA;
+        }
+
+        public override Questionnaire this[int position]
+        {
+            get { return items[position]; }
+        }
+
+        public override long GetItemId(int position)
+        {
+            // The row position doubles as the id, so ids are only stable while the list order is
+            // unchanged.
+            return position;
+        }
+
+        public override int Count
+        {
+            get { return items.Count; }
+        }
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            try
+            {
+                var item = items[position];
+                // Recycled rows are reused as is, so every field set below must be set again on
+                // each call or old values carry over.
+                var view = (convertView ?? context.LayoutInflater.Inflate(Resource.Layout.QuestionnaireListItem, parent, false)) as LinearLayout;
+                if (view != null)
+                {
+                    // A null prompt leaves the text a recycled row already had.
+                    if (item.Prompt != null)
+                    {
+                        questionPrompt = view.FindViewById<TextView>(Resource.Id.questionPrompt);
+                        questionPrompt.SetText(item.Prompt, TextView.BufferType.Normal);
+                    }
+
+                    if (item.QuestionType != null)
+                    {
+                        questionOptions = view.FindViewById<TextView>(Resource.Id.questionOptions);
+                        questionOptions.SetText(item.QuestionType, TextView.BufferType.Normal);
+
+                        // Each comma-separated choice is appended on its own line under the type,
+                        // e.g. type "Choice" with "Yes,No" shows three lines.
+                        if (!String.IsNullOrEmpty(item.QuestionChoices))
+                        {
+                            string[] options = item.QuestionChoices.Split(',');
+                            for (int j = 0; j < options.Length; j++)
+                            {
+                                questionOptions.Text += "\n" + options[j];
+                            }
+                        }
+                    }
+
+                    activeCheckBox = view.FindViewById<CheckBox>(Resource.Id.questionActiveCheckBox);
+                    activeCheckBox.Checked = item.Active;
+                    // The handler is added each time the row is bound, so a recycled row keeps
+                    // earlier handlers tied to earlier items alongside this one.
+                    activeCheckBox.CheckedChange += (a, b) =>
+                    {
+                        // Flips the stored value instead of reading the event's new state, so it
+                        // stays in step only while one handler runs per change.
+                        item.Active = !item.Active;
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Active = ? WHERE ID = ?", item.Active, item.ID);
+                    };
+
+                    btnUp = view.FindViewById<Button>(Resource.Id.questionUpButton);
+                    btnUp.Click += (a, b) =>
+                    {
+                        // With fewer than two questions there is nothing to swap with.
+                        if (items.Count < 2)
+                            return;
+
+                        int currentOrder = item.OrderNumber;
+                        int aboveOrder = 0;
+                        int aboveQuestionID = 0;
+
+                        // Sorting by OrderNumber makes the list index match the on-screen order,
+                        // so index i - 1 is the question directly above.
+                        this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
+                        for (int i = 0; i < this.items.Count; i++)
+                        {
+                            if (this.items[i].ID == item.ID)
+                            {
+                                // The top question cannot move up.
+                                if (i == 0)
+                                {
+                                    return;
+                                }
+
+                                aboveQuestionID = this.items[i - 1].ID;
+                                aboveOrder = this.items[i - 1].OrderNumber;
+
+                                break;
+                            }
+                        }
+
+                        // The two updates swap order numbers, e.g. orders 3 and 2 become 2 and 3;
+                        // both must run or two questions end up with the same number.
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", aboveOrder, item.ID);
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, aboveQuestionID);
+                        // The caller reloads the list from the database so the new order is shown.
+                        leadCaptureActivity.refreshLeadCaptureQuestionList();
+                    };
+
+                    btnDown = view.FindViewById<Button>(Resource.Id.questionDownButton);
+                    btnDown.Click += (a, b) =>
+                    {
+                        if (items.Count < 2)
+                            return;
+
+                        int currentOrder = item.OrderNumber;
+                        int belowOrder = 0;
+                        int belowQuestionID = 0;
+
+                        this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
+                        for (int i = 0; i < this.items.Count; i++)
+                        {
+                            if (this.items[i].ID == item.ID)
+                            {
+                                // The last question cannot move down.
+                                if (i == this.items.Count - 1)
+                                {
+                                    return;
+                                }
+
+                                belowQuestionID = this.items[i + 1].ID;
+                                belowOrder = this.items[i + 1].OrderNumber;
+
+                                break;
+                            }
+                        }
+
+                        // Same swap as the up button, with the question below.
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", belowOrder, item.ID);
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, belowQuestionID);
+                        leadCaptureActivity.refreshLeadCaptureQuestionList();
+                    };
+                }
+                return view;
+            }
+            catch (Exception ex)
+            {
+                Toast.MakeText(context, ex.Message, ToastLength.Long).Show();
+                // Returning null after a failure leaves the list view with no row for this
+                // position.
+                return null;
+            }
+        }
+    }
+}
