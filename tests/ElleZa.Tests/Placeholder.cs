@@ -1,0 +1,1 @@
+namespace ElleZa.Tests { public class Placeholder { [Xunit.Fact] public void Builds() { } } }
