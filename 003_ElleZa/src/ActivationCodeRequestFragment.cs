@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Net;
 using Android.Provider;
-using ElleZa.ScanData;
 
 namespace ElleZa
 {

@@ -7,7 +7,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using System.Collections.Generic;
-using ElleZa.ScanData;
 using Android.Util;
 using System.Linq;
 using System.Timers;

@@ -12,7 +12,6 @@ using System.Net.Sockets;
 using System.Text;
 using Android.Content.PM;
 using SQLite.Net;
-using SQLite;
 using System.IO;
 using System.Net.NetworkInformation;
 using static Java.Util.Jar.Attributes;
@@ -20,7 +19,6 @@ using BrabeNex;
 using Java.IO;
 using static Android.Telephony.CarrierConfigManager;
 using Java.Util;
-using Java.Text;
 
 namespace ElleZa
 {

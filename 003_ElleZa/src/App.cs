@@ -11,21 +11,15 @@ using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using AndroidX.Legacy.App;
 using System.Linq;
-using UDLCountingLibrary;
 using SQLite.Net;
 using Android.Content.Res;
-using ElleZa.Helpers;
 using Android.Preferences;
-using Org.Json;
 using System.IO;
 using static Android.Provider.ContactsContract.CommonDataKinds;
-using ScannerLibrary;
 using ElleZa;
 
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using AAMVAHdlrPortable;
-using QlmLicense;
 using static Android.Icu.Text.CaseMap;
 using static Android.Provider.MediaStore.Audio;
 

@@ -2,7 +2,6 @@ using Android.OS;
 using Android.Widget;
 using Android.Util;
 using Android.Graphics;
-using SQLite;
 
 namespace ElleZa
 {

@@ -4,7 +4,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using Auth0.OidcClient;
-using ElleZa.ScanData;
 using IdentityModel.OidcClient;
 using IdentityModel.OidcClient.Results;
 

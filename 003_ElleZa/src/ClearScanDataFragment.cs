@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Java.Util;
-using Java.Text;
 using Android.Graphics;
 using Android.Util;
 

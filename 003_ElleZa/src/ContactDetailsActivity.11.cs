@@ -11,20 +11,16 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using AndroidCrossPlatform;
-using AAMVANextGenHandler;
 using Auth0.OidcClient;
 using Java.IO;
 using MWBarcodeScanner;
-using MWBarcodeScanner.Parser;
 using Newtonsoft.Json;
-using SignaturePad;
 using SQLite.Net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using Android.Graphics.Pdf;
 
 namespace ElleZa
 {

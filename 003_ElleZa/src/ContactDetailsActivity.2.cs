@@ -14,8 +14,6 @@ using Android.Graphics;
 
 using Android.Locations;
 using Android.Graphics.Drawables;
-using ElleZa.REST;
-using IDSentryWebApi;
 
 namespace ElleZa
 {

@@ -14,7 +14,6 @@ using Android.Views;
 using Android.Graphics;
 using Android.Content.PM;
 using Android.Locations;
-using Android.Views.Animations;
 using Android.Net;
 using Java.IO;
 using SQLite.Net;

@@ -31,16 +31,10 @@ using Android.Graphics.Drawables;
 using Android.Hardware;
 using static Android.Icu.Text.Transliterator;
 using Android.Renderscripts;
-using Android.Hardware.Camera2;
 
-using ScannerLibrary;
 
 using SkiaSharp;
-using Microcharts.Droid;
-using Microcharts;
-using Entry = Microcharts.ChartEntry;
 
-using IDScanProcessing;
 using View = Android.Views.View;
 using static Android.Renderscripts.ScriptIntrinsicBlur;
 using System.Security.Policy;

@@ -9,11 +9,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using BrabeNex;
-using BrabeNex.Shared;
 using Newtonsoft.Json;
-using ScannerLibrary;
-using ScannerLibrary.Enums;
-using ScannerLibrary.EventArguments;
 
 namespace ElleZa
 {

@@ -21,13 +21,10 @@ using Android.Graphics.Drawables;
 using Android.Animation;
 using Android.Device;
 using Java.Util;
-using Java.Text;
 using Android.Text;
-using Android.Text.Style;
 using Android.Net.Wifi;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
-using Java.Security;
 
 namespace ElleZa
 {

@@ -3,7 +3,6 @@ using Android.Widget;
 using Android.Util;
 using System;
 using Android.Graphics;
-using SQLite;
 
 namespace ElleZa
 {

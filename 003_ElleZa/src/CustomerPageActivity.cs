@@ -16,15 +16,10 @@ using Android.Database;
 using Android.Provider;
 using AndroidX.Core.Content;
 using Android.Util;
-using ScanManager.Enum;
-using ScanManager;
-using ScanManager.Model;
 using Android.Hardware;
 using Android.Media;
 using Android.Icu.Text;
-using Java.Nio;
 using Java.Util;
-using Java.Util.Logging;
 using Java.Lang;
 using Android.Views;
 

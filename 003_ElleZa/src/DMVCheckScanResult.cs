@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Util;
 using Android.Webkit;
-using ScannerLibrary;
 using Android.Graphics;
 
 namespace ElleZa

@@ -3,7 +3,6 @@ using System;
 using Android.App;
 using Android.OS;
 using Android.Text;
-using Android.Text.Format;
 using Android.Util;
 using Android.Widget;
 

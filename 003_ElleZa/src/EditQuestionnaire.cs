@@ -6,7 +6,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Javax.Security.Auth;
 using Android.Content.Res;
 using System.Timers;
 using Plugin.Permissions;

@@ -18,8 +18,6 @@ using Android.Telephony;
 using Android.Net.Wifi;
 using System.IO;
 using Android.Net;
-using Microcharts.Droid;
-using Microcharts;
 using SkiaSharp;
 using Android.Text;
 using System.Timers;

@@ -12,8 +12,6 @@ using SQLite.Net;
 using System.Collections.Generic;
 using SQLite.Net.Attributes;
 using Android.Icu.Text;
-using Microcharts;
-using Entry = Microcharts.Entry;
 using System.Security.Cryptography;
 using SkiaSharp;
 using static Java.Util.Jar.Attributes;

@@ -25,16 +25,11 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Net;
 using Java.Net;
-using Org.W3c.Dom;
 using AndroidCrossPlatform;
 using MWBarcodeScanner;
 using System.Threading.Tasks;
 using System.IO;
 using Log = Android.Util.Log;
-using AndroidCrossPlatform.Barcodes;
-using ScanManager;
-using MWBarcodeScanner.Mobile;
-using QlmLicenseLib;
 
 namespace ElleZa
 {

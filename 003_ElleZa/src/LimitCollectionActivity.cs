@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Timers;
-using AAMVAParser.Identification;
 using Android;
 using Android.App;
 using Android.Content;

@@ -17,7 +17,6 @@ using Android.Runtime;
 using Android.Telephony;
 using Android.Util;
 using Android.Widget;
-using ElleZa.View;
 using Newtonsoft.Json.Linq;
 using static Android.Widget.ArrayAdapter;
 using Math = System.Math;

@@ -8,7 +8,6 @@ using Android.Content;
 using System.Threading.Tasks;
 using Android.Widget;
 using RectF = System.Drawing.RectangleF;
-using QlmLicenseLib;
 
 namespace ElleZa
 {

@@ -12,7 +12,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using ScannerLibrary;
 using Camera = Android.Hardware.Camera;
 using Debug = System.Diagnostics.Debug;
 using Environment = Android.OS.Environment;

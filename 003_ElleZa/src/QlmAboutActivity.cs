@@ -9,7 +9,6 @@ using Android.Telephony;
 using Android.Widget;
 using AndroidX.Core.App;
 using SQLite.Net;
-using SQLite.Net.Interop;
 using SQLite.Net.Platform.SQLCipher.XamarinAndroid;
 using System.IO;
 using System.Linq;

@@ -18,7 +18,6 @@ using Xamarin.Essentials;
 using Android.Graphics;
 using Timer = System.Timers.Timer;
 using Android.Provider;
-using Java.Security;
 using Auth0.OidcClient;
 using AndroidX.Core.Content;
 

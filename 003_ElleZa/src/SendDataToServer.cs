@@ -4,7 +4,6 @@ using Android.Graphics;
 using Android.OS;
 
 using AndroidX.Core.Content;
-using AndroidX.Legacy.Support.V4.Content;
 
 using Firebase.Iid;
 

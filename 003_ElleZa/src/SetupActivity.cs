@@ -10,7 +10,6 @@ using Android.Content.PM;
 using Xamarin.Essentials;
 using Android.Net;
 using Android.Net.Wifi;
-using Java.Security;
 using Android.Text;
 using Uri = Android.Net.Uri;
 using Timer = System.Timers.Timer;

@@ -18,7 +18,6 @@ using System.Timers;
 using BrabeNex;
 using Newtonsoft.Json;
 using Android.Util;
-using ElleZa.Fragments;
 
 namespace ElleZa
 {

@@ -8,9 +8,7 @@ using Android.App;
 using Android.Net;
 using Android.Net.Wifi;
 using Android.OS;
-using Android.Icu.Util;
 using Java.Util;
-using Java.Time;
 using System.Timers;
 using Android.Animation;
 

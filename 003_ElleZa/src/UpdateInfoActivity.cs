@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using SQLite.Net;
 using System.Linq;
-using Org.Json;
 using System.IO;
 
 namespace ElleZa

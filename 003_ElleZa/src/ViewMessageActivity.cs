@@ -9,7 +9,6 @@ using ElleZa;
 using MWBarcodeScanner;
 using Newtonsoft.Json;
 using Java.Lang;
-using SignaturePad;
 using IdentityModel.OidcClient;
 
 namespace ElleZa
