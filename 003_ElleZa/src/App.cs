@@ -705,6 +705,27 @@ namespace ElleZa
 
             return builder.Create();
         }
+        /// <summary>
+        /// Saves the new admin PIN when the current one is right and the new one is typed the same
+        /// twice; otherwise the PIN stays and a toast says why.
+        /// </summary>
+        void HandlePositiveButtonClick(object sender, DialogClickEventArgs e)
+        {
+            string current = adminPins == null ? "" : adminPins.AdminPinCode ?? "";
+            if (currentPincode.Text != current)
+                Toast.MakeText(Activity, "Current pincode is incorrect", ToastLength.Short).Show();
+            else if (newPincode.Text == "" || newPincode.Text != reenterPincode.Text)
+                Toast.MakeText(Activity, "New pincodes do not match", ToastLength.Short).Show();
+            else
+            {
+                if (adminPins == null)
+                    HomeActivity.dbConnection.Insert(new Admin(newPincode.Text));
+                else
+                    HomeActivity.dbConnection.Execute("UPDATE Admin SET AdminPinCode = ?", newPincode.Text);
+                Toast.MakeText(Activity, "Pincode changed", ToastLength.Short).Show();
+            }
+            ((AlertDialog)sender).Dismiss();
+        }
         void HandleNegativeButtonClick(object sender, DialogClickEventArgs e)
         {
             AlertDialog alert = (AlertDialog)sender;

@@ -14,6 +14,9 @@ namespace ElleZa
     {
         partial class SettingsSyncScope
         {
+            public gt bme;
+            public SendDataToServer sendData;
+
             /// <summary>
             /// Runs as async void, so a caller can't await it and an exception thrown after the
             /// first await isn't caught by the caller. Work after each await may resume off the UI
@@ -353,6 +356,12 @@ namespace ElleZa
                 owner.blv.previousDrawable = owner.blv.ivAlert.Drawable;
                 Toast.MakeText(owner.blv, "Unable to connect to server -" + e.Message, ToastLength.Short).Show();
             }
+        }
+
+        class gt
+        {
+            public ContactDetailsActivity blv;
+            public bool populateCachedTagData;
         }
 
         partial class CustomerCaptureScope

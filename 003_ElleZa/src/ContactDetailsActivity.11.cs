@@ -26,7 +26,7 @@ namespace ElleZa
 {
     public partial class ContactDetailsActivity : Activity, View.IOnTouchListener
     {
-        private sealed partial class gy
+        private sealed partial class CustomerCaptureScope
         {
             internal async void SendScanToServer()
             {

@@ -1145,7 +1145,6 @@ namespace ElleZa
                     HomeActivity.dbConnection.Insert(new QuantityTracker
                     {
                         CustomerID = thisActivity.newCustStatus.CustomerID,
-                        AddDate = DateTime.Now.ToString(dateTimeFormat),
                         AddTime = DateTime.Now,
                         Quantity = float.Parse(userdata.Text)
                     });

@@ -749,6 +749,20 @@ namespace ElleZa
             }
         }
 
+        /// <summary>
+        /// A scan (reset false) counts one card more; reset true sets the count back to 0.
+        /// </summary>
+        public static void modifyCardCount(bool reset)
+        {
+            modifyCardCount(reset, true);
+        }
+
+        /// <summary>
+        /// The text a known fake-ID generator leaves in its PDF417 data. Its value is not in the
+        /// tree, so a placeholder stands in for it.
+        /// </summary>
+        public static string partitek = "<FAKE_ID_GENERATOR_MARKER>";
+
         public static bool CheckPDF_Fake(byte[] buff)
         {
             // The static FakeID flag is cleared first, so it only reflects the most recent buffer
@@ -801,6 +815,130 @@ namespace ElleZa
             }
             else return false;
 
+        }
+
+        /// <summary>
+        /// Checks the scan against the imported ban list (BannedVIP) by the Device matching rules
+        /// and shows the confirmed matches, or else the possible ones. True when any was found.
+        /// </summary>
+        public static bool checkForMatchOnBanList(string customerID, string lastName, string firstName, string IDNumber, string DOB)
+        {
+            List<BannedVIP> matches = checkForConfirmedMatches(lastName, firstName, IDNumber, DOB);
+            bool confirmed = matches.Count > 0;
+            if (!confirmed)
+                matches = checkForPossibleMatches(lastName, firstName, IDNumber, DOB);
+            if (matches.Count > 0)
+                showMatches(customerID, matches, confirmed);
+            return matches.Count > 0;
+        }
+
+        /// <summary>
+        /// Confirmed matches on the cached server tag list, by the same Device rules as the import
+        /// list: last name with ID number, or first and last name with DOB.
+        /// </summary>
+        public static List<TagListFromServer> checkForConfirmedMatchesOnCacheTagList(string lastName, string firstName, string IDNumber, string DOB)
+        {
+            Device d = thisActivity.newDevice;
+            return HomeActivity.dbConnection.Table<TagListFromServer>().ToList().Where(t =>
+                (d.TagMatchIDLast && SameText(t.LastName, lastName) && SameText(t.IDNumber, IDNumber)) ||
+                (d.TagMatchFirstLastDOB && SameText(t.LastName, lastName) && SameText(t.FirstName, firstName) && SameText(t.DOB, DOB))).ToList();
+        }
+
+        /// <summary>
+        /// Possible matches: first and last name, last name with DOB, or the ID number alone.
+        /// </summary>
+        public static List<TagListFromServer> checkForPossibleMatchesOnCachedTagList(string lastName, string firstName, string IDNumber, string DOB)
+        {
+            Device d = thisActivity.newDevice;
+            return HomeActivity.dbConnection.Table<TagListFromServer>().ToList().Where(t =>
+                (d.TagMatchFirstLast && SameText(t.LastName, lastName) && SameText(t.FirstName, firstName)) ||
+                (d.TagMatchLastDOB && SameText(t.LastName, lastName) && SameText(t.DOB, DOB)) ||
+                (d.TagMatchID && SameText(t.IDNumber, IDNumber))).ToList();
+        }
+
+        // An empty value on the tag matches nothing; case is ignored.
+        static bool SameText(string tagValue, string scanValue)
+        {
+            return !string.IsNullOrEmpty(tagValue) && string.Equals(tagValue, scanValue, StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static void showMatchesOnCacheTagList(string customerID, List<TagListFromServer> confirmed, List<TagListFromServer> possible)
+        {
+            thisActivity.ReadStatus += "*Cached Tag List Matches: " + (confirmed.Count + possible.Count) + "*";
+            thisActivity.ShowNetworkTags(TagListText("Confirmed Tags: ", confirmed) + TagListText("Possible Tags: ", possible));
+        }
+
+        static string TagListText(string title, List<TagListFromServer> tags)
+        {
+            if (tags.Count == 0)
+                return "";
+            string text = title + tags.Count + "\n\n";
+            for (int i = 0; i < tags.Count; i++)
+                text += (i + 1) + ". " + tags[i].FirstName + " " + tags[i].LastName + " - Tag: " + tags[i].TagMessage + "\nNote: " + tags[i].TagNote + "\nLocation: " + tags[i].OwnerID + "\n";
+            return text + "\n";
+        }
+
+        /// <summary>
+        /// After an ID is scanned, shows the customers entered by hand before with the same name
+        /// and date of birth, as they are likely the same person.
+        /// </summary>
+        public static void CheckForManualMatch()
+        {
+            CustStatus scanned = thisActivity.newCustStatus;
+            List<CustStatus> manual = HomeActivity.dbConnection.Query<CustStatus>(
+                "SELECT * FROM CustStatus WHERE ManualEntry = 1 AND UPPER(LastName) = UPPER(?) AND UPPER(FirstName) = UPPER(?) AND DOB = ? AND CustomerID <> ?",
+                scanned.LastName, scanned.FirstName, scanned.DOB, scanned.CustomerID);
+            if (manual.Count == 0)
+                return;
+            thisActivity.ReadStatus += "*Manual Entry Match Found*";
+            thisActivity.ShowMessage("Manual Entry Match", "This ID matches " + manual.Count + " customer(s) entered by hand:\n\n" +
+                string.Join("\n", manual.Select(c => c.FirstName + " " + c.LastName + " " + c.DOB + ", last visit " + c.LastVisit)));
+        }
+
+        /// <summary>
+        /// Network mode's check-in of a scan, run off the UI thread: the scan and its status are
+        /// queued, sent to the sync server (HandleScan) and taken off the queue once it has them;
+        /// the server's counts and the tags it holds for the customer are shown. A scan that can't
+        /// be sent stays queued for the next sync.
+        /// </summary>
+        async void checkIn_Out_Mobile()
+        {
+            string failure;
+            try
+            {
+                SendDataToServer sendData = new SendDataToServer(newDevice.NetAddress, newDevice.NetLog, newDevice.NetKey);
+                ScansToServer scan = sendData.DbAddTempScanToServer(newCustomerScan);
+                CustStatusToServer status = sendData.DbAddTempCustStatusToServer(newCustStatus);
+                await sendData.HandleScanData(scan, status);
+                if (sendData.responseSuccess)
+                {
+                    HandleScanReturnObject reply = JsonConvert.DeserializeObject<HandleScanReturnObject>(sendData.ResponseFromServer);
+                    sendData.DbRemoveTempScanInServer(scan);
+                    sendData.DbRemoveTempCustStatusInServer(status);
+                    string tags = "";
+                    foreach (TagStatus t in reply.custStatusResponse.tags.Concat(reply.custStatusResponse.possibleTags))
+                        tags += "Tag: " + t.TagMessage + "\nNote: " + t.TagNote + "\nLocation: " + t.OwnerID + "\n";
+                    RunOnUiThread(() =>
+                    {
+                        connectedToNetwork = true;
+                        tvCount.Text = reply.scanResponse.ScannerScanCount.ToString();
+                        tvGlobalCount.Text = reply.scanResponse.GlobalScanCount.ToString();
+                        if (tags != "")
+                            ShowNetworkTags(tags);
+                    });
+                    return;
+                }
+                failure = sendData.ResponseFromServer;
+            }
+            catch (Exception e)
+            {
+                failure = e.Message;
+            }
+            RunOnUiThread(() =>
+            {
+                connectedToNetwork = false;
+                Toast.MakeText(this, "Scan not sent to server : " + failure, ToastLength.Short).Show();
+            });
         }
     }
 

@@ -62,6 +62,15 @@ namespace ElleZa
             dialog.Show();
         }
 
+        void ShowMessage(string title, string message)
+        {
+            var dialog = new AlertDialog.Builder(this);
+            dialog.SetTitle(title);
+            dialog.SetMessage(message);
+            dialog.SetPositiveButton("OK", delegate { });
+            dialog.Show();
+        }
+
         private void ConfirmCounterClear()
         {
             var dialog = new AlertDialog.Builder(this);
@@ -725,6 +734,16 @@ namespace ElleZa
         public string pictureFileNameFormatWithInfo(string last, string first)
         {
             return last + "-" + first + "-" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ffff");
+        }
+
+        /// <summary>
+        /// The camera button's photo goes to the first picture slot the customer has no photo in.
+        /// </summary>
+        private void TakeAPicture()
+        {
+            string customerID = newCustStatus.CustomerID;
+            bool hasPhoto = HomeActivity.dbConnection.Table<Photo>().Where(v => v.CustomerID.Equals(customerID)).Count() > 0;
+            TakeAPicture(hasPhoto ? userPic2 : userPic1, EventArgs.Empty);
         }
 
         private void TakeAPicture(object sender, EventArgs eventArgs)

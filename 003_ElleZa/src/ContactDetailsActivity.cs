@@ -292,7 +292,7 @@ namespace ElleZa
                             // scan, so that the picture belongs to that customer.
                             if (newCustomerScan != null &&
                                 newCustomerScan.AddDate != null &&
-                                newCustomerScan.AddDate > DateTime.Now.AddSeconds(-10))
+                                DateTime.Parse(newCustomerScan.AddDate) > DateTime.Now.AddSeconds(-10))
                             {
                                 TakeAPicture();                                
                             }

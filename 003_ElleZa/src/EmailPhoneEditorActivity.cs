@@ -132,7 +132,7 @@ namespace ElleZa
 
             if (newDevice.SignatureEnabled)
             {
-                btnSignature.Click += (e, f) =>
+                btnSignature.Click += (s, f) =>
                 {
                     try
                     {

@@ -407,7 +407,7 @@ namespace ElleZa
 
                             string resourceAddress = "https://reporting.example/api/identifakereport/SendEmailForFeatureRegistration";
 
-                            string postBody = SendDataToServer.JsonSerializer<SendEmailForFeaturesReceiveObject>(sendEmailForFeaturesReceiveObject);
+                            string postBody = SendDataToServer.JsonSerializer(sendEmailForFeaturesReceiveObject);
                             var wcfResponse = await httpClient.PostAsync(resourceAddress, new StringContent(postBody));
 
                             if (wcfResponse.IsSuccessStatusCode)

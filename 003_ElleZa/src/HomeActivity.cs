@@ -55,6 +55,7 @@ namespace ElleZa
         public const int FREEPIC_REQUEST_CODE = 125;
         public const int PASSPORT_RETURN = 382;
         public const int PickImageId = 1000;
+        public const int ScanDetailRequest = 1001;
 
         public static int DefaultHeight = 800;
         public static string ScannedData = string.Empty;

@@ -16,7 +16,7 @@ using System.Linq;
 using Android.Runtime;
 using Android.Media;
 using static Android.Graphics.Bitmap;
-using System.Diagnostics;
+using Activity = Android.App.Activity;
 using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Locations;

@@ -510,7 +510,7 @@ namespace ElleZa
         void AddNewLine(FileStream fs)
         {
             // Add some text to file    
-            Byte[] newline = System.Text.Encoding.ASCII.GetBytes(Environment.NewLine);
+            Byte[] newline = System.Text.Encoding.ASCII.GetBytes(System.Environment.NewLine);
             fs.Write(newline, 0, newline.Length);
         }
 

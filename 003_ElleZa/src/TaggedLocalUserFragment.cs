@@ -14,6 +14,7 @@ namespace ElleZa
     /// </summary>
     public class TaggedLocalUserFragment : DialogFragment
     {
+        public const string TAG = "TaggedLocalUserFragment";
         /// <summary>
         /// The text is kept in a static field, so the most recent NewInstance call decides what
         /// every instance shows, and nothing saves it in the fragment's arguments.

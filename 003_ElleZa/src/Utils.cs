@@ -118,5 +118,19 @@ namespace ElleZa
 
             return Android.Net.Wifi.WifiManager.CalculateSignalLevel(wifiInfo.Rssi, numberOfLevels);
         }
+
+        /// <summary>
+        /// True when the user chose "don't ask again": the permission was asked for before (this
+        /// call records each ask), is not granted, and Android would show no rationale for it.
+        /// </summary>
+        public static bool HasUserDisabledAskAgain(PermissionType type, Android.App.Activity activity)
+        {
+            string permission = type == PermissionType.Camera ? Android.Manifest.Permission.Camera : Android.Manifest.Permission.WriteExternalStorage;
+            ISharedPreferences prefs = activity.GetSharedPreferences("PermissionsAsked", FileCreationMode.Private);
+            bool askedBefore = prefs.GetBoolean(permission, false);
+            prefs.Edit().PutBoolean(permission, true).Apply();
+            return askedBefore && activity.CheckSelfPermission(permission) != Android.Content.PM.Permission.Granted
+                && !activity.ShouldShowRequestPermissionRationale(permission);
+        }
     }
 }

@@ -1,1 +1,0 @@
-namespace ElleZa.Tests { public class Placeholder { [Xunit.Fact] public void Builds() { } } }
