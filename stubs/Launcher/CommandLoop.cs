@@ -66,7 +66,7 @@ namespace Launcher
                     break;
                 case "alarm": output.WriteLine("(alarms fired: " + Host.FireAlarms() + ")"); break;
                 case "boot": Host.Boot(); break;
-                case "opendb": output.WriteLine("not yet"); break;
+                case "opendb": Gates.OpenDatabase(); break;
                 default: throw new ArgumentException("unknown command " + command);
             }
         }

@@ -47,8 +47,8 @@ namespace Android.App
         public void SetFinishOnTouchOutside(bool finish) { }
         // Nothing is ever denied, so no rationale is due.
         public bool ShouldShowRequestPermissionRationale(string permission) => false;
-        // No content provider answers in the stand-in.
-        public Android.Database.ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
+        public Android.Database.ICursor ManagedQuery(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
+            ContentResolver.Query(uri, projection, selection, selectionArgs, sortOrder);
 
         // Every permission is granted when asked.
         public void RequestPermissions(string[] permissions, int requestCode) =>

@@ -19,7 +19,7 @@ namespace Android.Content.Res
         // A raw resource is the file Resources/raw/<name>.* of the app project.
         public Stream OpenRawResource(int id) =>
             File.OpenRead(Directory.GetFiles(Path.Combine(Host.AppProjectDir, "Resources", "raw"), AppResources.NameOf("Raw", id) + ".*")[0]);
-        public Drawable GetDrawable(int id) => new Drawable { ResourceId = id };
+        public Drawable GetDrawable(int id) => Drawable.FromResource(id);
         public DisplayMetrics DisplayMetrics => new DisplayMetrics();
     }
 }

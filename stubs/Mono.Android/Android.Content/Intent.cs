@@ -133,6 +133,7 @@ namespace Android.Content
     public class ContentResolver : Java.Lang.Object
     {
         // No content provider answers in the stand-in.
-        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) =>
+            Android.Provider.MediaStore.Images.Media.Query(uri, projection, selection, selectionArgs, sortOrder);
     }
 }

@@ -16,7 +16,7 @@ namespace Android.Widget
 
         public void SetImageDrawable(Drawable drawable) => Drawable = drawable;
 
-        public void SetImageResource(int resId) => Drawable = resId == 0 ? null : new Drawable { ResourceId = resId };
+        public void SetImageResource(int resId) => Drawable = resId == 0 ? null : Drawable.FromResource(resId);
 
         public void SetScaleType(ScaleType scaleType) { }
 

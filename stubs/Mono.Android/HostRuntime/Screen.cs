@@ -48,6 +48,7 @@ namespace HostRuntime
         public static void Tap(View view)
         {
             Reachable(view);
+            Host.CurrentActivity?.OnUserInteraction();
             view.RequestFocus();
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down));
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up));
@@ -64,6 +65,7 @@ namespace HostRuntime
         public static void Type(View view, string text)
         {
             Reachable(view);
+            Host.CurrentActivity?.OnUserInteraction();
             if (view is SeekBar seek) { seek.SetProgress(int.Parse(text.Trim()), true); return; }
             var edit = view as TextView ?? throw new InvalidOperationException(Label(view) + " is not a text view");
             edit.RequestFocus();
