@@ -12,6 +12,7 @@ namespace ElleZa.Tests
         [Fact]
         public async Task AamvaRequests_WhenServiceUnreachable_ReportFailure()
         {
+            HostRuntime.Host.SetDeviceProxy(null, null);
             var request = new AamvaRequest("key");
 
             ValidationResponse raw = await request.RequestValidationWithRawData("@ANSI 636000");
@@ -53,6 +54,7 @@ namespace ElleZa.Tests
         [Fact]
         public async Task BrabeNexRequests_WhenServiceUnreachable_GiveNull()
         {
+            HostRuntime.Host.SetDeviceProxy(null, null);
             var client = new BrabeNex.BrabeNex("key");
             Assert.Null(await client.RunTest("@ANSI 636000"));
             Assert.Null(client.RunTestSync("@ANSI 636000"));
