@@ -273,7 +273,7 @@ namespace ElleZa
                     zipcode = zipcode.Substring(0, 5);
 
                 // Looks the row up by its primary key, the five-digit ZIP.
-                ZipcodeLookup existingZip = HomeActivity.dbConnection.Get<ZipcodeLookup>(zipcode);
+                ZipcodeLookup existingZip = HomeActivity.dbConnection.Find<ZipcodeLookup>(zipcode);
                 if (existingZip != null)
                     tvChallengeAnswer.Text = existingZip.County;
 
@@ -294,7 +294,7 @@ namespace ElleZa
                 if (zipcode.Length > 5)
                     zipcode = zipcode.Substring(0, 5);
 
-                ZipcodeLookup existingZip = HomeActivity.dbConnection.Get<ZipcodeLookup>(zipcode);
+                ZipcodeLookup existingZip = HomeActivity.dbConnection.Find<ZipcodeLookup>(zipcode);
                 if (existingZip != null)
                     tvChallengeAnswer.Text = existingZip.Areacodes;
 

@@ -369,7 +369,7 @@ namespace ElleZa
         private void ScanPassport(object sender, EventArgs e)
 		{
             photoScan = true;
-            string action = "com.dalvalix.almelinmrz.LaunchPassportScanner";
+            string action = "com.idscanner.almelinmrz.LaunchPassportScanner";
 
             Intent scan = new Intent();
             scan.SetAction(action);
@@ -662,8 +662,10 @@ namespace ElleZa
                 {
                     SendDataToServer putdata = new SendDataToServer(newDevice.NetAddress, newDevice.NetLog, newDevice.NetKey);
 
-                    var updateAlmeLinWebProfile = new Task(() =>
+                    var updateAlmeLinWebProfile = new Task(async () =>
                     {
+                        await putdata.IncreaseScanCount();
+                        ShowServerCounts(putdata);
                     });
                     updateAlmeLinWebProfile.Start();
                 }
@@ -688,8 +690,10 @@ namespace ElleZa
                 {
                     SendDataToServer putdata = new SendDataToServer(newDevice?.NetAddress, newDevice?.NetLog, newDevice?.NetKey);
 
-                    var updateAlmeLinWebProfile = new Task(() =>
+                    var updateAlmeLinWebProfile = new Task(async () =>
                     {
+                        await putdata.DecreaseScanCount();
+                        ShowServerCounts(putdata);
                     });
                     updateAlmeLinWebProfile.Start();
                 }
@@ -706,6 +710,19 @@ namespace ElleZa
             }
         }
 
+        // The counter calls answer with the server's counts, shown as the scan's reply shows them.
+        private void ShowServerCounts(SendDataToServer putdata)
+        {
+            if (!putdata.responseSuccess)
+                return;
+            LoginResponse counts = Newtonsoft.Json.JsonConvert.DeserializeObject<LoginReturnObject>(putdata.ResponseFromServer).response;
+            RunOnUiThread(() =>
+            {
+                tvCount.Text = counts.ScannerScanCount.ToString();
+                tvGlobalCount.Text = counts.GlobalScanCount.ToString();
+            });
+        }
+
         private void checkNetworkStatus(bool populateCachedTagData)
         {
             try
@@ -716,6 +733,7 @@ namespace ElleZa
 
                     var updateAlmeLinWebProfile = new Task(() =>
                     {
+                        new SettingsSyncScope { sendData = putdata, bme = new gt { blv = this, populateCachedTagData = populateCachedTagData } }.SendData();
                     });
                     updateAlmeLinWebProfile.Start();
                 }

@@ -1060,7 +1060,7 @@ namespace ElleZa
                 // Check-in and check-out run on a background task so the UI thread is not blocked.
                 Task task = new Task(() =>
                 {
-                    thisActivity.checkIn_Out_Mobile();
+                    new CustomerCaptureScope { currentVolume = currentVolume, mediaPlayers = mediaPlayers, customerID = customerId, firstName = firstName, lastName = lastName, id = id, birthDate = birthDate, customerScans = dbScanList, custStatus = custStatus }.SendScanToServer();
 
                 });
 

@@ -608,7 +608,7 @@ namespace ElleZa
                         // clause is on and the birth date is on or before the cutoff.
                         if (thisActivity.newDevice.PrimaryAgeGrandfatherEnabled)
                         {
-                            if (CheckGrandfatherClause(ageVerifier.Age_Year, ageVerifier.Age_Month, ageVerifier.Age_Day, thisActivity.newDevice.PrimaryAgeGrandfatherDate, thisActivity.newDevice.PrimaryAgeGrandfatherAge))
+                            if (CheckGrandfatherClause(ageVerifier.ID_DOB_Year, ageVerifier.ID_DOB_Month, ageVerifier.ID_DOB_Day, thisActivity.newDevice.PrimaryAgeGrandfatherDate, thisActivity.newDevice.PrimaryAgeGrandfatherAge))
                             {
                                 thisActivity.alcIcon.SetImageResource(thisActivity.grandfatherClauseDrawable);
                             }
@@ -662,7 +662,7 @@ namespace ElleZa
                     {
                         if (thisActivity.newDevice.SecondaryAgeGrandfatherEnabled)
                         {
-                            if (CheckGrandfatherClause(ageVerifier.Age_Year, ageVerifier.Age_Month, ageVerifier.Age_Day, thisActivity.newDevice.SecondaryAgeGrandfatherDate, thisActivity.newDevice.SecondaryAgeGrandfatherAge))
+                            if (CheckGrandfatherClause(ageVerifier.ID_DOB_Year, ageVerifier.ID_DOB_Month, ageVerifier.ID_DOB_Day, thisActivity.newDevice.SecondaryAgeGrandfatherDate, thisActivity.newDevice.SecondaryAgeGrandfatherAge))
                             {
                                 thisActivity.tobIcon.SetImageResource(thisActivity.grandfatherClauseDrawable);
                             }
@@ -893,52 +893,6 @@ namespace ElleZa
             thisActivity.ReadStatus += "*Manual Entry Match Found*";
             thisActivity.ShowMessage("Manual Entry Match", "This ID matches " + manual.Count + " customer(s) entered by hand:\n\n" +
                 string.Join("\n", manual.Select(c => c.FirstName + " " + c.LastName + " " + c.DOB + ", last visit " + c.LastVisit)));
-        }
-
-        /// <summary>
-        /// Network mode's check-in of a scan, run off the UI thread: the scan and its status are
-        /// queued, sent to the sync server (HandleScan) and taken off the queue once it has them;
-        /// the server's counts and the tags it holds for the customer are shown. A scan that can't
-        /// be sent stays queued for the next sync.
-        /// </summary>
-        async void checkIn_Out_Mobile()
-        {
-            string failure;
-            try
-            {
-                SendDataToServer sendData = new SendDataToServer(newDevice.NetAddress, newDevice.NetLog, newDevice.NetKey);
-                ScansToServer scan = sendData.DbAddTempScanToServer(newCustomerScan);
-                CustStatusToServer status = sendData.DbAddTempCustStatusToServer(newCustStatus);
-                await sendData.HandleScanData(scan, status);
-                if (sendData.responseSuccess)
-                {
-                    HandleScanReturnObject reply = JsonConvert.DeserializeObject<HandleScanReturnObject>(sendData.ResponseFromServer);
-                    sendData.DbRemoveTempScanInServer(scan);
-                    sendData.DbRemoveTempCustStatusInServer(status);
-                    string tags = "";
-                    foreach (TagStatus t in reply.custStatusResponse.tags.Concat(reply.custStatusResponse.possibleTags))
-                        tags += "Tag: " + t.TagMessage + "\nNote: " + t.TagNote + "\nLocation: " + t.OwnerID + "\n";
-                    RunOnUiThread(() =>
-                    {
-                        connectedToNetwork = true;
-                        tvCount.Text = reply.scanResponse.ScannerScanCount.ToString();
-                        tvGlobalCount.Text = reply.scanResponse.GlobalScanCount.ToString();
-                        if (tags != "")
-                            ShowNetworkTags(tags);
-                    });
-                    return;
-                }
-                failure = sendData.ResponseFromServer;
-            }
-            catch (Exception e)
-            {
-                failure = e.Message;
-            }
-            RunOnUiThread(() =>
-            {
-                connectedToNetwork = false;
-                Toast.MakeText(this, "Scan not sent to server : " + failure, ToastLength.Short).Show();
-            });
         }
     }
 

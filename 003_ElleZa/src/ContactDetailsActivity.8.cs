@@ -187,9 +187,8 @@ namespace ElleZa
 						ContactDetailsActivity.thisActivity.sentryIcon.SetImageResource(ContactDetailsActivity.thisActivity.sentryGreyDrawable);
 					break;
 
-				// Only edits a customer that already has an ID. The ORM update writes the object,
-				// which never receives City; the SQL statement then writes all fields, City
-				// included.
+				// Only edits a customer that already has an ID. The ORM update writes the object;
+				// the SQL statement then writes all fields to the customer's scans.
 				case 842:
 					if (resultCode == Result.Ok)
 					{
@@ -209,6 +208,7 @@ namespace ElleZa
 							newCustStatus.Middle = MNName;
 							newCustStatus.Sex = Gender;
 							newCustStatus.Address1 = Address;
+							newCustStatus.City = City;
 							newCustStatus.Zip = Zip;
 
                             HomeActivity.dbConnection.Update(newCustStatus);

@@ -78,8 +78,7 @@ namespace ElleZa
 
         /// <summary>
         /// Deletes the oldest backups one at a time, relisting the folder after each delete, until
-        /// the total is back under maxTotalBackupSize. Only .sqlite files are counted here,
-        /// although CreateDailyBackup also matches .db.
+        /// the total is back under maxTotalBackupSize.
         /// </summary>
         private void CheckForTooManyBackups(Context context, Intent intent)
         {
@@ -90,7 +89,7 @@ namespace ElleZa
 
                 foreach (FileInfo file in d.GetFiles().Where(item => Helpers.IsVisible(item)))
                 {
-                    if (file.Name.Contains(".sqlite") && file.Name.Contains("dbcopy"))
+                    if (file.Name.Contains(".db") && file.Name.Contains("dbcopy"))
                     {
                         backupDBList.Add(file);
                         totalBackupSize += file.Length;
@@ -114,7 +113,7 @@ namespace ElleZa
                         backupDBList = new List<FileInfo>();
                         foreach (FileInfo file in d.GetFiles().Where(item => Helpers.IsVisible(item)))
                         {
-                            if (file.Name.Contains(".sqlite") && file.Name.Contains("dbcopy"))
+                            if (file.Name.Contains(".db") && file.Name.Contains("dbcopy"))
                             {
                                 backupDBList.Add(file);
                                 totalBackupSize += file.Length;

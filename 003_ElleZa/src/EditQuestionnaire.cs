@@ -93,6 +93,9 @@ namespace ElleZa
             {
                 try
                 {
+                    // Saved choices have no trailing comma; the ones added here follow one.
+                    if (selectedQuestionnaire.QuestionChoices.Length > 0 && !selectedQuestionnaire.QuestionChoices.EndsWith(","))
+                        selectedQuestionnaire.QuestionChoices += ",";
                     String answerString = selectedQuestionnaire.QuestionChoices;
                     string displayString = answerString.Replace(",", "\n");
                     GenericFragment alert = GenericFragment.NewInstanceGeneric("Options:\n" + displayString, "Add More", "Finish", "Clear");

@@ -41,7 +41,7 @@ namespace ElleZa
         {
             base.OnCreate(savedInstanceState);
 
-            customerID = Intent.GetStringExtra(CUSTOMER_ID) ?? "";
+            customerID = Intent.GetStringExtra("CustomerID") ?? "";
             LastName = Intent.GetStringExtra("LastName") ?? "";
             FirstName = Intent.GetStringExtra("FirstName") ?? "";
 

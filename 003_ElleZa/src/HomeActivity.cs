@@ -1200,6 +1200,7 @@ namespace ElleZa
                         }
                     }
 
+                    getBannedIds = dbConnection.Table<BannedDevice>().ToList();
                     bool isBanned = false;
                     string serialNumber = "";
                     BuildVersionCodes sdkVersion = Android.OS.Build.VERSION.SdkInt;

@@ -9,7 +9,7 @@ using Android.Widget;
 namespace ElleZa
 {
     // Lists the lead-capture questions in their order (the rows move them and switch them on and
-    // off); a tap edits a question, and the buttons add one or open the survey responses.
+    // off); a tap modifies or deletes a question, and the buttons add one or open the survey responses.
     [Activity(Label = "Lead Capture", Theme = "@android:style/Theme.Light.NoTitleBar")]
     public class LeadCaptureActivity : Activity
     {
@@ -25,9 +25,29 @@ namespace ElleZa
             lvQuestions = FindViewById<ListView>(Resource.Id.lvQuestions);
             lvQuestions.ItemClick += (sender, e) =>
             {
-                Intent intent = new Intent(this, typeof(EditQuestionnaire));
-                intent.PutExtra("QuestionnaireID", questions[e.Position].ID);
-                StartActivityForResult(intent, QUESTION_CALLBACK);
+                int id = questions[e.Position].ID;
+                AlertDialog.Builder choice = new AlertDialog.Builder(this);
+                choice.SetMessage("Do you want to MODIFY or DELETE this question?");
+                choice.SetPositiveButton("Modify", (a, b) =>
+                {
+                    Intent intent = new Intent(this, typeof(EditQuestionnaire));
+                    intent.PutExtra("QuestionnaireID", id);
+                    StartActivityForResult(intent, QUESTION_CALLBACK);
+                });
+                choice.SetNeutralButton("Delete", (a, b) =>
+                {
+                    AlertDialog.Builder warning = new AlertDialog.Builder(this);
+                    warning.SetMessage("Do you want to delete this item? \nWarning!!");
+                    warning.SetPositiveButton("YES", (c, d) =>
+                    {
+                        HomeActivity.dbConnection.Execute("DELETE FROM Questionnaire WHERE ID = ?", id);
+                        refreshLeadCaptureQuestionList();
+                    });
+                    warning.SetNegativeButton("NO", (c, d) => { });
+                    warning.Show();
+                });
+                choice.SetNegativeButton("Cancel", (a, b) => { });
+                choice.Show();
             };
             FindViewById<Button>(Resource.Id.btnAddQuestion).Click += delegate
             {
@@ -35,7 +55,7 @@ namespace ElleZa
             };
             FindViewById<Button>(Resource.Id.btnViewResponses).Click += delegate
             {
-                StartActivity(new Intent(this, typeof(QuestionnaireFullResponseActivity)));
+                StartActivity(new Intent(this, typeof(LeadCaptureResponsesActivity)));
             };
             // Responses are exported from the responses screen.
             FindViewById<Button>(Resource.Id.btnExportResponses).Visibility = ViewStates.Gone;

@@ -102,8 +102,14 @@ namespace ElleZa
             {
                 try
                 {
-                    
-
+                    string fileName = HomeActivity.getDirectoryPath() + System.IO.Path.DirectorySeparatorChar + "Survey_" + Build.Serial + "_" + DateTime.Now.ToString("yyyy-MM-dd_H-mm-ss") + ".csv";
+                    using (FileStream fs = new FileStream(fileName, FileMode.Create))
+                        foreach (QuestionnaireResponse r in questionnaireResponses)
+                        {
+                            AddText(fs, r.TimeSubmitted + "," + r.LastName + "," + r.FirstName + "," + r.QuestionnairePrompt + "," + r.QuestionnaireAnswer + ",");
+                            AddNewLine(fs);
+                        }
+                    SendEmailMessage(fileName + " successfully saved in Documents/ElleZa folder.\n\nWould you like to send this file?", fileName, "AlmeLin Customer Export");
                 }
                 catch (Exception ex)
                 {
@@ -117,8 +123,7 @@ namespace ElleZa
             {
                 try
                 {
-                    
-
+                    StartActivity(new Intent(this, typeof(QuestionnaireFullResponseActivity)));
                 }
                 catch (Exception ex)
                 {
@@ -280,7 +285,7 @@ namespace ElleZa
                 {
 
                     string qText = questionnaireResponses[e.Position].QuestionnairePrompt;
-                    int id = questionnaireResponses[e.Position].ID;
+                    int id = questionnaireResponses[e.Position].QuestionnaireID;
                     QuestionnaireModifyAlertMessage(id, qText);
                 });
                 alertEmail.SetNeutralButton("Delete", (senderAlert, args) =>
@@ -303,9 +308,7 @@ namespace ElleZa
             warning.SetPositiveButton("YES", (senderAlert, args) =>
             {
 
-                // The id passed in comes from a QuestionnaireResponse row; the statement applies
-                // it to the AlertCode table as written.
-                HomeActivity.dbConnection.Execute("DELETE FROM AlertCode WHERE ID=?", new object[] { id });
+                HomeActivity.dbConnection.Execute("DELETE FROM QuestionnaireResponse WHERE ID=?", new object[] { id });
                 this.refreshLeadCaptureQuestionList();
 
             });
@@ -330,9 +333,7 @@ namespace ElleZa
 
             alert.SetPositiveButton("Submit", (senderAlert, args) =>
             {
-                // The id comes from a QuestionnaireResponse row but is matched against
-                // Questionnaire.ID; the entered text is bound as a parameter, so quotes in it need
-                // no escaping.
+                // The entered text is bound as a parameter, so quotes in it need no escaping.
                 HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Prompt = ? Where ID= ?", new object[] { userInput.Text, id });
                 this.refreshLeadCaptureQuestionList();
 

@@ -113,11 +113,11 @@ namespace ElleZa
             };
 
             var btncheckdb = FindViewById<Button>(Resource.Id.btncheckdbstats);
-            btncheckdb.Click += (a, b) =>
+            btncheckdb.Click += async (a, b) =>
             {
                 try
                 {
-                    CheckDBStats();
+                    await CheckDBStats();
                 }
                 catch (Exception ex)
                 {
@@ -592,7 +592,7 @@ namespace ElleZa
         #endregion
 
         #region DB CHECKS
-        private async void CheckDBStats()
+        private async Task CheckDBStats()
         {
             await Task.Run(() =>
             {

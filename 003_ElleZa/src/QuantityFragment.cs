@@ -26,6 +26,7 @@ namespace ElleZa
         public override void OnDismiss(IDialogInterface dialog)
         {
             base.OnDismiss(dialog);
+            DialogClosed?.Invoke(this, new ClearScanDataFragment.DialogEventArgs() { DialogCancelled = wasCancelled });
         }
 
         //when loading this dialog

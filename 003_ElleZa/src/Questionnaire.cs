@@ -64,7 +64,7 @@ namespace ElleZa
             State = qr.State;
             Zipcode = qr.Zipcode;
             DOB = qr.DOB;
-            DeviceID = DeviceID;
+            DeviceID = qr.DeviceID;
             QuestionnaireID = qr.QuestionnaireID;
             QuestionnairePrompt = qr.QuestionnairePrompt;
             QuestionnaireAnswer = qr.QuestionnaireAnswer;
@@ -84,7 +84,7 @@ namespace ElleZa
             State = qr.State;
             Zipcode = qr.Zipcode;
             DOB = qr.DOB;
-            DeviceID = DeviceID;
+            DeviceID = qr.DeviceID;
             QuestionnaireID = qr.QuestionnaireID;
             QuestionnairePrompt = qr.QuestionnairePrompt;
             QuestionnaireAnswer = qr.QuestionnaireAnswer;

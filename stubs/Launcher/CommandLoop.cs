@@ -65,7 +65,14 @@ namespace Launcher
                     Host.RunOnUi(() => Application.Context.SendBroadcast(Extras(new Intent(arg), words)));
                     break;
                 case "alarm": output.WriteLine("(alarms fired: " + Host.FireAlarms() + ")"); break;
+                case "wait": System.Threading.Thread.Sleep((int)(double.Parse(arg ?? "1", System.Globalization.CultureInfo.InvariantCulture) * 1000)); break;
                 case "boot": Host.Boot(); break;
+                case "push":
+                    // A push message (title, then body) handed to the app's messaging service, off the UI thread as the phone does.
+                    var service = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(Host.AppAssembly.GetTypes()
+                        .First(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t)));
+                    System.Threading.Tasks.Task.Run(() => service.OnMessageReceived(new Firebase.Messaging.RemoteMessage("push", arg, string.Join(" ", words.Skip(2))))).Wait();
+                    break;
                 case "opendb": Gates.OpenDatabase(); break;
                 default: throw new ArgumentException("unknown command " + command);
             }

@@ -27,12 +27,14 @@ namespace Launcher
                         asset.CopyTo(file);
                 HomeActivity.dbConnection?.Close();
                 HomeActivity.dbConnection = new SQLiteConnection(new SQLitePlatformAndroid(""), path, true, null, null, null, null);
+                HomeActivity.dbPath = path; // the file the connection is on, which backups copy
                 HomeActivity.device = new Device();
                 typeof(HomeActivity).GetMethod("ApplyUpdatesTask", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(home, new object[] { new DatabaseUpdater() });
             });
             Host.WaitIdle(60000);
-            // HomeActivity.OnResume reads the device's settings row, which the screens behind it use.
+            // HomeActivity.OnResume reads the device's settings row and its server mode, which the screens behind it use.
             HomeActivity.device = HomeActivity.dbConnection.Table<Device>().First();
+            bool.TryParse(HomeActivity.device.NetConnect, out HomeActivity.ConnectToNetwork);
         }
     }
 }

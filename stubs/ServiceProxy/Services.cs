@@ -19,6 +19,9 @@ namespace ServiceProxy
         public byte[] Body;
         public string Text => Encoding.UTF8.GetString(Body);
         public string Path => Uri.UnescapeDataString(Target.Split('?')[0]);
+        public Dictionary<string, string> Query => Target.Contains('?') ? Target.Substring(Target.IndexOf('?') + 1).Split('&')
+            .Select(p => p.Split('=', 2)).GroupBy(p => Uri.UnescapeDataString(p[0])).ToDictionary(g => g.Key, g => g.First().Length > 1 ? Uri.UnescapeDataString(g.First()[1]) : "")
+            : new Dictionary<string, string>();
     }
 
     sealed class Reply
@@ -96,7 +99,8 @@ namespace ServiceProxy
                         return Text(200, string.Concat(banned.Select(s => s + "\n")));
                     case "updates.example GET /mrz/mrzupgrade.apk":
                     case "downloads.example GET /app/app.apk":
-                        byte[] apk = apkFile != null ? File.ReadAllBytes(apkFile) : Encoding.UTF8.GetBytes("ServiceProxy download " + r.Path + "\n");
+                        byte[] apk = apkFile != null ? File.ReadAllBytes(apkFile) : r.Host == "downloads.example" ? AppPackage()
+                            : Encoding.UTF8.GetBytes("ServiceProxy download " + r.Path + "\n");
                         return new Reply { Status = 200, Type = "application/vnd.android.package-archive", Body = apk };
                     case "reporting.example POST /api/report/sendemailforsmartactivationcode":
                     case "reporting.example POST /api/report/sendemailforuserregistration":
@@ -110,7 +114,7 @@ namespace ServiceProxy
                             : Json(200, new JObject { ["received"] = r.Body.Length, ["reference"] = Hash(r.Text) });
                 }
                 if (r.Host == "licenseserver.velrator.example")
-                    return Refuse(path);
+                    return Refuse(path, r.Query);
                 if (r.Host.EndsWith("service.example") || r.Host.StartsWith("dmvcheck") || r.Host.EndsWith("api.example"))
                 {
                     if (!bearer) return Text(401, "Bearer token required");
@@ -276,13 +280,31 @@ namespace ServiceProxy
         }
 
         // The licence server always refuses: no activation key is ever handed out.
-        static Reply Refuse(string path)
+        static Reply Refuse(string path, Dictionary<string, string> query)
         {
             if (path.EndsWith("/retrieveactivationkeyhttp"))
                 return new Reply { Status = 200, Type = "text/xml; charset=utf-8", Body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><QuickLicenseManager><error>No license found for this device.</error></QuickLicenseManager>") };
             if (path.EndsWith("/updateuserinformation"))
-                return new Reply { Status = 200, Type = "text/plain; charset=utf-8", Body = new byte[0] };
+            {
+                string key = query.TryGetValue("is_avkey", out var k) ? k : null;
+                string error = key == null ? "No activation key was given." : "The activation key " + key + " was not found.";
+                return new Reply { Status = 200, Type = "text/xml; charset=utf-8", Body = Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><QuickLicenseManager><error>" + System.Security.SecurityElement.Escape(error) + "</error></QuickLicenseManager>") };
+            }
             return Text(403, "The license server refuses this request.");
+        }
+
+        // The app's update, unless --apk names a file: a package holding the app's own manifest, with --version as its version code.
+        byte[] AppPackage()
+        {
+            using var manifest = typeof(Services).Assembly.GetManifestResourceStream("AndroidManifest.xml");
+            var xml = System.Xml.Linq.XDocument.Load(manifest);
+            if (int.TryParse(version, out int code) && code > 0)
+                xml.Root.SetAttributeValue(System.Xml.Linq.XNamespace.Get("http://schemas.android.com/apk/res/android") + "versionCode", code);
+            using var bytes = new MemoryStream();
+            using (var zip = new System.IO.Compression.ZipArchive(bytes, System.IO.Compression.ZipArchiveMode.Create))
+            using (var entry = zip.CreateEntry("AndroidManifest.xml").Open())
+                xml.Save(entry);
+            return bytes.ToArray();
         }
 
         static JObject TokenClaims(string token)

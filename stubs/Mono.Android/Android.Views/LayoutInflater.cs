@@ -52,7 +52,8 @@ namespace Android.Views
         View Build(XElement e, ViewGroup parent)
         {
             var attrs = new XmlAttributeSet(e);
-            View view = Create(e.Name.LocalName == "view" ? attrs["class"] : e.Name.LocalName, attrs);
+            View view = e.Name.LocalName == "fragment" ? FragmentView(attrs["name"] ?? attrs["class"], parent)
+                : Create(e.Name.LocalName == "view" ? attrs["class"] : e.Name.LocalName, attrs);
             Apply(view, attrs, parent);
             foreach (XElement child in e.Elements())
             {
@@ -73,6 +74,19 @@ namespace Android.Views
                     : Activator.CreateInstance(type, context));
             }
             catch (TargetInvocationException ex) { throw new InvalidOperationException("InflateException: Error inflating class " + name, ex.InnerException); }
+        }
+
+        // <fragment android:name="..."/>: the app's fragment, made for the activity as its fragment manager would; its view stands here.
+        View FragmentView(string name, ViewGroup parent)
+        {
+            Type type = Host.AppAssembly == null ? null : AppResources.Types(Host.AppAssembly).FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase));
+            if (type == null || !typeof(Android.App.Fragment).IsAssignableFrom(type))
+                throw new InvalidOperationException("InflateException: Error inflating class fragment " + name);
+            var fragment = (Android.App.Fragment)Activator.CreateInstance(type);
+            fragment.Activity = context as Android.App.Activity;
+            fragment.FragmentManager = fragment.Activity?.FragmentManager;
+            fragment.OnCreate(null);
+            return fragment.OnCreateView(this, parent, null);
         }
 
         // A plain name is a class of android.widget, android.view or android.webkit; a dotted one is the app's or a library's.

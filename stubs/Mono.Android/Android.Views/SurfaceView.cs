@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): Android.Views.SurfaceView; no surface is ever made, so no callback is called.
+// Stand-in for the Android host (Mono.Android): Android.Views.SurfaceView; its surface is made once the screen shows (SurfaceCreated), and never draws.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
@@ -31,7 +31,11 @@ namespace Android.Views
         {
             readonly List<ISurfaceHolderCallback> callbacks = new List<ISurfaceHolderCallback>();
 
-            public void AddCallback(ISurfaceHolderCallback callback) => callbacks.Add(callback);
+            public void AddCallback(ISurfaceHolderCallback callback)
+            {
+                callbacks.Add(callback);
+                HostRuntime.Host.Post(() => { if (callbacks.Contains(callback)) callback.SurfaceCreated(this); });
+            }
             public void RemoveCallback(ISurfaceHolderCallback callback) => callbacks.Remove(callback);
             public void SetType(SurfaceType type) { }
         }

@@ -38,6 +38,8 @@ namespace HostRuntime
             lock (Crashes) Crashes.Clear();
             Interlocked.Exchange(ref asyncOps, 0);
             Android.Content.SharedPreferences.CloseAll();
+            OtherApps.Clear();
+            Android.Content.PM.PackageManager.componentStates.Clear();
             manifest = null;
         }
 
@@ -112,7 +114,11 @@ namespace HostRuntime
             activity.Finishing = true;
             activity.PerformPause();
             Stack.Remove(activity);
-            lock (Dialogs) Dialogs.RemoveAll(d => d.Context == activity);
+            // A dialog still up when its activity ends flashes and goes (Android logs a leaked window): it is printed.
+            List<Dialog> closed;
+            lock (Dialogs) { closed = Dialogs.Where(d => d.Context == activity).ToList(); Dialogs.RemoveAll(closed.Contains); }
+            foreach (var d in closed.OfType<AlertDialog>().Where(d => d.Message != null))
+                Print("(dialog closed with " + activity.GetType().Name + ": " + d.Message + ")");
             if (result && activity.RequestCode >= 0 && Stack.Contains(activity.Caller))
                 DeliverResult(activity.Caller, activity.CallerFragment, activity.RequestCode, activity.ResultCode, activity.ResultData);
             if (top && CurrentActivity != null) CurrentActivity.PerformResume();

@@ -23,6 +23,9 @@ namespace HostRuntime
         /// <summary>The picture the camera "takes" (a file on this machine); null: the camera is cancelled.</summary>
         public static string CameraImage;
 
+        /// <summary>Actions that other apps installed on the phone answer (for QueryIntentActivities); none unless a test adds one.</summary>
+        public static readonly HashSet<string> OtherApps = new HashSet<string>();
+
         public static bool IsUiThread => Thread.CurrentThread == uiThread;
 
         public static string SdcardDir => Path.Combine(DeviceDir, "sdcard");

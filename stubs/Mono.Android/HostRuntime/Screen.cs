@@ -33,7 +33,8 @@ namespace HostRuntime
             Layout(root);
             var all = new List<View>();
             Collect(root, all);
-            var matches = all.Where(v => v.Id != -1 && IdName(v.Id) == idName).ToList();
+            // "-" names a text box without an id (one the code built and set on a dialog), as the screen prints it.
+            var matches = all.Where(v => v.Id != -1 ? IdName(v.Id) == idName : idName == "-" && v is EditText).ToList();
             return matches.FirstOrDefault(Shown) ?? matches.FirstOrDefault();
         }
 
@@ -102,6 +103,7 @@ namespace HostRuntime
             if (view is not ViewGroup group) return;
             foreach (View child in group.Children.ToList())
             {
+                if (child.Visibility == ViewStates.Gone) continue; // a gone view is not laid out, as on the phone
                 var lp = child.LayoutParameters;
                 Layout(child, lp != null && lp.Width > 0 ? lp.Width : width,
                     lp != null && lp.Height > 0 ? lp.Height : lp?.Height == ViewGroup.LayoutParams.MatchParent ? height : 96);

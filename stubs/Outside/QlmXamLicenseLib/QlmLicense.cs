@@ -8,8 +8,8 @@ namespace QlmXamLicenseLib
         public string ComputerKey { get; } = string.Empty;
         public string ActivationKey { get; } = string.Empty;
         public string LicenseFile { get; } = string.Empty;
-        // No licence is loaded, so there is no licensed customer.
-        public Customer Customer => null;
+        // No licence is loaded, so there is no licensed customer (a test behind the gate sets one, as a loaded licence would hold).
+        public Customer Customer { get; set; }
         public ValidationResult ValidationResult { get; } = new ValidationResult { result = Refused };
 
         public static QlmLicense LoadLicense(string licenseFile, string publicKeyRsaXml, string computerId) => new QlmLicense();
@@ -24,9 +24,9 @@ namespace QlmXamLicenseLib
 
     public class Customer
     {
-        public string UserEmail { get; }
-        public string UserFullName { get; }
-        public string UserCompany { get; }
+        public string UserEmail { get; set; }
+        public string UserFullName { get; set; }
+        public string UserCompany { get; set; }
     }
 
     public class ValidationResult
