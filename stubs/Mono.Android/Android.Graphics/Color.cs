@@ -1,6 +1,5 @@
 // Stand-in for the Android host (Mono.Android): Android.Graphics.Color, an ARGB colour value.
 using System;
-using System.Globalization;
 
 namespace Android.Graphics
 {
@@ -16,23 +15,6 @@ namespace Android.Graphics
         public byte B => (byte)argb;
 
         public int ToArgb() => argb;
-
-        public static Color FromArgb(int a, int r, int g, int b) => new Color((a & 0xFF) << 24 | (r & 0xFF) << 16 | (g & 0xFF) << 8 | (b & 0xFF));
-
-        // "#RRGGBB" or "#AARRGGBB", as Color.parseColor; "#RGB" and "#ARGB" as in resource XML.
-        public static Color Parse(string colorString)
-        {
-            string hex = colorString != null && colorString.StartsWith("#") ? colorString.Substring(1) : null;
-            if (hex != null && (hex.Length == 3 || hex.Length == 4))
-            {
-                string full = "";
-                foreach (char c in hex) full += new string(c, 2);
-                hex = full;
-            }
-            if (hex == null || (hex.Length != 6 && hex.Length != 8) || !uint.TryParse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out uint value))
-                throw new ArgumentException("Unknown color: " + colorString);
-            return new Color((int)(hex.Length == 6 ? value | 0xFF000000 : value));
-        }
 
         public static implicit operator int(Color color) => color.argb;
 

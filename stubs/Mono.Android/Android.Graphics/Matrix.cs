@@ -18,11 +18,5 @@ namespace Android.Graphics
             Sk = Sk.PreConcat(SKMatrix.CreateScale(sx, sy));
             return true;
         }
-
-        public bool PostRotate(float degrees)
-        {
-            Sk = Sk.PostConcat(SKMatrix.CreateRotationDegrees(degrees));
-            return true;
-        }
     }
 }

@@ -1,8 +1,6 @@
 // Stand-in for the Android host (Mono.Android): Android.Hardware.Camera (old API), a camera with no device behind it.
 using System.Collections.Generic;
-using System.IO;
 using Android.Views;
-using SkiaSharp;
 
 namespace Android.Hardware
 {
@@ -25,19 +23,6 @@ namespace Android.Hardware
         public void StartPreview() { }
         public void StopPreview() { }
         public void Release() { }
-
-        // The picture is a blank (white) JPEG of the preview size.
-        public void TakePicture(IShutterCallback shutter, IPictureCallback raw, IPictureCallback jpeg)
-        {
-            shutter?.OnShutter();
-            raw?.OnPictureTaken(null, this);
-            if (jpeg == null) return;
-            using var bitmap = new SKBitmap(parameters.PreviewSize.Width, parameters.PreviewSize.Height);
-            bitmap.Erase(SKColors.White);
-            var stream = new MemoryStream();
-            bitmap.Encode(stream, SKEncodedImageFormat.Jpeg, 90);
-            jpeg.OnPictureTaken(stream.ToArray(), this);
-        }
 
         public class Parameters : Java.Lang.Object
         {

@@ -39,8 +39,6 @@ namespace Android.Locations
 
         public IList<string> GetProviders(Criteria criteria, bool enabledOnly) => new List<string> { "gps", "network" };
 
-        public Location GetLastKnownLocation(string provider) => null;
-
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) => Listeners.Add(listener);
 
         public void RemoveUpdates(ILocationListener listener) => Listeners.Remove(listener);

@@ -16,7 +16,7 @@ namespace Android.Media
 
         public event EventHandler Completion;
 
-        public bool IsPlaying { get; private set; }
+        bool IsPlaying;
 
         // The sound is printed at once and ends on the UI thread's next turn; then the next player starts.
         public void Start()
@@ -32,8 +32,6 @@ namespace Android.Media
                 then?.Start();
             });
         }
-
-        public void Stop() => IsPlaying = false;
 
         public void Release()
         {

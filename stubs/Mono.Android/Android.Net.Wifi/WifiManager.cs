@@ -24,6 +24,5 @@ namespace Android.Net.Wifi
 
         public int Rssi => -60;
         public string MacAddress => "02:00:00:00:00:00";
-        public string SSID => "\"ElleZa-WiFi\"";
     }
 }
