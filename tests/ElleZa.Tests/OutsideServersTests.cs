@@ -180,10 +180,14 @@ namespace ElleZa.Tests
             AppHost.Start();
             UseOffering();
             AppHost.Run("opendb");
-            for (int i = 0; i < 100 && !Host.Dialogs.OfType<Android.App.AlertDialog>().Any(d => d.Message?.StartsWith("Error Code: 68") == true); i++)
-                Thread.Sleep(100);
             // Home shows it, which the database gate keeps off the screen.
-            Assert.Contains(Host.Dialogs.OfType<Android.App.AlertDialog>(), d => d.Message.StartsWith("Error Code: 68"));
+            bool blocked = false;
+            for (int i = 0; i < 100 && !blocked; i++)
+            {
+                Thread.Sleep(100);
+                Host.RunOnUi(() => blocked = Host.Dialogs.OfType<Android.App.AlertDialog>().Any(d => d.Message?.StartsWith("Error Code: 68") == true));
+            }
+            Assert.True(blocked);
             Assert.Equal(new[] { "A1", Android.OS.Build.Serial }, HomeActivity.dbConnection.Table<BannedDevice>().ToList().Select(b => b.SerialNumber).OrderBy(s => s));
         }
 
