@@ -15,7 +15,9 @@ namespace ElleZa.Tests
         // Behind the gates, with one old and one new scan of the same customer; then Setup → Database after the PIN.
         static string OpenDatabaseScreen()
         {
-            AppHost.Start(opendb: true);
+            AppHost.Start(network: false, opendb: true);
+            // opendb's first-run code checks the banned-device list on the thread pool: let it end before a job closes the database.
+            Thread.Sleep(2000);
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "OLD", LastName = "SMITH", AddDate = "2001-01-01 10:00:00" });
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "NEW", LastName = "SMITH", AddDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
             HomeActivity.dbConnection.Insert(new CustStatus { CustomerID = "D1", FirstName = "JANE", LastName = "SMITH", LastScan = "2001-01-01 10:00:00", TagCode = "" });
@@ -61,7 +63,7 @@ namespace ElleZa.Tests
             OpenDatabaseScreen();
             string stats = AppHost.Run("tap btncheckdbstats");
             Assert.Contains("Padding is invalid", stats);
-            Assert.DoesNotContain("FATAL", stats);
+            Assert.True(!stats.Contains("FATAL"), stats);
         }
 
         [Fact]

@@ -23,7 +23,7 @@ namespace ElleZa.Tests
         // Lead capture on, a scan of Jane on the scan screen, once its checks are done.
         static string ScanJane()
         {
-            Thread.Sleep(1300); // a read within 1.25 s of the last one is a double scan
+            Thread.Sleep(2000); // a read within 1.25 s of the last one is a double scan
             string screen = AppHost.Run("scan " + Jane);
             for (int i = 0; i < 50 && !screen.Contains("tvLastName TextView \"SMITH\""); i++)
             {

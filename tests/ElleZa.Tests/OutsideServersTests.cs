@@ -45,7 +45,7 @@ namespace ElleZa.Tests
 
         static string Scan(string barcode)
         {
-            Thread.Sleep(1300); // the scan screen takes one read per 1.25 s, and its resume counts as one
+            Thread.Sleep(2000); // the scan screen takes one read per 1.25 s, and its resume counts as one
             File.WriteAllText(Path.Combine(Host.DeviceDir, "card.bin"), barcode, System.Text.Encoding.Latin1);
             return AppHost.Run("scan @" + Path.Combine(Host.DeviceDir, "card.bin"));
         }

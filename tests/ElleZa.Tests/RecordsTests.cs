@@ -17,7 +17,10 @@ namespace ElleZa.Tests
         static void ScanJane()
         {
             AppHost.Start(network: false, opendb: true);
-            AppHost.Run("start ContactDetailsActivity", "tap btnIDSentryEULAAccept", "wait 1.3", Jane, "back");
+            AppHost.Run("start ContactDetailsActivity", "tap btnIDSentryEULAAccept", "wait 2", Jane);
+            // A read within 1.25 s of the screen's own is a double scan: on a busy machine the screen's can come late.
+            if (HomeActivity.dbConnection.Table<CustStatus>().Count() == 0) AppHost.Run("wait 2", Jane);
+            AppHost.Run("back");
         }
 
         static CustStatus JaneStatus() => HomeActivity.dbConnection.Table<CustStatus>().Single(c => c.CustomerID == "1234567ME");
@@ -136,7 +139,7 @@ namespace ElleZa.Tests
             Assert.Contains("customerinfo_tv_TagNote TextView \"regular guest\"", page);
             Assert.Equal(("1", "VIP", "regular guest"), (JaneStatus().TagCode, JaneStatus().TagMessage, JaneStatus().TagNote));
 
-            string next = AppHost.Run("back", "back", "start ContactDetailsActivity", "wait 1.3", Jane);
+            string next = AppHost.Run("back", "back", "start ContactDetailsActivity", "wait 2", Jane);
             Assert.Contains("VIP", next.Substring(next.IndexOf("-- dialog")));
             Assert.Contains("regular guest", next.Substring(next.IndexOf("-- dialog")));
             Assert.EndsWith("*VIP Tag Displayed*", HomeActivity.dbConnection.Table<Customer>().ToList().Last().ReadStatus);
@@ -227,7 +230,7 @@ namespace ElleZa.Tests
         {
             ScanJane();
             HomeActivity.Feature_Photos = true;
-            AppHost.Run(Camera(), "start ContactDetailsActivity", "wait 1.3", Jane, "tap ivProfilePic", "tap ivProfilePic2");
+            AppHost.Run(Camera(), "start ContactDetailsActivity", "wait 2", Jane, "tap ivProfilePic", "tap ivProfilePic2");
             var photos = HomeActivity.dbConnection.Table<Photo>().ToList();
             Assert.Equal(2, photos.Count);
             Assert.All(photos, p => Assert.Equal((533, 800), Size(PhotoPath(p))));

@@ -32,7 +32,7 @@ namespace ElleZa.Tests
         static string Open(string settings = null)
         {
             Start(settings);
-            return AppHost.Run("start ContactDetailsActivity", "wait 1.3");
+            return AppHost.Run("start ContactDetailsActivity", "wait 2");
         }
 
         static System.Collections.Generic.List<Customer> Scans() => HomeActivity.dbConnection.Table<Customer>().ToList();
@@ -43,7 +43,7 @@ namespace ElleZa.Tests
             Start();
             new Android.Device.ScanDevice().CloseScan();
             // A barcode in view before the screen opens waits for the on-screen laser button.
-            AppHost.Run(Adult(), "start ContactDetailsActivity", "wait 1.3");
+            AppHost.Run(Adult(), "start ContactDetailsActivity", "wait 2");
             string first = AppHost.Run("tap btnLaserScan");
             Assert.Contains("tvStatusMessage TextView \"ID Format OK\"", first);
             Assert.Contains("sound: match", first);
@@ -55,7 +55,7 @@ namespace ElleZa.Tests
             Assert.Contains("ivAlcoholIcon ImageView img=okalcohol", first);
             Assert.Contains("tvCount TextView \"1\"", first);
 
-            string repeat = AppHost.Run("wait 1.3", Adult());
+            string repeat = AppHost.Run("wait 2", Adult());
             Assert.Contains("tvVisitCount TextView \"2\"", repeat);
             Assert.Contains("tvCount TextView \"2\"", repeat);
             CustStatus status = HomeActivity.dbConnection.Table<CustStatus>().Single();
@@ -71,17 +71,17 @@ namespace ElleZa.Tests
             Assert.Contains("tvStatusMessage TextView \"ID Expired!\"", expired);
             Assert.Contains("sound: Id_expired", expired);
 
-            string under = AppHost.Run("wait 1.3", Ansi("YOUNG", Today.AddYears(-19).AddDays(-3), Today.AddYears(1)));
+            string under = AppHost.Run("wait 2", Ansi("YOUNG", Today.AddYears(-19).AddDays(-3), Today.AddYears(1)));
             Assert.Contains("tvStatusMessage TextView \"Under Vape Age\"", under);
             Assert.Contains("ivAlcoholIcon ImageView img=infovape", under);
             Assert.Contains("ivTobaccoIcon ImageView img=okcards", under);
             Assert.Contains("sound: Underage", under);
 
-            string birthday = AppHost.Run("wait 1.3", Ansi("BDAY", Today.AddYears(-30), Today.AddYears(1)));
+            string birthday = AppHost.Run("wait 2", Ansi("BDAY", Today.AddYears(-30), Today.AddYears(1)));
             Assert.Contains("tvStatusMessage TextView \"ID Format OK. Happy Birthday!\"", birthday);
             Assert.Contains("sound: Bday", birthday);
 
-            string impossible = AppHost.Run("wait 1.3", Ansi("NEW", Today.AddYears(1), Today.AddYears(5)));
+            string impossible = AppHost.Run("wait 2", Ansi("NEW", Today.AddYears(1), Today.AddYears(5)));
             Assert.Contains("tvStatusMessage TextView \"Unexpected Age! Scan again.\"", impossible);
             Assert.DoesNotContain(Scans(), c => c.LastName == "NEW");
         }
@@ -95,7 +95,7 @@ namespace ElleZa.Tests
             Assert.Contains("tvLastName TextView \"ROE\"", aamva);
             Assert.Contains("tvDOB TextView \"01/02/1980\"", aamva);
 
-            string stripe = AppHost.Run("wait 1.3", "scan %FLNAPLES^POE$JIM^2 SEA RD^?;6360100777=" + (Today.Year % 100 + 2) + "1219800304=?");
+            string stripe = AppHost.Run("wait 2", "scan %FLNAPLES^POE$JIM^2 SEA RD^?;6360100777=" + (Today.Year % 100 + 2) + "1219800304=?");
             Assert.Contains("tvLastName TextView \"POE\"", stripe);
             Assert.Contains("tvCity TextView \"NAPLES\"", stripe);
             Assert.Contains("tvDOB TextView \"03/04/1980\"", stripe);
@@ -111,7 +111,7 @@ namespace ElleZa.Tests
             Assert.Contains("Unrecognized barcode format. Examine the card and try again.", refused);
             Assert.Equal("hello 123", HomeActivity.dbConnection.Table<OtherData>().Single().ASCII);
 
-            AppHost.Run("dialog positive", "wait 1.3", Adult(), Adult());
+            AppHost.Run("dialog positive", "wait 2", Adult(), Adult());
             Assert.Single(Scans());
         }
 
@@ -127,7 +127,7 @@ namespace ElleZa.Tests
             Assert.Empty(Scans());
 
             HomeActivity.Feature_Passports = true;
-            string read = AppHost.Run("dialog positive", "wait 1.3", "scan " + mrz);
+            string read = AppHost.Run("dialog positive", "wait 2", "scan " + mrz);
             Assert.Contains("tvFirstName TextView \"ANNA MARIA\"", read);
             Assert.Contains("tvLastName TextView \"ERIKSSON\"", read);
             Assert.Contains("tvIDGender TextView \"F\"", read);
@@ -145,7 +145,7 @@ namespace ElleZa.Tests
             Assert.Contains("tvChallengeAnswer TextView \"212;646;917;\"", AppHost.Run("select spinnerChallengeQuestions 6"));
 
             // A ZIP missing from the table leaves the answer as it was.
-            string unknown = AppHost.Run("back", "wait 1.3", Adult("ROE", "04901"), "tap etAge", "select spinnerChallengeQuestions 5");
+            string unknown = AppHost.Run("back", "wait 2", Adult("ROE", "04901"), "tap etAge", "select spinnerChallengeQuestions 5");
             Assert.DoesNotContain("error", unknown);
             Assert.Contains("spinnerChallengeQuestions Spinner \"County\"", unknown);
         }
@@ -157,7 +157,7 @@ namespace ElleZa.Tests
             AppHost.Run(Adult());
             HomeActivity.dbConnection.Execute("UPDATE CustStatus SET TagCode = ?, TagMessage = ?, TagNote = ?, TagExpiration = ?",
                 "3", "911", "call the manager", DateTime.Now.AddDays(30).Ticks.ToString());
-            string again = AppHost.Run("wait 1.3", Adult());
+            string again = AppHost.Run("wait 2", Adult());
             Assert.Contains("sound: Tagged", again);
             Assert.Contains("Tag Message: 911", again);
             Assert.Contains("Tag Note: call the manager", again);
@@ -180,11 +180,11 @@ namespace ElleZa.Tests
         public void AntiPassback_IsLockedByTheLicence_BehindItWarnsWithinItsHours()
         {
             Open("AntipassbackEnable = 'true', AntipassbackTime = 4");
-            AppHost.Run(Adult(), "wait 1.3");
+            AppHost.Run(Adult(), "wait 2");
             Assert.DoesNotContain("ID scanned", AppHost.Run(Adult()));
 
             HomeActivity.Feature_Passback = true;
-            string passback = AppHost.Run("wait 1.3", Adult());
+            string passback = AppHost.Run("wait 2", Adult());
             Assert.Contains("sound: ReScan", passback);
             Assert.Contains("ID scanned 2 time(s) in the last 4 hour(s).", passback);
             CustStatus status = HomeActivity.dbConnection.Table<CustStatus>().Single();
@@ -196,7 +196,7 @@ namespace ElleZa.Tests
         {
             Open("TrackQuantity = 1, QuantityTimeFrame = 24");
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):0\"", AppHost.Run(Adult()));
-            AppHost.Run("type quantity_given 2.5", "dialog positive", "wait 1.3");
+            AppHost.Run("type quantity_given 2.5", "dialog positive", "wait 2");
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):2.5\"", AppHost.Run(Adult()));
         }
 
@@ -205,7 +205,7 @@ namespace ElleZa.Tests
         {
             Start("LimitCollection = 'True'");
             HomeActivity.dbConnection.Insert(new LimitCollection { State = false, Address1 = false });
-            string scan = AppHost.Run("start ContactDetailsActivity", "wait 1.3", Adult());
+            string scan = AppHost.Run("start ContactDetailsActivity", "wait 2", Adult());
             Assert.Contains("\ntvIDState TextView\n", scan);
             Assert.Contains("\ntvAddress TextView\n", scan);
             Customer kept = Scans().Single();
@@ -219,7 +219,7 @@ namespace ElleZa.Tests
             Open("EnableLocationChecker = 1");
             HomeActivity.dbConnection.Insert(new ValidLocation { Zipcode = "10001", City = "NEW YORK", State = "NY", Address = "MAIN" });
             Assert.Contains("-- dialog: Address listed --", AppHost.Run(Adult()));
-            Assert.Contains("-- dialog: Address Not listed --", AppHost.Run("dialog positive", "wait 1.3", Adult("ROE", "10002")));
+            Assert.Contains("-- dialog: Address Not listed --", AppHost.Run("dialog positive", "wait 2", Adult("ROE", "10002")));
         }
 
         [Fact]
@@ -230,12 +230,12 @@ namespace ElleZa.Tests
             device.TobaccoAgeCheck = "false";
             (device.PrimaryAgeGrandfatherEnabled, device.PrimaryAgeGrandfatherDate, device.PrimaryAgeGrandfatherAge) = (true, Today.AddYears(-1), 18);
             HomeActivity.dbConnection.Update(device);
-            AppHost.Run("start ContactDetailsActivity", "wait 1.3");
+            AppHost.Run("start ContactDetailsActivity", "wait 2");
 
             string before = AppHost.Run(Ansi("OLDER", Today.AddYears(-20).AddDays(-5), Today.AddYears(1)));
             Assert.Contains("ivAlcoholIcon ImageView img=infograndfather", before);
             Assert.Contains("tvStatusMessage TextView \"ID Format OK\"", before);
-            string after = AppHost.Run("wait 1.3", Ansi("YOUNGER", Today.AddYears(-18).AddMonths(-2).AddDays(-2), Today.AddYears(1)));
+            string after = AppHost.Run("wait 2", Ansi("YOUNGER", Today.AddYears(-18).AddMonths(-2).AddDays(-2), Today.AddYears(1)));
             Assert.Contains("ivAlcoholIcon ImageView img=infoalcohol", after);
             Assert.Contains("tvStatusMessage TextView \"Under Alcohol Age\"", after);
         }
@@ -259,7 +259,7 @@ namespace ElleZa.Tests
             Assert.Equal(0f, ((LinearLayout.LayoutParams)banner.LayoutParameters).Weight);
             Assert.Equal(2, Scans().Count);
 
-            Assert.Contains("tvStatusMessage TextView \"Ready To Scan\"", AppHost.Run("wait 1.5"));
+            Assert.Contains("tvStatusMessage TextView \"Ready To Scan\"", AppHost.Run("wait 3"));
             Assert.Equal(12.5f, ((LinearLayout.LayoutParams)banner.LayoutParameters).Weight);
         }
 

@@ -58,7 +58,7 @@ namespace ElleZa.Tests
 
         static string Scan()
         {
-            Thread.Sleep(1300); // a read within 1.25 s of the last one is a double scan
+            Thread.Sleep(2000); // a read within 1.25 s of the last one is a double scan
             return AppHost.Run("scan " + License);
         }
 

@@ -18,7 +18,7 @@ namespace ElleZa.Tests
         static string Scan()
         {
             AppHost.Run("start ContactDetailsActivity", "tap btnIDSentryEULAAccept");
-            Thread.Sleep(1300); // a read within 1.25 s of the screen's own is a double scan
+            Thread.Sleep(2000); // a read within 1.25 s of the screen's own is a double scan
             AppHost.Run("scan " + License);
             for (int i = 0; i < 40 && HomeActivity.dbConnection.Table<Customer>().Count() == 0; i++) Thread.Sleep(50);
             return AppHost.Run("screen");
