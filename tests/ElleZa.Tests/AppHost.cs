@@ -40,6 +40,20 @@ namespace ElleZa.Tests
             return Output.ToString().Substring(start);
         }
 
+        /// <summary>Prints the screen until the text shows (in all that was printed, or on the screen itself), as
+        /// work off the UI thread answers; up to 30 s. Returns the last screen.</summary>
+        public static string Until(string text, bool onScreen = false)
+        {
+            string screen = Run("screen");
+            for (int i = 0; i < 300 && !(onScreen ? screen : Output.ToString()).Contains(text); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                screen = Run("screen");
+            }
+            Xunit.Assert.Contains(text, onScreen ? screen : Output.ToString());
+            return screen;
+        }
+
         /// <summary>The current activity, as the stand-in's back stack holds it.</summary>
         public static T Current<T>() where T : Android.App.Activity => Host.CurrentActivity as T;
     }

@@ -69,12 +69,12 @@ namespace ElleZa.Tests
             Assert.Contains("Toast: Pincode reset", EnterCode("" + m[0] + d[0] + y[0] + m[1] + d[1] + y[1]));
             Assert.Equal("5678", HomeActivity.dbConnection.Table<Admin>().First().AdminPinCode);
             EnterCode("prepare all data");
-            StartTests.WaitFor("Scans: 1\n\nCustomers: 1");
+            AppHost.Until("Scans: 1\n\nCustomers: 1");
             Assert.Equal(1, HomeActivity.dbConnection.Table<ScansToServer>().Count());
             Assert.Equal(1, HomeActivity.dbConnection.Table<CustStatusToServer>().Count());
             AppHost.Run("dialog positive");
             EnterCode("prepare tag data");
-            StartTests.WaitFor("Tags: 1");
+            AppHost.Until("Tags: 1");
             Assert.Equal(1, HomeActivity.dbConnection.Table<TagsToServer>().Count());
         }
 

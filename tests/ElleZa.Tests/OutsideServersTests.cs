@@ -31,18 +31,6 @@ namespace ElleZa.Tests
         static void UseOffering() => Host.SetDeviceProxy(Offering.Value.Url, Offering.Value.CaPemPath);
 
         // The network work runs off the UI thread: waits until the printed output holds the text.
-        static string Until(string text)
-        {
-            string screen = AppHost.Run("screen");
-            for (int i = 0; i < 100 && !AppHost.Output.ToString().Contains(text); i++)
-            {
-                Thread.Sleep(100);
-                screen = AppHost.Run("screen");
-            }
-            Assert.Contains(text, AppHost.Output.ToString());
-            return screen;
-        }
-
         static string Scan(string barcode)
         {
             Thread.Sleep(2000); // the scan screen takes one read per 1.25 s, and its resume counts as one
@@ -56,11 +44,11 @@ namespace ElleZa.Tests
             AppHost.Start(opendb: true);
             AppHost.Run("start ContactDetailsActivity", "tap btnIDSentryEULAAccept");
             Scan(ExpiredLicence);
-            Assert.Contains("ivIDSentry ImageView img=sentryyellow", Until("img=sentryyellow"));
+            Assert.Contains("ivIDSentry ImageView img=sentryyellow", AppHost.Until("img=sentryyellow"));
             Assert.Equal(0, ContactDetailsActivity.CurrentIDSentryResult);
 
             AppHost.Run("tap ivIDSentry", "longtap ivSentryTest");
-            Until("Toast: Sending data to IDSentry");
+            AppHost.Until("Toast: Sending data to IDSentry");
         }
 
         [Fact]
@@ -69,8 +57,8 @@ namespace ElleZa.Tests
             AppHost.Start(network: false, opendb: true);
             AppHost.Run("start ContactDetailsActivity", "tap btnIDSentryEULAAccept");
             Scan(ExpiredLicence);
-            Until("img=sentryblue");
-            Assert.Contains("tvLastName TextView \"SMITH\"", Until("tvLastName TextView \"SMITH\""));
+            AppHost.Until("img=sentryblue");
+            Assert.Contains("tvLastName TextView \"SMITH\"", AppHost.Until("tvLastName TextView \"SMITH\""));
         }
 
         [Fact]
@@ -113,8 +101,8 @@ namespace ElleZa.Tests
             string screen = AppHost.Run("start UserInfoDialog", "tap btnOk");
             Assert.Contains("edtName EditText \"Ann Lee\"", screen);
             AppHost.Run("type edtEmail ann@bar.test", "tap btnRegister4");
-            Until("Toast: Registration Information Submitted");
-            Until("Toast: Email sent");
+            AppHost.Until("Toast: Registration Information Submitted");
+            AppHost.Until("Toast: Email sent");
             Assert.False(Android.App.Application.Context.GetSharedPreferences("UserUpdate", Android.Content.FileCreationMode.Private).GetBoolean("UserUpdate", true));
             Assert.False(QlmUpgradeActivity.qlmLicense.IsLicenseValid(Android.OS.Build.Serial));
         }
@@ -128,7 +116,7 @@ namespace ElleZa.Tests
             Assert.Contains("You can unlock additional features", AppHost.Run("start HelpActivity", "tap upgradeButton"));
             Assert.Contains("Enter Email", AppHost.Run("dialog neutral"));
             AppHost.Run("dialog positive");
-            Until("Toast: Email sent");
+            AppHost.Until("Toast: Email sent");
         }
 
         [Fact]
@@ -149,7 +137,7 @@ namespace ElleZa.Tests
         {
             AppHost.Start(opendb: true);
             AppHost.Run("start DownloadUpdateActivity");
-            string screen = Until("Toast: Download Complete");
+            string screen = AppHost.Until("Toast: Download Complete");
             Assert.Contains("tvProgress TextView \"100%\"", screen);
             Assert.Contains("installButton Button \"Install\"\n", screen.Replace("\r", ""));
             Assert.Contains("application/vnd.android.package-archive", AppHost.Run("tap installButton"));
@@ -161,7 +149,7 @@ namespace ElleZa.Tests
             using var proxy = ServiceProxy.ProxyServer.Start("--port", "0", "--apk", other);
             Host.SetDeviceProxy(proxy.Url, proxy.CaPemPath);
             AppHost.Run("back", "start DownloadUpdateActivity");
-            Assert.Contains("installButton Button \"Install\" disabled", Until("Toast: Unable To Download"));
+            Assert.Contains("installButton Button \"Install\" disabled", AppHost.Until("Toast: Unable To Download"));
         }
 
         [Fact]
@@ -169,7 +157,7 @@ namespace ElleZa.Tests
         {
             AppHost.Start(opendb: true);
             AppHost.Run("start DownloadMRZActivity");
-            Until("Toast: Download Complete");
+            AppHost.Until("Toast: Download Complete");
             Assert.Contains("application/vnd.android.package-archive", AppHost.Run("tap btnInstall"));
             Assert.Equal(4, HomeActivity.dbConnection.Table<Device>().First().MRZVersion);
         }
@@ -197,17 +185,17 @@ namespace ElleZa.Tests
             AppHost.Start(opendb: true);
             UseOffering();
             AppHost.Run("start AddedFeaturesLogin", "tap LoginButton");
-            Until("etUserTotal EditText \"3\"");
+            AppHost.Until("etUserTotal EditText \"3\"");
             Scan(ExpiredLicence);
             AppHost.Run("tap UserButton");
-            Until("Toast: New");
+            AppHost.Until("Toast: New");
             AppHost.Run("tap TestButton");
-            string screen = Until("etUserTotal EditText \"2\"");
+            string screen = AppHost.Until("etUserTotal EditText \"2\"");
             Assert.Contains("etID EditText \"1234567\" bg=#FF008000", screen);
             Assert.Contains("etSex EditText \"F\" bg=#FF008000", screen);
             Scan(ExpiredLicence);
             AppHost.Run("tap UserButton");
-            Until("Toast: Existing");
+            AppHost.Until("Toast: Existing");
         }
 
         [Fact]
@@ -215,7 +203,7 @@ namespace ElleZa.Tests
         {
             AppHost.Start(opendb: true);
             AppHost.Run("start AddedFeaturesLogin", "tap LoginButton");
-            Until("Successful Response from Account Server");
+            AppHost.Until("Successful Response from Account Server");
             string screen = AppHost.Run("tap TestButton", "wait 1");
             Assert.Contains("etUserTotal EditText\n", screen.Replace("\r", ""));
             Assert.DoesNotContain("TransactionServer", AppHost.Output.ToString());

@@ -34,21 +34,10 @@ namespace ElleZa.Tests
             StartServer(settings);
             Login(server.Url, "demo");
             AppHost.Run("tap saveButton", "opendb", "start ContactDetailsActivity");
-            return Until("Settings Initialized");
+            return AppHost.Until("Settings Initialized");
         }
 
         // The app sends on background tasks: waits until the output so far (or the screen now) shows the text; returns the screen.
-        static string Until(string text, bool onScreen = false)
-        {
-            string screen = AppHost.Run("screen");
-            for (int i = 0; i < 50 && !(onScreen ? screen : AppHost.Output.ToString()).Contains(text); i++)
-            {
-                Thread.Sleep(100);
-                screen = AppHost.Run("screen");
-            }
-            return screen;
-        }
-
         static int Queued<T>() where T : new() => HomeActivity.dbConnection.Table<T>().Count();
 
         static void UntilSent<T>() where T : new()
@@ -78,9 +67,9 @@ namespace ElleZa.Tests
         {
             InServerMode();
             Scan();
-            Assert.Contains("tvGlobalCount TextView \"1\"", Until("Network Pictures: 0"));
+            Assert.Contains("tvGlobalCount TextView \"1\"", AppHost.Until("Network Pictures: 0"));
             Scan();
-            string screen = Until("ID scanned 1 time(s)");
+            string screen = AppHost.Until("ID scanned 1 time(s)");
             Assert.Contains("tvCount TextView \"2\"", screen);
             Assert.Equal(0, Queued<ScansToServer>());
         }
@@ -91,9 +80,9 @@ namespace ElleZa.Tests
             InServerMode();
             AppHost.Run("tap btnAddCount");
             AppHost.Run("tap btnAddCount");
-            Assert.Contains("tvCount TextView \"2\"", Until("tvCount TextView \"2\""));
+            Assert.Contains("tvCount TextView \"2\"", AppHost.Until("tvCount TextView \"2\""));
             AppHost.Run("tap btnSubtractCount");
-            Assert.Contains("tvGlobalCount TextView \"1\"", Until("tvGlobalCount TextView \"1\"", onScreen: true));
+            Assert.Contains("tvGlobalCount TextView \"1\"", AppHost.Until("tvGlobalCount TextView \"1\"", onScreen: true));
         }
 
         [Fact]
@@ -102,13 +91,13 @@ namespace ElleZa.Tests
             InServerMode();
             HomeActivity.Feature_Tagging = true;
             Scan();
-            Until("Network Pictures: 0");
+            AppHost.Until("Network Pictures: 0");
             AppHost.Run("tap btnTag");
-            Until("0 - Banned");
+            AppHost.Until("0 - Banned");
             AppHost.Run("select spinnerTagEditTag 1", "type etTagEditNote fights", "tap btnSave");
             UntilSent<TagsToServer>();
             Scan();
-            Assert.Contains("Tag: Banned\\nNote: fights", Until("Confirmed Tags: 1"));
+            Assert.Contains("Tag: Banned\\nNote: fights", AppHost.Until("Confirmed Tags: 1"));
         }
 
         [Fact]
@@ -116,7 +105,7 @@ namespace ElleZa.Tests
         {
             InServerMode();
             Scan();
-            Until("Network Pictures: 0");
+            AppHost.Until("Network Pictures: 0");
             AppHost.Run("tap btnEmailPhone", "type etPhone 5550100", "type etEmail jane@example.com", "tap saveButton");
             UntilSent<PhoneEmailToServer>();
             Assert.Equal(0, Queued<PhoneEmailToServer>()); // taken off the queue once the server has it
@@ -132,9 +121,9 @@ namespace ElleZa.Tests
             using (var file = File.Create(camera))
                 bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 90, file);
             Scan();
-            Until("Network Pictures: 0");
+            AppHost.Until("Network Pictures: 0");
             AppHost.Run("camera " + camera, "tap ivProfilePic");
-            Until("Photo successfully");
+            AppHost.Until("Photo successfully");
             Assert.Contains("Toast: Photo successfully sent to server", AppHost.Output.ToString());
             Assert.Equal(0, Queued<PhotoToServer>());
         }
@@ -144,11 +133,11 @@ namespace ElleZa.Tests
         {
             InServerMode("\"TrackQuantity\": true");
             Scan();
-            Until("Enter quantity.");
+            AppHost.Until("Enter quantity.");
             AppHost.Run("type quantity_given 3", "dialog positive");
             UntilSent<QuantityTrackerToServer>();
             Scan();
-            Assert.Contains("user_info TextView \"Quantity last 1 hour(s):3\"", Until("hour(s):3"));
+            Assert.Contains("user_info TextView \"Quantity last 1 hour(s):3\"", AppHost.Until("hour(s):3"));
         }
 
         [Fact]
@@ -157,7 +146,7 @@ namespace ElleZa.Tests
             Assert.Contains("Heard of us?", InServerMode("\"LeadCapture\": true"));
             Scan();
             AppHost.Run("tap btnSubmitSurvey");
-            Until("Responses successfully submitted");
+            AppHost.Until("Responses successfully submitted");
             Assert.Equal((1, 0), (Queued<QuestionnaireResponse>(), Queued<QuestionnaireResponseToServer>()));
         }
 
@@ -169,9 +158,9 @@ namespace ElleZa.Tests
             int port = new Uri(server.Url).Port;
             server.Dispose();
             Scan();
-            Until("Scan not sent to server");
+            AppHost.Until("Scan not sent to server");
             AppHost.Run("tap btnTag");
-            Until("0 - Banned");
+            AppHost.Until("0 - Banned");
             AppHost.Run("select spinnerTagEditTag 1", "tap btnSave");
             Assert.Equal((1, 1, 1), (Queued<ScansToServer>(), Queued<CustStatusToServer>(), Queued<TagsToServer>()));
             StartServer("\"EnablePassback\": true", port);
@@ -179,7 +168,7 @@ namespace ElleZa.Tests
             UntilSent<TagsToServer>();
             Assert.Equal((0, 0), (Queued<ScansToServer>(), Queued<CustStatusToServer>()));
             Scan();
-            Assert.Contains("tvCount TextView \"3\"", Until("Confirmed Tags: 1"));
+            Assert.Contains("tvCount TextView \"3\"", AppHost.Until("Confirmed Tags: 1"));
         }
 
         [Fact]

@@ -61,9 +61,9 @@ namespace ElleZa.Tests
             AppHost.Start();
             AppHost.LaunchMain();
             AppHost.Run("tap upRequestActivationCodeButton", "type etEmail nobody", "dialog positive");
-            WaitFor("Unable to send request for activation code");
+            AppHost.Until("Unable to send request for activation code");
             AppHost.Run("dialog positive", "tap upRequestActivationCodeButton", "type etEmail ann@bar.example", "dialog positive");
-            WaitFor("Your request for an activation code has been submitted");
+            AppHost.Until("Your request for an activation code has been submitted");
             Assert.Contains("(the app has no screen open)", AppHost.Run("dialog positive"));
         }
 
@@ -72,19 +72,7 @@ namespace ElleZa.Tests
         {
             AppHost.Start(network: false);
             AppHost.Run("start KeyEntry", "tap upRequestActivationCodeButton", "type etEmail ann@bar.example", "dialog positive");
-            WaitFor("Toast: Email not sent");
-        }
-
-        /// <summary>Waits (up to 30 s) for the app to show text, as a request that runs off the UI thread answers; returns the output.</summary>
-        internal static string WaitFor(string text)
-        {
-            for (int i = 0; i < 100 && !AppHost.Output.ToString().Contains(text); i++)
-            {
-                System.Threading.Thread.Sleep(300);
-                AppHost.Run("screen");
-            }
-            Assert.Contains(text, AppHost.Output.ToString());
-            return AppHost.Output.ToString();
+            AppHost.Until("Toast: Email not sent");
         }
 
         [Fact]
