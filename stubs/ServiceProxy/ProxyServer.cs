@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -44,7 +45,7 @@ namespace ServiceProxy
             _ = AcceptLoop();
         }
 
-        // Options: --port N (0: any free port), --ca-out FILE, --version N, --banned SERIAL[,SERIAL...], --apk FILE, --calls N.
+        // Options: --port N (0: any free port), --ca-out FILE, --version N, --banned SERIAL[,SERIAL...], --apk FILE.
         public static ProxyServer Start(params string[] args)
         {
             var options = new Dictionary<string, string>();
@@ -55,7 +56,8 @@ namespace ServiceProxy
 
         public static void Main(string[] args)
         {
-            using var server = Start(args);
+            // The DL-check subscription answers unpaid: a started proxy allows no calls (only a test's own Start sets calls).
+            using var server = Start(args.Where((a, i) => args[i - i % 2].TrimStart('-') != "calls").ToArray());
             Console.WriteLine("ServiceProxy listening on " + server.Url + ", CA certificate in " + server.CaPemPath);
             Thread.Sleep(Timeout.Infinite);
         }
