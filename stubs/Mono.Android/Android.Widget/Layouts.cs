@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): Android.Widget layouts (LinearLayout, TableLayout, ScrollView...) and DatePicker.
+// Stand-in for the Android host (Mono.Android): Android.Widget layouts (LinearLayout, RadioGroup, TableLayout, ScrollView...) and DatePicker.
 using System;
 using Android.Content;
 using Android.Views;
@@ -18,6 +18,12 @@ namespace Android.Widget
 
             public float Weight { get; set; }
         }
+    }
+
+    // Its RadioButtons are one choice: checking one unchecks the others (RadioButton does it).
+    public class RadioGroup : LinearLayout
+    {
+        public RadioGroup(Context context) : base(context) { }
     }
 
     public class TableLayout : LinearLayout

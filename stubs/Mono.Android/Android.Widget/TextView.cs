@@ -118,7 +118,15 @@ namespace Android.Widget
 
     public class RadioButton : CompoundButton
     {
-        public RadioButton(Context context) : base(context) { }
+        // In a RadioGroup, checking this button unchecks the group's other buttons.
+        public RadioButton(Context context) : base(context)
+        {
+            CheckedChange += (sender, e) =>
+            {
+                if (e.IsChecked && ParentGroup is RadioGroup group)
+                    foreach (View other in group.Children) if (other != this && other is RadioButton button) button.Checked = false;
+            };
+        }
 
         public override void Toggle()
         {
