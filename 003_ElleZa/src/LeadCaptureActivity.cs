@@ -55,7 +55,7 @@ namespace ElleZa
             };
             FindViewById<Button>(Resource.Id.btnViewResponses).Click += delegate
             {
-                StartActivity(new Intent(this, typeof(LeadCaptureResponsesActivity)));
+                StartActivityForResult(new Intent(this, typeof(LeadCaptureResponsesActivity)), QUESTION_CALLBACK);
             };
             // Responses are exported from the responses screen.
             FindViewById<Button>(Resource.Id.btnExportResponses).Visibility = ViewStates.Gone;

@@ -38,6 +38,10 @@ namespace ElleZa
         /// the add-question screen returned.
         /// </summary>
         public const int ADDQUESTION_CALLBACK = 36230;
+        /// <summary>
+        /// Request code for the full responses screen, whose deletes the list reloads on return.
+        /// </summary>
+        public const int RESPONSES_CALLBACK = 36232;
 
         System.Timers.Timer titleBarTimer;
 
@@ -123,7 +127,7 @@ namespace ElleZa
             {
                 try
                 {
-                    StartActivity(new Intent(this, typeof(QuestionnaireFullResponseActivity)));
+                    StartActivityForResult(new Intent(this, typeof(QuestionnaireFullResponseActivity)), RESPONSES_CALLBACK);
                 }
                 catch (Exception ex)
                 {
@@ -358,6 +362,9 @@ namespace ElleZa
                     {
                         this.refreshLeadCaptureQuestionList();
                     }
+                    break;
+                case RESPONSES_CALLBACK:
+                    this.refreshLeadCaptureQuestionList();
                     break;
             }
         }
