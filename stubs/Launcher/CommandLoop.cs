@@ -44,6 +44,11 @@ namespace Launcher
                 case "longtap": OnView(arg, Screen.LongTap); break;
                 case "type": OnView(arg, v => Screen.Type(v, Rest(line, 2).Replace("\\n", "\n"))); break;
                 case "check": OnView(arg, Screen.Tap); break;
+                case "draw":
+                    var points = words.Skip(2).Select(Point).ToList();
+                    if (points.Count == 0) throw new ArgumentException("draw ID X,Y X,Y ...");
+                    OnView(arg, v => Screen.Draw(v, points));
+                    break;
                 case "select": OnView(arg, v => Screen.Select(v, Number(words, 2))); break;
                 case "item": OnView(arg, v => Screen.Item(v, Number(words, 2))); break;
                 case "dialog": PressDialog(words); break;
@@ -138,6 +143,14 @@ namespace Launcher
 
         static int Number(List<string> words, int index) =>
             words.Count > index && int.TryParse(words[index], out int n) ? n : throw new ArgumentException("a number is needed");
+
+        static (float X, float Y) Point(string word)
+        {
+            var xy = word.Split(',');
+            var invariant = System.Globalization.CultureInfo.InvariantCulture;
+            return xy.Length == 2 && float.TryParse(xy[0], System.Globalization.NumberStyles.Float, invariant, out float x)
+                && float.TryParse(xy[1], System.Globalization.NumberStyles.Float, invariant, out float y) ? (x, y) : throw new ArgumentException("a point is X,Y");
+        }
 
         // key=value words after the first two become string extras (the intent reads them as the type asked for).
         static Intent Extras(Intent intent, List<string> words)

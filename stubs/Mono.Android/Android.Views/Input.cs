@@ -13,12 +13,14 @@ namespace Android.Views
 
     public sealed class MotionEvent : InputEvent
     {
-        internal MotionEvent(MotionEventActions action) { Action = action; }
+        readonly float x, y;
+
+        internal MotionEvent(MotionEventActions action, float x = 0, float y = 0) { Action = action; this.x = x; this.y = y; }
 
         public MotionEventActions Action { get; set; }
         public int PointerCount => 1;
 
-        public float GetX(int pointerIndex) => 0;
-        public float GetY(int pointerIndex) => 0;
+        public float GetX(int pointerIndex) => x;
+        public float GetY(int pointerIndex) => y;
     }
 }

@@ -33,6 +33,9 @@ namespace HostRuntime
             Layout(root);
             var all = new List<View>();
             Collect(root, all);
+            // "-N" names the N-th view without an id (from 1) in the order the screen prints them.
+            if (idName.Length > 1 && idName[0] == '-' && int.TryParse(idName.Substring(1), out int n))
+                return Printed(root).Where(v => v.Id == -1).ElementAtOrDefault(n - 1);
             // "-" names a text box without an id (one the code built and set on a dialog), as the screen prints it.
             var matches = all.Where(v => v.Id != -1 ? IdName(v.Id) == idName : idName == "-" && v is EditText).ToList();
             return matches.FirstOrDefault(Shown) ?? matches.FirstOrDefault();
@@ -53,6 +56,16 @@ namespace HostRuntime
             view.RequestFocus();
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down));
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up));
+        }
+
+        /// <summary>A finger down at the first point, moving through the others, up at the last.</summary>
+        public static void Draw(View view, IList<(float X, float Y)> points)
+        {
+            Reachable(view);
+            Host.CurrentActivity?.OnUserInteraction();
+            for (int i = 0; i < points.Count; i++)
+                view.DispatchTouchEvent(new MotionEvent(i == 0 ? MotionEventActions.Down : i == points.Count - 1 ? MotionEventActions.Up : MotionEventActions.Move, points[i].X, points[i].Y));
+            if (points.Count == 1) view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, points[0].X, points[0].Y));
         }
 
         public static void LongTap(View view)
@@ -123,11 +136,21 @@ namespace HostRuntime
             }
         }
 
+        // The shown views that the screen prints a line for, in its order.
+        static IEnumerable<View> Printed(View view)
+        {
+            if (view.Visibility != ViewStates.Visible) yield break;
+            if (Line(view) != null) yield return view;
+            if (view is AbsSpinner || view is not ViewGroup group) yield break;
+            foreach (View child in group.Children.ToList())
+                foreach (View printed in Printed(child)) yield return printed;
+        }
+
         static string Line(View view)
         {
             string id = view.Id == -1 ? null : IdName(view.Id);
             string text = (view as TextView)?.Text;
-            if (id == null && string.IsNullOrEmpty(text) && view is not AdapterView) return null;
+            if (id == null && string.IsNullOrEmpty(text) && view is not AdapterView && view is not EditText) return null;
             var sb = new StringBuilder(id ?? "-").Append(' ').Append(view.GetType().Name);
             if (!string.IsNullOrEmpty(text)) sb.Append(' ').Append(Quote(text));
             else if (view is TextView { Hint: not null } hinted) sb.Append(" hint=").Append(Quote(hinted.Hint));
