@@ -1145,6 +1145,7 @@ namespace ElleZa
                     HomeActivity.dbConnection.Insert(new QuantityTracker
                     {
                         CustomerID = thisActivity.newCustStatus.CustomerID,
+                        AddDate = DateTime.Now.ToString(dateTimeFormat),
                         AddTime = DateTime.Now,
                         Quantity = float.Parse(userdata.Text)
                     });

@@ -463,6 +463,7 @@ namespace ElleZa
         public int ID { get; set; }
         [Indexed]
         public DateTime AddTime { get; set; }
+        public string AddDate { get; set; }
         [Indexed]
         public string CustomerID { get; set; }
         public float Quantity { get; set; }

@@ -100,7 +100,7 @@ namespace ElleZa
             try
             {
                 base.OnCreate(savedInstanceState);
-                lockAll = Intent.GetBooleanExtra("lockAll", false);
+                lockAll = Intent.GetBooleanExtra("LockAll", false);
                 SetContentView(Resource.Layout.ScanHome);
                 btnGetSubscriptions = FindViewById<Button>(Resource.Id.btnGetSubscription);
                 btnGetMoreScans = FindViewById<Button>(Resource.Id.btnGetMoreScans);
