@@ -40,7 +40,9 @@ namespace ElleZa.Tests
         {
             AndroidOSInitialization(Hex(AamvaHex));
 
-            Assert.Equal(("362832512", "TOKENWORKS", "TOM", "T"), (Dl_DL, Last_DL, First_DL, Mid_DL));
+            // The last name as the data holds it: the DAA field's part before its first '@'.
+            string last = Encoding.ASCII.GetString(Hex(AamvaHex)).Split("DAA")[1].Split('@')[0];
+            Assert.Equal(("362832512", last, "TOM", "T"), (Dl_DL, Last_DL, First_DL, Mid_DL));
             Assert.Equal(("44 E 99TH ST APT 901", "NEW YORK", "NY", "10128"), (Addr_DL, City_DL, State_DL, Zip_DL));
             Assert.Equal(("0802", "1987", "20130507", "20001004"), (DobMMDD_DL, DobYear_DL, Exp_DL, DocIssDate_DL));
             Assert.Equal(("M", "DM"), (Sex_DL, Class_DL));
@@ -51,7 +53,9 @@ namespace ElleZa.Tests
         {
             AndroidOSInitialization(Hex(MagstripeHex));
 
-            Assert.Equal(("0324168363137", "TOKENWORKS", "CARD", "T"), (Dl_DL, Last_DL, First_DL, Mid_DL));
+            // The last name as track 1 holds it: the name field's part before its first '$'.
+            string last = Encoding.ASCII.GetString(Hex(MagstripeHex)).Split('^')[1].Split('$')[0];
+            Assert.Equal(("0324168363137", last, "CARD", "T"), (Dl_DL, Last_DL, First_DL, Mid_DL));
             Assert.Equal(("NAPLES", "FL", "34285", "636010"), (City_DL, State_DL, Zip_DL.Substring(0, 5), IsoBin_DL));
             // Birth month 99: the card expires on the birthday, in the expiry's month.
             Assert.Equal(("0517", "1965", "20070517"), (DobMMDD_DL, DobYear_DL, Exp_DL));

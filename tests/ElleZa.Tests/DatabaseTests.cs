@@ -122,7 +122,8 @@ namespace ElleZa.Tests
             AppHost.Start(opendb: true);
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "OLD", AddDate = "2001-01-01 10:00:00" });
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "NEW", AddDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
-            HomeActivity.dbConnection.Execute("UPDATE Device SET AutoDelete = 'true', AutoDeleteDays = 30, AutoExportScans = 1, AutoExportScansTime = 7, AutoExportScansLastCompleted = ?", DateTime.Now.AddDays(-8));
+            HomeActivity.dbConnection.Execute("UPDATE Device SET AutoDelete = ?, AutoDeleteDays = ?, AutoExportScans = ?, AutoExportScansTime = ?, AutoExportScansLastCompleted = ?",
+                "true", 30, true, 7, DateTime.Now.AddDays(-8));
             AppHost.Run("start HomeActivity", "opendb", "alarm");
 
             Assert.Equal("NEW", HomeActivity.dbConnection.Table<Customer>().Single().FirstName);

@@ -20,6 +20,10 @@ namespace ElleZa.Tests
                 "check requiredCheckbox", "tap nextButton", "select typeOfKeyboard 0", "tap nextButton", "tap nextButton");
         }
 
+        // A multiple-choice question, Red or Blue, added on the Lead Capture screen.
+        static readonly string[] AddColourQuestion = { "tap btnAddQuestion", "type valueEditText Colour?", "tap nextButton", "tap nextButton", "tap nextButton",
+            "select typeOfQuestionSpinner 1", "tap nextButton", "type etMessage Red", "dialog positive", "type etMessage Blue", "dialog negative" };
+
         // Lead capture on, a scan of Jane on the scan screen, once its checks are done.
         static string ScanJane()
         {
@@ -48,8 +52,7 @@ namespace ElleZa.Tests
         public void Questions_AddWithOptions_Modify_Delete_TheListRefreshes()
         {
             Assert.Contains("questionOptions TextView \"Fill-in\"", AddRequiredQuestion());
-            string added = AppHost.Run("tap btnAddQuestion", "type valueEditText Colour?", "tap nextButton", "tap nextButton", "tap nextButton",
-                "select typeOfQuestionSpinner 1", "tap nextButton", "type etMessage Red", "dialog positive", "type etMessage Blue", "dialog negative");
+            string added = AppHost.Run(AddColourQuestion);
             Assert.Contains("questionOptions TextView \"Multiple Choice\\nRed\\nBlue\"", added);
 
             // Modify: a new prompt and one more option, added after the saved ones.
@@ -63,17 +66,20 @@ namespace ElleZa.Tests
         }
 
         [Fact]
-        public void ScanScreen_SubmitRefusesAMissingRequiredAnswer_KeepsACompleteOne()
+        public void ScanScreen_SubmitRefusesAMissingRequiredAnswer_KeepsTheAnswersPicked()
         {
             AddRequiredQuestion();
+            AppHost.Run(AddColourQuestion);
             AppHost.Run("start AdvancedOptionsActivity", "check toggleUseForLeadCapture", "start ContactDetailsActivity", "tap btnIDSentryEULAAccept");
             Assert.Contains("- TextView \"Email?*\"", ScanJane());
             Assert.Contains("Please answer all required questions", AppHost.Run("tap btnSubmitSurvey"));
             Assert.Empty(HomeActivity.dbConnection.Table<QuestionnaireResponse>().ToList());
 
-            Assert.Contains("Toast: Survey has been successfully submitted!", AppHost.Run("type - jane@example.com", "tap btnSubmitSurvey"));
-            var response = HomeActivity.dbConnection.Table<QuestionnaireResponse>().Single();
-            Assert.Equal(("SMITH", "Email?*", "jane@example.com"), (response.LastName, response.QuestionnairePrompt, response.QuestionnaireAnswer));
+            // The id-less views in the screen's order: -1 the first prompt, -2 its text box, -3 the second prompt, -4 its choices.
+            Assert.Contains("Toast: Survey has been successfully submitted!", AppHost.Run("type -2 jane@example.com", "select -4 1", "tap btnSubmitSurvey"));
+            var responses = HomeActivity.dbConnection.Table<QuestionnaireResponse>().ToList();
+            Assert.Equal(("SMITH", "Email?*", "jane@example.com"), (responses[0].LastName, responses[0].QuestionnairePrompt, responses[0].QuestionnaireAnswer));
+            Assert.Equal(("Colour?", "Blue"), (responses[1].QuestionnairePrompt, responses[1].QuestionnaireAnswer));
         }
 
         [Fact]
@@ -101,6 +107,12 @@ namespace ElleZa.Tests
 
             Assert.Contains("Toast: Incorrect pin", AppHost.Run("tap btnDeleteResponses", "type etPincode 1111", "dialog positive"));
             Assert.Contains("lvResponses ListView 0 rows", AppHost.Run("tap btnDeleteResponses", "type etPincode 5678", "dialog positive", "dialog positive"));
+
+            // Back on the responses screen, the list and its export hold no deleted answer.
+            Assert.Contains("lvQuestions ListView 0 rows", AppHost.Run("back"));
+            AppHost.Run("tap btnExportResponses");
+            string latest = new DirectoryInfo(HomeActivity.getDirectoryPath()).GetFiles("Survey_*.csv").OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
+            Assert.DoesNotContain("second@example.com", File.ReadAllText(latest));
         }
     }
 }

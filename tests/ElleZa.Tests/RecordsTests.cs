@@ -144,8 +144,13 @@ namespace ElleZa.Tests
             Assert.Contains("regular guest", next.Substring(next.IndexOf("-- dialog")));
             Assert.EndsWith("*VIP Tag Displayed*", HomeActivity.dbConnection.Table<Customer>().ToList().Last().ReadStatus);
 
-            string cleared = AppHost.Run("dialog positive", "back", "start SearchActivity", "type etSearchIDNumber 1234567", "tap btnSearch",
-                "tap btnSearchTag", "tap btnClearTag", "tap btnSave");
+            // Reopened from search to change only its note, it keeps no expiry (about 1,000 years ahead).
+            string reopened = AppHost.Run("dialog positive", "back", "start SearchActivity", "type etSearchIDNumber 1234567", "tap btnSearch", "tap btnSearchTag");
+            Assert.Contains("rbNoExpiration RadioButton \"No Expiration\" [x]", reopened);
+            AppHost.Run("type etTagEditNote at the door", "tap btnSave");
+            Assert.True(new DateTime(long.Parse(JaneStatus().TagExpiration)) > DateTime.Now.AddYears(900));
+
+            string cleared = AppHost.Run("tap btnSearchTag", "tap btnClearTag", "tap btnSave");
             Assert.Contains("etSearchTag EditText \" \"", cleared);
             Assert.Equal(("", "", ""), (JaneStatus().TagCode, JaneStatus().TagMessage, JaneStatus().TagExpiration));
         }
@@ -161,6 +166,7 @@ namespace ElleZa.Tests
             string again = AppHost.Run("tap btnSearchTag");
             Assert.Contains("spinnerTagEditTag Spinner \"0 - Banned\"", again);
             Assert.Contains("rbHasExpiration RadioButton \"Has Expiration\" [x]", again);
+            Assert.Contains("rbNoExpiration RadioButton \"No Expiration\" [ ]", again);
             Assert.Contains("tvExpirationDate TextView \"" + DateTime.Today.AddDays(365).ToString("MM / dd / yyyy") + "\"", again);
         }
 
@@ -185,13 +191,14 @@ namespace ElleZa.Tests
             ScanJane();
             AppHost.Run("start AdvancedOptionsActivity", "check toggleSignatureEnabled", "type etSignature I agree to the house rules", "dialog positive", "back");
             string saved = AppHost.Run("start SearchActivity", "type etSearchIDNumber 1234567", "tap btnSearch", "tap btnSearchEmail",
-                "tap btnSignature", "tap signatureView", "tap btnSaveSignature");
+                "tap btnSignature", "draw signatureView 20,60 220,20 420,60", "tap btnSaveSignature");
             Assert.Contains("Signature saved to the photo gallery.", saved);
 
             SignatureData signature = HomeActivity.dbConnection.Table<SignatureData>().Single();
             Assert.Equal("1234567ME", signature.CustomerID);
             Assert.Contains("SMITH-JANE-Sign-", signature.FileName);
             Assert.True(Size(signature.FileName).Item1 > 100, "the prompt is drawn above the signature");
+            Assert.True(Size(signature.FileName).Item1 >= 400, "the ink follows the line drawn, 400 px wide");
             Assert.Contains("lvSignatures ListView 1 rows", AppHost.Run("back", "tap btnSearchMoreInfo"));
         }
 

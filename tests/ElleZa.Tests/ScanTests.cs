@@ -22,14 +22,17 @@ namespace ElleZa.Tests
 
         // Behind the gates, with the device's settings changed as its setup screens would (the online ID check off, so
         // that its first-run offer stays away).
-        static void Start(string settings = null)
+        static void Start(Action<Device> settings = null)
         {
             AppHost.Start(network: false, opendb: true);
-            HomeActivity.dbConnection.Execute("UPDATE Device SET OnlineCheck = 0" + (settings != null ? ", " + settings : ""));
+            Device device = HomeActivity.dbConnection.Table<Device>().First();
+            device.OnlineCheck = false;
+            settings?.Invoke(device);
+            HomeActivity.dbConnection.Update(device);
         }
 
         // Then the scan screen, and a wait past the 1.25 s in which a read counts as a double scan.
-        static string Open(string settings = null)
+        static string Open(Action<Device> settings = null)
         {
             Start(settings);
             return AppHost.Run("start ContactDetailsActivity", "wait 2");
@@ -66,7 +69,7 @@ namespace ElleZa.Tests
         [Fact]
         public void ExpiredUnderAgeAndBirthday_GiveTheirStatusIconsAndSounds()
         {
-            Open("AlcoholAge = 21, TobaccoAge = 18, PrimaryAgeType = 'Vape', SecondaryAgeType = 'Cards'");
+            Open(d => (d.AlcoholAge, d.TobaccoAge, d.PrimaryAgeType, d.SecondaryAgeType) = (21, 18, "Vape", "Cards"));
             string expired = AppHost.Run(Ansi("OLD", Today.AddYears(-30).AddDays(-3), Today.AddDays(-1)));
             Assert.Contains("tvStatusMessage TextView \"ID Expired!\"", expired);
             Assert.Contains("sound: Id_expired", expired);
@@ -167,7 +170,7 @@ namespace ElleZa.Tests
         [Fact]
         public void BannedVipList_IsMatchedByTheDevicesMatchingRules()
         {
-            Open("TagMatchIDLast = 1");
+            Open(d => d.TagMatchIDLast = true);
             HomeActivity.dbConnection.Insert(new BannedVIP("DOE", "JOHN", "D100", "", "0"));
             HomeActivity.dbConnection.Insert(new BannedVIP("ROE", "X", "D100", "", "1"));
             string scan = AppHost.Run(Adult());
@@ -179,7 +182,7 @@ namespace ElleZa.Tests
         [Fact]
         public void AntiPassback_IsLockedByTheLicence_BehindItWarnsWithinItsHours()
         {
-            Open("AntipassbackEnable = 'true', AntipassbackTime = 4");
+            Open(d => (d.AntipassbackEnable, d.AntipassbackTime) = ("true", 4));
             AppHost.Run(Adult(), "wait 2");
             Assert.DoesNotContain("ID scanned", AppHost.Run(Adult()));
 
@@ -194,16 +197,17 @@ namespace ElleZa.Tests
         [Fact]
         public void QuantityTracking_AsksAndAddsUpWithinItsTimeFrame()
         {
-            Open("TrackQuantity = 1, QuantityTimeFrame = 24");
+            Open(d => (d.TrackQuantity, d.QuantityTimeFrame) = (true, 24));
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):0\"", AppHost.Run(Adult()));
             AppHost.Run("type quantity_given 2.5", "dialog positive", "wait 2");
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):2.5\"", AppHost.Run(Adult()));
+            Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd "), HomeActivity.dbConnection.Table<QuantityTracker>().First().AddDate);
         }
 
         [Fact]
         public void LimitCollection_BlanksFieldsAndHashesTheId()
         {
-            Start("LimitCollection = 'True'");
+            Start(d => d.LimitCollection = "True");
             HomeActivity.dbConnection.Insert(new LimitCollection { State = false, Address1 = false });
             string scan = AppHost.Run("start ContactDetailsActivity", "wait 2", Adult());
             Assert.Contains("\ntvIDState TextView\n", scan);
@@ -216,7 +220,7 @@ namespace ElleZa.Tests
         [Fact]
         public void ValidAddressCheck_SaysWhetherTheIdAddressIsListed()
         {
-            Open("EnableLocationChecker = 1");
+            Open(d => d.EnableLocationChecker = true);
             HomeActivity.dbConnection.Insert(new ValidLocation { Zipcode = "10001", City = "NEW YORK", State = "NY", Address = "MAIN" });
             Assert.Contains("-- dialog: Address listed --", AppHost.Run(Adult()));
             Assert.Contains("-- dialog: Address Not listed --", AppHost.Run("dialog positive", "wait 2", Adult("ROE", "10002")));
@@ -225,12 +229,7 @@ namespace ElleZa.Tests
         [Fact]
         public void GrandfatherClause_PassesOnlyThoseBornBeforeTheCutoff()
         {
-            Start();
-            Device device = HomeActivity.dbConnection.Table<Device>().First();
-            device.TobaccoAgeCheck = "false";
-            (device.PrimaryAgeGrandfatherEnabled, device.PrimaryAgeGrandfatherDate, device.PrimaryAgeGrandfatherAge) = (true, Today.AddYears(-1), 18);
-            HomeActivity.dbConnection.Update(device);
-            AppHost.Run("start ContactDetailsActivity", "wait 2");
+            Open(d => (d.TobaccoAgeCheck, d.PrimaryAgeGrandfatherEnabled, d.PrimaryAgeGrandfatherDate, d.PrimaryAgeGrandfatherAge) = ("false", true, Today.AddYears(-1), 18));
 
             string before = AppHost.Run(Ansi("OLDER", Today.AddYears(-20).AddDays(-5), Today.AddYears(1)));
             Assert.Contains("ivAlcoholIcon ImageView img=infograndfather", before);
@@ -243,7 +242,7 @@ namespace ElleZa.Tests
         [Fact]
         public void GpsStamp_StartsTheLocationManager_NoFixLeavesTheStampEmpty()
         {
-            Assert.Contains("Toast: Initializing Location", Open("GetLocation = 'true'"));
+            Assert.Contains("Toast: Initializing Location", Open(d => d.GetLocation = "true"));
             AppHost.Run(Adult());
             Assert.Equal("", Scans().Single().ScanLocation);
         }
@@ -251,7 +250,7 @@ namespace ElleZa.Tests
         [Fact]
         public void ContinuousScan_TakesEveryRead_TimesOutToClickToScan_AndAutoClearClears()
         {
-            Open("ContinuousScanMode = 1, OnlyContinuousScanWhenFlipped = 0, ReScanDelay = 300, ContinuousTimeOut = 1, AutoClearScreen = 1");
+            Open(d => (d.ContinuousScanMode, d.OnlyContinuousScanWhenFlipped, d.ReScanDelay, d.ContinuousTimeOut, d.AutoClearScreen) = (true, false, 300, 1, 1));
             var banner = AppHost.Current<ContactDetailsActivity>().FindViewById<LinearLayout>(Resource.Id.clickToScanLayout);
             Assert.Equal(12.5f, ((LinearLayout.LayoutParams)banner.LayoutParameters).Weight);
 

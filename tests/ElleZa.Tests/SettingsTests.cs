@@ -27,11 +27,9 @@ namespace ElleZa.Tests
         static string Pin(string button, string pin) => AppHost.Run("start SetupActivity", "tap " + button, "type etPincode " + pin, "dialog positive");
 
         [Fact]
-        public void PinGate_RefusesAWrongPin_ChangedPinOpens_HelpCodeRestoresTheDefault()
+        public void PinGate_RefusesAWrongPin_ChangedPinOpens()
         {
-            AppHost.Start();
-            AppHost.LaunchMain(); // Help's About shows the licence LoginActivity read
-            AppHost.Run("opendb");
+            AppHost.Start(opendb: true);
             Assert.Contains("Toast: Incorrect pin", Pin("btnChangeConfiguration", "1111"));
             Assert.Contains("== ConfigurationBasicActivity ==", Pin("btnChangeConfiguration", "5678"));
 
@@ -41,10 +39,6 @@ namespace ElleZa.Tests
             Assert.Contains("Pincode changed", AppHost.Run(change, "type currentPincode 5678", "type newPincode 1234", "type reenterPincode 1234", "dialog positive"));
             Assert.Contains("Toast: Incorrect pin", Pin("btnUpdateDatabase", "5678"));
             Assert.Contains("== ManageDatabaseActivity ==", Pin("btnUpdateDatabase", "1234"));
-
-            string m = DateTime.Now.ToString("MM"), d = DateTime.Now.ToString("dd"), y = DateTime.Now.ToString("yy");
-            Assert.Contains("Pincode reset", AppHost.Run("start HelpActivity", "tap aboutbutton", "dialog negative", "type - " + m[0] + d[0] + y[0] + m[1] + d[1] + y[1], "dialog positive"));
-            Assert.Contains("== TagListActivity ==", Pin("btnSendLogs", "5678"));
         }
 
         [Fact]

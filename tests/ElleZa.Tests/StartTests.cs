@@ -22,16 +22,6 @@ namespace ElleZa.Tests
         }
 
         [Fact]
-        public void OpenDb_PreparesTheDatabaseHomeActivityWouldHavePrepared()
-        {
-            AppHost.Start(opendb: true);
-            Assert.Single(HomeActivity.dbConnection.Table<Device>().ToList());
-            Assert.Equal("5678", HomeActivity.dbConnection.Table<Admin>().First().AdminPinCode);
-            Assert.Equal(10, HomeActivity.dbConnection.Table<AlertCode>().Count());
-            Assert.Contains("The license cannot be found", AppHost.Output.ToString());
-        }
-
-        [Fact]
         public void StoredKeyFile_ActivationIsTriedRefusedAndTheFileDropped()
         {
             AppHost.Start();

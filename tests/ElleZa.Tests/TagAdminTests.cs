@@ -45,10 +45,10 @@ namespace ElleZa.Tests
             string screen = AppHost.Run("start TagListActivity", "item lvListofTags 7");
             Assert.Contains("Unable to modify tags 0 through 7.", screen);
 
-            HomeActivity.dbConnection.Execute("UPDATE Device SET NetConnect = 'True'");
+            HomeActivity.dbConnection.Execute("UPDATE Device SET NetConnect = ?", "True");
             Assert.Contains("Unable to modify tags when connected to Sync network.", AppHost.Run("dialog positive", "item lvListofTags 8"));
 
-            HomeActivity.dbConnection.Execute("UPDATE Device SET NetConnect = 'False'");
+            HomeActivity.dbConnection.Execute("UPDATE Device SET NetConnect = ?", "False");
             AppHost.Run("dialog positive", "item lvListofTags 8", "dialog neutral", "dialog positive");
             Assert.Equal("", HomeActivity.dbConnection.Table<CustStatus>().First().TagCode);
             Assert.DoesNotContain(HomeActivity.dbConnection.Table<AlertCode>().ToList(), a => a.Code == "8");
