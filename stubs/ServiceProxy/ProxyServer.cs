@@ -3,7 +3,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -46,18 +45,22 @@ namespace ServiceProxy
         }
 
         // Options: --port N (0: any free port), --ca-out FILE, --version N, --banned SERIAL[,SERIAL...], --apk FILE.
-        public static ProxyServer Start(params string[] args)
+        public static ProxyServer Start(params string[] args) => new ProxyServer(Options(args));
+
+        static Dictionary<string, string> Options(string[] args)
         {
             var options = new Dictionary<string, string>();
             for (int i = 0; i + 1 < args.Length; i += 2)
                 options[args[i].TrimStart('-')] = args[i + 1];
-            return new ProxyServer(options);
+            return options;
         }
 
         public static void Main(string[] args)
         {
             // The DL-check subscription answers unpaid: a started proxy allows no calls (only a test's own Start sets calls).
-            using var server = Start(args.Where((a, i) => args[i - i % 2].TrimStart('-') != "calls").ToArray());
+            var options = Options(args);
+            options.Remove("calls");
+            using var server = new ProxyServer(options);
             Console.WriteLine("ServiceProxy listening on " + server.Url + ", CA certificate in " + server.CaPemPath);
             Thread.Sleep(Timeout.Infinite);
         }

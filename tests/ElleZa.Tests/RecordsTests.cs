@@ -197,8 +197,9 @@ namespace ElleZa.Tests
             SignatureData signature = HomeActivity.dbConnection.Table<SignatureData>().Single();
             Assert.Equal("1234567ME", signature.CustomerID);
             Assert.Contains("SMITH-JANE-Sign-", signature.FileName);
-            Assert.True(Size(signature.FileName).Item1 > 100, "the prompt is drawn above the signature");
-            Assert.True(Size(signature.FileName).Item1 >= 400, "the ink follows the line drawn, 400 px wide");
+            int width = Size(signature.FileName).Item1;
+            Assert.True(width > 100, "the prompt is drawn above the signature");
+            Assert.True(width >= 400, "the ink follows the line drawn, 400 px wide");
             Assert.Contains("lvSignatures ListView 1 rows", AppHost.Run("back", "tap btnSearchMoreInfo"));
         }
 

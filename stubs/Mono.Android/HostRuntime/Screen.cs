@@ -31,11 +31,15 @@ namespace HostRuntime
         {
             if (root == null) return null;
             Layout(root);
-            var all = new List<View>();
-            Collect(root, all);
             // "-N" names the N-th view without an id (from 1) in the order the screen prints them.
             if (idName.Length > 1 && idName[0] == '-' && int.TryParse(idName.Substring(1), out int n))
-                return Printed(root).Where(v => v.Id == -1).ElementAtOrDefault(n - 1);
+            {
+                var printed = new List<View>();
+                Describe(root, 0, new List<string>(), printed);
+                return printed.Where(v => v.Id == -1).ElementAtOrDefault(n - 1);
+            }
+            var all = new List<View>();
+            Collect(root, all);
             // "-" names a text box without an id (one the code built and set on a dialog), as the screen prints it.
             var matches = all.Where(v => v.Id != -1 ? IdName(v.Id) == idName : idName == "-" && v is EditText).ToList();
             return matches.FirstOrDefault(Shown) ?? matches.FirstOrDefault();
@@ -63,9 +67,10 @@ namespace HostRuntime
         {
             Reachable(view);
             Host.CurrentActivity?.OnUserInteraction();
-            for (int i = 0; i < points.Count; i++)
-                view.DispatchTouchEvent(new MotionEvent(i == 0 ? MotionEventActions.Down : i == points.Count - 1 ? MotionEventActions.Up : MotionEventActions.Move, points[i].X, points[i].Y));
-            if (points.Count == 1) view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, points[0].X, points[0].Y));
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, points[0].X, points[0].Y));
+            foreach (var (x, y) in points.Skip(1).Take(points.Count - 2))
+                view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Move, x, y));
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, points[^1].X, points[^1].Y));
         }
 
         public static void LongTap(View view)
@@ -123,27 +128,22 @@ namespace HostRuntime
             }
         }
 
-        static void Describe(View view, int depth, List<string> lines)
+        // The lines, and (given views) the views they were printed for, in the same order.
+        static void Describe(View view, int depth, List<string> lines, List<View> views = null)
         {
             if (view.Visibility != ViewStates.Visible) return;
             string line = Line(view);
-            if (line != null) lines.Add(new string(' ', 2 * depth++) + line);
+            if (line != null)
+            {
+                lines.Add(new string(' ', 2 * depth++) + line);
+                views?.Add(view);
+            }
             if (view is AbsSpinner || view is not ViewGroup group) return;
             for (int i = 0; i < group.ChildCount; i++)
             {
                 if (view is AdapterView) lines.Add(new string(' ', 2 * depth) + "[" + i + "]");
-                Describe(group.GetChildAt(i), view is AdapterView ? depth + 1 : depth, lines);
+                Describe(group.GetChildAt(i), view is AdapterView ? depth + 1 : depth, lines, views);
             }
-        }
-
-        // The shown views that the screen prints a line for, in its order.
-        static IEnumerable<View> Printed(View view)
-        {
-            if (view.Visibility != ViewStates.Visible) yield break;
-            if (Line(view) != null) yield return view;
-            if (view is AbsSpinner || view is not ViewGroup group) yield break;
-            foreach (View child in group.Children.ToList())
-                foreach (View printed in Printed(child)) yield return printed;
         }
 
         static string Line(View view)
