@@ -57,7 +57,8 @@ namespace AamvaHandler
                 else
                 {
                     responseString = await request.Content.ReadAsStringAsync();
-                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString);
+                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString)
+                        ?? new ValidationResponse { SuccessfulRequest = false, ResponseMessage = "Not Successful - " + request.StatusCode };
                     return validationResponse;
                 }
             }
@@ -106,7 +107,8 @@ namespace AamvaHandler
                 else
                 {
                     responseString = await request.Content.ReadAsStringAsync();
-                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString);
+                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString)
+                        ?? new ValidationResponse { SuccessfulRequest = false, ResponseMessage = "Not Successful - " + request.StatusCode };
                     return validationResponse;
                 }
             }
@@ -159,7 +161,8 @@ namespace AamvaHandler
                 else
                 {
                     responseString = await request.Content.ReadAsStringAsync();
-                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString);
+                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString)
+                        ?? new ValidationResponse { SuccessfulRequest = false, ResponseMessage = "Not Successful - " + request.StatusCode };
                     return validationResponse;
                 }
             }
@@ -213,7 +216,8 @@ namespace AamvaHandler
                 else
                 {
                     responseString = await request.Content.ReadAsStringAsync();
-                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString);
+                    validationResponse = JsonConvert.DeserializeObject<ValidationResponse>(responseString)
+                        ?? new ValidationResponse { SuccessfulRequest = false, ResponseMessage = "Not Successful - " + request.StatusCode };
                     return validationResponse;
                 }
             }
@@ -265,7 +269,7 @@ namespace AamvaHandler
                 else
                 {
                     responseString = await request.Content.ReadAsStringAsync();
-                    validationResponse = JsonConvert.DeserializeObject<TorriRelSendObject>(responseString);
+                    validationResponse = JsonConvert.DeserializeObject<TorriRelSendObject>(responseString) ?? validationResponse;
                     return validationResponse;
                 }
             }
