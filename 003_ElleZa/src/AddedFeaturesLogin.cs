@@ -262,6 +262,13 @@ namespace ElleZa
             // just for sign-in.
             var loginResult = await _auth0Client.LoginAsync(new { audience = "https://api.example" });
 
+            if (loginResult.IsError)
+            {
+                writeLine(loginResult.Error);
+                progressdialog.Visibility = ViewStates.Invisible;
+                return;
+            }
+
             var jwtSecurityTokenHandler = new JwtSecurityTokenHandler();
             var jwtSecurityToken = jwtSecurityTokenHandler.ReadJwtToken(loginResult.AccessToken);
 
@@ -349,6 +356,7 @@ namespace ElleZa
             writeLine("Starting logout...");
 
             ClearTokens();
+            accountToken = "";
 
             var result = await _auth0Client.LogoutAsync();
 
