@@ -188,8 +188,8 @@ namespace ElleZa
                             newDevice.TrackQuantity = toggleEnableQuantityTracker.Checked;
                             updateEnableQuantityTracker();
 
-                            // If the quantity dialog is cancelled, OnDialogClosed unchecks the
-                            // toggle, but the value already written as true stays in the database.
+                            // If the quantity dialog is cancelled, its Cancel writes false to the
+                            // database and OnDialogClosed unchecks the toggle.
                             if (toggleEnableQuantityTracker.Checked)
                             {
                                 QuantityFragment fragment = QuantityFragment.NewInstance();
@@ -928,6 +928,8 @@ namespace ElleZa
                             isConnectedToNetwork = true;
                         }
 
+                        //disable auto delete if it is connected to network
+                        autoDeleteButton.Enabled = !toggleNetworkConnect.Checked;
                         break;
                     }
             }
@@ -1428,6 +1430,8 @@ namespace ElleZa
             emailIntent.PutExtra(Intent.ExtraStream, path);
             // This MIME type limits the chooser to apps that accept mail messages.
             emailIntent.SetType("message/rfc822");
+            // The file URI may leave the app only with the VM policy reset, as ManageDatabaseActivity does.
+            Android.OS.StrictMode.SetVmPolicy(new Android.OS.StrictMode.VmPolicy.Builder().Build());
             this.StartActivity(Android.Content.Intent.CreateChooser(emailIntent, "Send mail..."));
         }
 

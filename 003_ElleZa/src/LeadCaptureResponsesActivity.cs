@@ -269,6 +269,8 @@ namespace ElleZa
             emailIntent.PutExtra(Android.Content.Intent.ExtraSubject, emailTitle);
             emailIntent.PutExtra(Android.Content.Intent.ExtraStream, uri);
             emailIntent.SetType("message/rfc822");
+            // The file URI may leave the app only with the VM policy reset, as ManageDatabaseActivity does.
+            Android.OS.StrictMode.SetVmPolicy(new Android.OS.StrictMode.VmPolicy.Builder().Build());
 
             this.StartActivity(Intent.CreateChooser(emailIntent, "Send mail..."));
         }

@@ -327,6 +327,8 @@ namespace ElleZa
             email.PutExtra(Intent.ExtraSubject, emailTitle);
             email.PutExtra(Intent.ExtraStream, fileUri);
             email.SetType("message/rfc822");
+            // The file URI may leave the app only with the VM policy reset, as ManageDatabaseActivity does.
+            Android.OS.StrictMode.SetVmPolicy(new Android.OS.StrictMode.VmPolicy.Builder().Build());
             StartActivity(Intent.CreateChooser(email, "Send mail..."));
         }
 
