@@ -163,7 +163,7 @@ namespace ElleZa
 			{
 				// Ordinal string comparison on exactly four characters limits the year to
 				// 1900-2099 before converting.
-				if (dobyear.CompareTo("1900") >= 0 && dobyear.CompareTo("2099") <= 0) mID_DOB_Year = Convert.ToInt16(dobyear);
+				if (dobyear.CompareTo("1900") >= 0 && dobyear.CompareTo("2099") <= 0) int.TryParse(dobyear, out mID_DOB_Year);
 				if (mID_DOB_Year != 0) bret = true;
 			}
 			return bret;
@@ -179,10 +179,11 @@ namespace ElleZa
 				mID_DOB_Month = 0;
 				string month = dobMMDD.Substring(0, 2);
 				string day = dobMMDD.Substring(2, 2);
-				// Convert.ToInt16 throws FormatException on non-digit text, so this method does
-				// not return false for letters.
-				mID_DOB_Month = Convert.ToInt16(month);
-				mID_DOB_Day = Convert.ToInt16(day);
+				// Non-digit text in either part makes this method return false.
+				short sMonth, sDay;
+				if (!short.TryParse(month, out sMonth) || !short.TryParse(day, out sDay)) { bret = false; return bret; }
+				mID_DOB_Month = sMonth;
+				mID_DOB_Day = sDay;
 				if (mID_DOB_Month < 1 || mID_DOB_Month > 12) { bret = false; return bret; }
 				if (mID_DOB_Day < 1 || mID_DOB_Day > 31) { bret = false; return bret; }
 				if (mID_DOB_Month > 0 && mID_DOB_Day > 0) bret = true;
@@ -219,11 +220,11 @@ namespace ElleZa
 				string year = exp.Substring(0, 4);
 				string month = exp.Substring(4, 2);
 				string day = exp.Substring(6, 2);
-				if (year.CompareTo("1900") >= 0 && year.CompareTo("2099") <= 0) mID_EXP_Year = Convert.ToInt16(year);
+				if (year.CompareTo("1900") >= 0 && year.CompareTo("2099") <= 0) int.TryParse(year, out mID_EXP_Year);
 				// Lower bound " 1" lets a space-padded value through the range test; "00" sorts
 				// below it and is left at 0.
-				if (month.CompareTo(" 1") >= 0 && month.CompareTo("12") <= 0) mID_EXP_Month = Convert.ToInt16(month);
-				if (day.CompareTo(" 1") >= 0 && day.CompareTo("31") <= 0) mID_EXP_Day = Convert.ToInt16(day);
+				if (month.CompareTo(" 1") >= 0 && month.CompareTo("12") <= 0) int.TryParse(month, out mID_EXP_Month);
+				if (day.CompareTo(" 1") >= 0 && day.CompareTo("31") <= 0) int.TryParse(day, out mID_EXP_Day);
 				// All three parts must be non-zero for success.
 				if (mID_EXP_Month != 0 && mID_EXP_Day != 0 && mID_EXP_Year != 0) bret = true;
 			}
