@@ -112,6 +112,12 @@ namespace ElleZa
 
                 if (result.Count() == 0)
                 {
+                    newDevice = new Device();
+                    newDevice.AutoDelete = enableAutoDelete.Checked ? "True" : "False";
+                    int newDays;
+                    newDevice.AutoDeleteDays = Int32.TryParse(numberOfDays.Text, out newDays) ? newDays : 365;
+                    newDevice.AutoDeleteCustomers = deleteCustomersCheckbox.Checked;
+                    newDevice.AutoDeleteTaggedCustomers = deleteTaggedCustomersCheckbox.Checked;
                     HomeActivity.dbConnection.Insert(newDevice);
                 }
                 else
@@ -125,6 +131,8 @@ namespace ElleZa
                         device.AutoDelete = "False";
                     int days = 365;
                     bool success = Int32.TryParse(numberOfDays.Text, out days);
+                    if (!success)
+                        days = 365;
 
                     device.AutoDeleteDays = days;
                     device.AutoDeleteCustomers = deleteCustomersCheckbox.Checked;
