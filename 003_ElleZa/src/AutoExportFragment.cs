@@ -141,15 +141,11 @@ namespace ElleZa
             {
                 var result = HomeActivity.dbConnection.Table<Device>();
 
-                // On an empty table the Device built in OnCreateDialog is inserted as it is.
-                // Control values are written only when a row already exists.
-                if (result.Count() == 0)
+                // On an empty table the Device built in OnCreateDialog receives the control
+                // values and is inserted.
+                bool isEmpty = result.Count() == 0;
                 {
-                    HomeActivity.dbConnection.Insert(newDevice);
-                }
-                else
-                {
-                    var device = result.ElementAt(0);
+                    var device = isEmpty ? newDevice : result.ElementAt(0);
 
                     device.AutoExportScans = btnAutoExportScans.Checked;
                     device.AutoExportCustomers = btnAutoExportCustomers.Checked;
@@ -185,8 +181,15 @@ namespace ElleZa
                         device.AutoExportScansTime = 30;
                     }
 
-                    // There is no WHERE clause, so all Device rows receive these values.
-                    HomeActivity.dbConnection.Execute("UPDATE Device SET AutoExportScans = ?, AutoExportCustomers = ?, AutoExportScansTime = ?, AutoExportCustomersTime = ?", device.AutoExportScans, device.AutoExportCustomers, device.AutoExportScansTime, device.AutoExportCustomersTime);
+                    if (isEmpty)
+                    {
+                        HomeActivity.dbConnection.Insert(device);
+                    }
+                    else
+                    {
+                        // There is no WHERE clause, so all Device rows receive these values.
+                        HomeActivity.dbConnection.Execute("UPDATE Device SET AutoExportScans = ?, AutoExportCustomers = ?, AutoExportScansTime = ?, AutoExportCustomersTime = ?", device.AutoExportScans, device.AutoExportCustomers, device.AutoExportScansTime, device.AutoExportCustomersTime);
+                    }
                 }
 
             }
