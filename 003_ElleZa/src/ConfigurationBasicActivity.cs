@@ -75,10 +75,10 @@ namespace ElleZa
                 }
 
                 toggleTagCheck = FindViewById<ToggleButton>(Resource.Id.tgEnableTagCheck);
-                // bool.Parse accepts only "True" or "False", ignoring case, and throws on null or
-                // any other text. Any exception in this block goes to the outer catch, and every
+                // ParseFlag accepts "True" or "False", ignoring case, and reads null or any other
+                // text as false. Any exception in this block goes to the outer catch, and every
                 // control after the failing line is then left without its handler.
-                toggleTagCheck.Checked = bool.Parse(newDevice.TagEnable);
+                toggleTagCheck.Checked = ParseFlag(newDevice.TagEnable);
 
                 // Click fires after the toggle has already flipped, so Checked holds the new state
                 // being saved.
@@ -108,7 +108,7 @@ namespace ElleZa
                     toggleTagCheck.Enabled = false;
                 }
                 toggleEnableAntiPassback = FindViewById<ToggleButton>(Resource.Id.tgEnableAntiPassback);
-                toggleEnableAntiPassback.Checked = bool.Parse(newDevice.AntipassbackEnable);
+                toggleEnableAntiPassback.Checked = ParseFlag(newDevice.AntipassbackEnable);
 
                 toggleEnableAntiPassback.Click += (a, b) =>
                 {
@@ -151,7 +151,7 @@ namespace ElleZa
 
 
                 toggleAlcAgeCheck = FindViewById<ToggleButton>(Resource.Id.tgEnableAlcAge);
-                toggleAlcAgeCheck.Checked = bool.Parse(newDevice.AlcoholAgeCheck);
+                toggleAlcAgeCheck.Checked = ParseFlag(newDevice.AlcoholAgeCheck);
 
                 toggleAlcAgeCheck.Click += (a, b) =>
                 {
@@ -176,7 +176,7 @@ namespace ElleZa
 
 
                 toggleTobAgeCheck = FindViewById<ToggleButton>(Resource.Id.tgEnableTobAge);
-                toggleTobAgeCheck.Checked = bool.Parse(newDevice.TobaccoAgeCheck);
+                toggleTobAgeCheck.Checked = ParseFlag(newDevice.TobaccoAgeCheck);
 
                 toggleTobAgeCheck.Click += (a, b) =>
                 {
@@ -218,7 +218,7 @@ namespace ElleZa
                 };
 
                 toggleEnableDoNotSave = FindViewById<ToggleButton>(Resource.Id.tgEnableDoNotSave);
-                toggleEnableDoNotSave.Checked = bool.Parse(newDevice.DoNotSaveData);
+                toggleEnableDoNotSave.Checked = ParseFlag(newDevice.DoNotSaveData);
 
                 toggleEnableDoNotSave.Click += (a, b) =>
                 {
@@ -510,6 +510,15 @@ namespace ElleZa
                 // writes.
                 HomeActivity.dbConnection.Execute("UPDATE Device SET Volume = ?", e.Progress);
             }
+        }
+        /// <summary>
+        /// Reads a stored flag column; null or any text that is not a boolean reads as false.
+        /// </summary>
+        private static bool ParseFlag(string value)
+        {
+            bool result;
+            bool.TryParse(value, out result);
+            return result;
         }
         /// <summary>
         /// Shows a modal message whose only button just closes it.
