@@ -212,11 +212,10 @@ namespace ElleZa
                         TagListsReturnObject tagDataFromServer = JsonConvert.DeserializeObject<TagListsReturnObject>(sendData.ResponseFromServer);
                         try
                         {
-                            // DeleteAll runs outside the transaction. If an insert fails, the old
-                            // tag lists are already gone, and the transaction is left open with no
-                            // rollback.
-                            HomeActivity.dbConnection.DeleteAll<TagListFromServer>();
+                            // DeleteAll runs inside the transaction. If an insert fails, the
+                            // transaction is rolled back and the old tag lists are kept.
                             HomeActivity.dbConnection.BeginTransaction();
+                            HomeActivity.dbConnection.DeleteAll<TagListFromServer>();
                             for(int i =0; i < tagDataFromServer.response.tagLists.Count; ++i)
                             {
                                 HomeActivity.dbConnection.Insert(tagDataFromServer.response.tagLists[i]);
@@ -231,6 +230,8 @@ namespace ElleZa
                         }
                         catch(Exception e)
                         {
+                            if (HomeActivity.dbConnection.IsInTransaction)
+                                HomeActivity.dbConnection.Rollback();
                             TagListErrorScope tagListError = new TagListErrorScope();
                             tagListError.serverSync = this;
                             tagListError.e = e;
@@ -252,11 +253,10 @@ namespace ElleZa
                         // escapes the async void method.
                         CachedTagCodesReturnObject t = JsonConvert.DeserializeObject<CachedTagCodesReturnObject>(sendData.ResponseFromServer);
                         List<TagCodeFromServer> tcfs = t.response.tagCodes;
-                        // As with tag lists, the old codes are deleted before the new ones are
-                        // inserted, so a failure part way through leaves the table empty or partly
-                        // filled.
-                        HomeActivity.dbConnection.DeleteAll<TagCodeFromServer>();
+                        // As with tag lists, the old codes are deleted inside the transaction, so
+                        // a failure part way through commits nothing and the old codes stay.
                         HomeActivity.dbConnection.BeginTransaction();
+                        HomeActivity.dbConnection.DeleteAll<TagCodeFromServer>();
                         for(int i=0; i < tcfs.Count; ++i)
                         {
                             HomeActivity.dbConnection.Insert(tcfs[i]);

@@ -60,6 +60,8 @@ namespace SQLite.Net
 
         public void BeginTransaction() => db.BeginTransaction();
         public void Commit() => db.Commit();
+        public void Rollback() => db.Rollback();
+        public bool IsInTransaction => db.IsInTransaction;
         public void Close() => db.Close();
         public void Dispose() => db.Dispose();
 
