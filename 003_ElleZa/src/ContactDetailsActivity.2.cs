@@ -263,15 +263,13 @@ namespace ElleZa
                 if (WakeTimer != null)
                     WakeTimer.Dispose();
 
-                // The CPU wake lock is disposed before the Release call below runs on the same
-                // object; any exception from that order is caught by the handler at the end and
-                // shown as a toast, so later steps in this block are skipped when it happens.
-                if (_wakeLockCPU != null)
-                    _wakeLockCPU.Dispose();
-
+                // The CPU wake lock is released while it is still held, and only then disposed;
+                // any exception here is caught by the handler at the end and shown as a toast.
                 if (_wakeLockCPU != null)
                 {
-                    _wakeLockCPU.Release();
+                    if (_wakeLockCPU.IsHeld)
+                        _wakeLockCPU.Release();
+                    _wakeLockCPU.Dispose();
                 }
 
                 if (_wakeLockScreenOn != null)
