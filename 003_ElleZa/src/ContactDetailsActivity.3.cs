@@ -943,9 +943,9 @@ namespace ElleZa
                             player.SetVolume(currentVolume, currentVolume);
                             mediaPlayers.Add(player);
 
-                            // Int64.Parse runs even when the expiry is empty or a date string, and
-                            // it throws in those cases.
-                            thisActivity.ShowTagAlertMessage(custStatus.TagMessage, custStatus.TagNote, new DateTime(Int64.Parse(custStatus.TagExpiration)));
+                            // The expiry shown comes from whichever form was parsed. An empty
+                            // expiry is shown as never expiring.
+                            thisActivity.ShowTagAlertMessage(custStatus.TagMessage, custStatus.TagNote, durationLong ? new DateTime(lvalue) : (durationDate ? dateTime : DateTime.MaxValue));
                             thisActivity.ReadStatus += "*" + custStatus.TagMessage + " Tag Displayed*";
 
                             thisActivity.newCustomerScan.TagCode = custStatus.TagCode;
@@ -1135,10 +1135,13 @@ namespace ElleZa
                 userinfo.Text = "Quantity last " + thisActivity.newDevice.QuantityTimeFrame + " hour(s):" + quantityTotalGiven.ToString();
                 appinfo.Text = "Enter quantity.";
                 // The dialog cannot be dismissed by tapping outside it. Submit parses the typed
-                // text with float.Parse, so empty or non-numeric input throws.
+                // text with float.TryParse, so empty or non-numeric input is not recorded.
                 alertbuilder.SetCancelable(false);
                 alertbuilder.SetPositiveButton("Submit", delegate
                 {
+                    float quantity;
+                    if (!float.TryParse(userdata.Text, out quantity))
+                        return;
                     // This note is added after the earlier ReadStatus write-back, so it is not
                     // saved to the scan row here.
                     thisActivity.ReadStatus += "*Added " + userdata.Text + " to quantity tracker.*";
@@ -1147,7 +1150,7 @@ namespace ElleZa
                         CustomerID = thisActivity.newCustStatus.CustomerID,
                         AddDate = DateTime.Now.ToString(dateTimeFormat),
                         AddTime = DateTime.Now,
-                        Quantity = float.Parse(userdata.Text)
+                        Quantity = quantity
                     });
                 });
                 alertbuilder.SetNegativeButton("Cancel", delegate
