@@ -29,14 +29,15 @@ namespace ElleZa
     {
         private static int HandlePassportPhotos(TableQuery<Photo> photoResults)
         {
-            // The count is taken before any insert; the passport branch uses this snapshot, but
-            // the face branch calls Count() again and sees rows added here.
+            // The count is taken before any insert; both branches decide from this snapshot, while
+            // the face branch's slot check and ElementAt run the query again and see rows added here.
             int existingCount = photoResults.Count();
             int returnValue = 0;
             // The passport and face photos are handled one after the other in the same call, and
             // each may insert a row, start a dialog and start an upload.
             if (thisActivity.passportPhotoFull != null)  //Passport photo
             {
+                TaskCompletionSource<Java.IO.File> passportFileReady = new TaskCompletionSource<Java.IO.File>(TaskCreationOptions.RunContinuationsAsynchronously);
                 // Handle passport photo results
                 if (existingCount <= 1) // There is no existing picture, or there's 1
                 {
@@ -95,20 +96,21 @@ namespace ElleZa
                     catch (Exception)
                     {
                     }
+                    passportFileReady.TrySetResult(App._file);
                 }
                 else
                 {
-                    // Only reached when at least two photos exist, so index 1 is the second row
+                    // Only reached when at least two photos exist, so index 0 is the first row
                     // the query returns; the passport branch always compares against and replaces
                     // that row.
-                    Photo existingPhoto = photoResults.ElementAt(1); // Query matches 0 and 1, but 1 should always be a face picture, so we'll use it to compare
+                    Photo existingPhoto = photoResults.ElementAt(0); // Query matches 0 and 1, but 0 should always be the passport picture, so we'll use it to compare
                     Bitmap iBitmap = BitmapFactory.DecodeFile(existingPhoto.PhotoFilename);
 
                     Java.IO.File _file = new Java.IO.File(App._dir, existingPhoto.PhotoFilename);
                     Bitmap bitmap = BitmapFactory.DecodeFile(_file.AbsolutePath);
 
                     // The replace work runs in this callback, after the dialog closes, so
-                    // returnValue is already returned by then; the value 2 set inside the callback
+                    // returnValue is already returned by then; the value 1 set inside the callback
                     // never reaches the caller.
                     PhotoComparisonFragment photoCompFragment = new PhotoComparisonFragment((dialogResult) =>
                     {
@@ -144,24 +146,26 @@ namespace ElleZa
                                     mediaScanIntent.SetData(contentUri);
                                     thisActivity.SendBroadcast(mediaScanIntent);
 
-                                    thisActivity.userPic2.Click -= thisActivity.TakeAPicture;
-                                    thisActivity.userPic2.Click -= thisActivity.ShowAPicture;
-                                    thisActivity.userPic2.Click += thisActivity.ShowAPicture;
-                                    thisActivity.userPic2.SetImageBitmap(thisActivity.passportPhotoFull);
-                                    returnValue = 2;
+                                    thisActivity.userPic1.Click -= thisActivity.TakeAPicture;
+                                    thisActivity.userPic1.Click -= thisActivity.ShowAPicture;
+                                    thisActivity.userPic1.Click += thisActivity.ShowAPicture;
+                                    thisActivity.userPic1.SetImageBitmap(thisActivity.passportPhotoFull);
+                                    returnValue = 1;
                                 }
                             }
                             catch (Exception)
                             {
                             }
+                            passportFileReady.TrySetResult(App._file);
 
                         }
+                        passportFileReady.TrySetResult(null);
                     }, bitmap, thisActivity.passportPhotoFull);
                     photoCompFragment.Show(thisActivity.FragmentManager, "PhotoComparisonFragment");
                 }
 
-                // This upload starts right away and does not wait for the comparison dialog, so
-                // App._file may still point at a file set by an earlier save when it is read here.
+                // This upload waits for the saved file or the comparison dialog's answer, and sends
+                // nothing when the replacement is declined.
                 if (bool.Parse(thisActivity.newDevice.NetConnect))
                 {
                     // The task is built with an async lambda, so Start only runs it up to its
@@ -172,10 +176,12 @@ namespace ElleZa
                         try
                         {
                             SendDataToServer sendData = new SendDataToServer(thisActivity.newDevice.NetAddress, thisActivity.newDevice.NetLog, thisActivity.newDevice.NetKey);
+                            Java.IO.File fileToSend = await passportFileReady.Task;
+                            if (fileToSend == null) return;
                             // The server filename is built from App._subdir, while the local file
                             // sits under a date folder in App._dir; the two paths need not match.
-                            PhotoToServer pts = new PhotoToServer(thisActivity.newCustStatus.CustomerID, App._subdir + Java.IO.File.Separator + App._file.Name, thisActivity.newDevice.NetLog, "", DateTime.Now);
-                            Bitmap bitmapToSend = BitmapFactory.DecodeFile(App._file.AbsolutePath);
+                            PhotoToServer pts = new PhotoToServer(thisActivity.newCustStatus.CustomerID, App._subdir + Java.IO.File.Separator + fileToSend.Name, thisActivity.newDevice.NetLog, "", DateTime.Now);
+                            Bitmap bitmapToSend = BitmapFactory.DecodeFile(fileToSend.AbsolutePath);
                             //Upload
                             try
                             {
@@ -222,8 +228,9 @@ namespace ElleZa
 
             if (thisActivity.passportPhotoFace != null)  //Face Photo
             {
+                TaskCompletionSource<Java.IO.File> faceFileReady = new TaskCompletionSource<Java.IO.File>(TaskCreationOptions.RunContinuationsAsynchronously);
                 // Handle passport photo results
-                if ((photoResults.Count() == 0) || ((photoResults.Count() == 1) && thisActivity.passportPhotoFull == null)) // You're saving a face pic and there are either no pictures, or there is 1 picture, the passport one, which means we have to insert a face pic
+                if ((existingCount == 0) || ((existingCount == 1) && thisActivity.passportPhotoFull == null)) // You're saving a face pic and there are either no pictures, or there is 1 picture, the passport one, which means we have to insert a face pic
                 {
                     // Save it as new
                     var dbdatetime = DateTime.Now.ToString("yyyy-MM-dd");
@@ -263,13 +270,14 @@ namespace ElleZa
                     catch (Exception)
                     {
                     }
+                    faceFileReady.TrySetResult(App._file);
                 }
                 else
                 {
                     int indexForPhoto = 0;
-                    // With one row and a new passport photo, that row is the one compared and
-                    // replaced, so the face photo takes the first slot.
-                    if ((photoResults.Count() == 1) && (thisActivity.passportPhotoFull != null)) // Face doesn't exist, Passport Full does - passport full is the first entry
+                    // With one row before this call and a new passport photo, that row is the one
+                    // compared and replaced, so the face photo takes the first slot.
+                    if ((existingCount == 1) && (thisActivity.passportPhotoFull != null)) // Face doesn't exist, Passport Full does - passport full is the first entry
                     {
                         indexForPhoto = 0;
                     }
@@ -336,13 +344,15 @@ namespace ElleZa
                             catch (Exception)
                             {
                             }
+                            faceFileReady.TrySetResult(App._file);
                         }
+                        faceFileReady.TrySetResult(null);
                     }, bitmap, thisActivity.passportPhotoFace);
                     photoCompFragment.Show(thisActivity.FragmentManager, "PhotoComparisonFragment");
                 }
 
-                // Like the passport upload, this reads App._file at once; when the face photo goes
-                // through the dialog, it is the file chosen before the user answers.
+                // Like the passport upload, this waits for the saved file or the dialog's answer,
+                // and sends nothing when the replacement is declined.
                 if (bool.Parse(thisActivity.newDevice.NetConnect))
                 {
                     Task TaskSendData = new Task(async () =>
@@ -350,8 +360,10 @@ namespace ElleZa
                         try
                         {
                             SendDataToServer sendData = new SendDataToServer(thisActivity.newDevice.NetAddress, thisActivity.newDevice.NetLog, thisActivity.newDevice.NetKey);
-                            PhotoToServer pts = new PhotoToServer(thisActivity.newCustStatus.CustomerID, App._subdir + Java.IO.File.Separator + App._file.Name, thisActivity.newDevice.NetLog, "", DateTime.Now);
-                            Bitmap bitmapToSend = BitmapFactory.DecodeFile(App._file.AbsolutePath);
+                            Java.IO.File fileToSend = await faceFileReady.Task;
+                            if (fileToSend == null) return;
+                            PhotoToServer pts = new PhotoToServer(thisActivity.newCustStatus.CustomerID, App._subdir + Java.IO.File.Separator + fileToSend.Name, thisActivity.newDevice.NetLog, "", DateTime.Now);
+                            Bitmap bitmapToSend = BitmapFactory.DecodeFile(fileToSend.AbsolutePath);
                             //Upload
                             try
                             {
