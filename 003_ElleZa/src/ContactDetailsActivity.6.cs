@@ -326,10 +326,10 @@ namespace ElleZa
                 // toward later window checks.
                 HomeActivity.dbConnection.Insert(thisActivity.newCustomerScan);
 
-                // The alert needs more than one earlier scan in the window, and it only shows
+                // The alert needs at least one earlier scan in the window, and it only shows
                 // offline; with a network connection the passback result is shown through
                 // ShowNetworkPassbackMessage instead.
-                if (results.Count > 1 && !thisActivity.connectedToNetwork)
+                if (results.Count > 0 && !thisActivity.connectedToNetwork)
                 {
                     msgAndVibrate = true;
                     MediaPlayer mediaPlayerRescan = MediaPlayer.Create(thisActivity, thisActivity.sound_rescan);
@@ -408,6 +408,8 @@ namespace ElleZa
                 // cleared by the no-work branch, the catch below, or elsewhere.
                 transferTask = new Task(async () =>   //define task to run
                 {
+                    try
+                    {
                     //This is a background thread that cannot execute UI activities.
                     // The RunOnUiThread method will execute a task on the UI thread.
                     thisActivity.RunOnUiThread(() =>
@@ -472,6 +474,17 @@ namespace ElleZa
 
                     //check for other multiple scans and run the syncs out of that method.
                     await checkForOtherMulipleScansToSend(token);
+                    }
+                    catch (Exception exSync)
+                    {
+                        thisActivity.RunOnUiThread(() =>
+                        {
+                            transferTaskRunning = false;
+                            hideTransferWindow();
+                            tokenSource.Cancel();
+                            Toast.MakeText(thisActivity, "Sync with server was cancelled. Press try again.\n" + exSync.Message, ToastLength.Short).Show();
+                        });
+                    }
                 }, token);
                     thisActivity.transferTask.Start();
                 }
