@@ -505,7 +505,7 @@ namespace ElleZa
 							byte[] bytes = data.GetByteArrayExtra("PortraitByteArray");
 							if (bytes != null && bytes.Length > 0)
 							{
-								Bitmap myBitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
+								passportPhotoFace = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
 							}
 						}
 
@@ -684,8 +684,8 @@ namespace ElleZa
 		}
 
 		/// <summary>
-		/// It picks the first enabled provider that meets fine accuracy. If none exist, an empty
-		/// provider name is passed to RequestLocationUpdates.
+		/// It picks the first enabled provider that meets fine accuracy. If none exist, no
+		/// location updates are requested.
 		/// </summary>
 		private void InitializeLocationManager()
 		{
@@ -707,7 +707,8 @@ namespace ElleZa
 			Toast.MakeText(this, "Initializing Location (approx. 30 seconds)", ToastLength.Long).Show();
 			// It asks for updates at most every 1000 ms and every 1 m moved. OnLocationChanged
 			// stops them.
-			_locationManager.RequestLocationUpdates(_locationProvider, 1000, 1, this);
+			if (!string.IsNullOrEmpty(_locationProvider))
+				_locationManager.RequestLocationUpdates(_locationProvider, 1000, 1, this);
 		}
 
 
