@@ -598,6 +598,7 @@ namespace ElleZa
             Intent intent = new Intent(MediaStore.ActionImageCapture);
             App._file = new File(App._dir, sDateSubdirPart + File.Separator + string.Format("{0}.jpg", tvLastName.Text + "-" + tvFirstName.Text + "-" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ffff")));
 
+            App._subdir = sDateSubdirPart;
             intent.PutExtra(MediaStore.ExtraOutput, Android.Net.Uri.FromFile(App._file));
 
             Toast.MakeText(this, "Tap on screen to focus.\n\nPress triple dots to access flash.", ToastLength.Short).Show();
@@ -635,9 +636,10 @@ namespace ElleZa
                             // Record the new photo for this customer in the database
                             try
                             {
-                                string sDateSubdirPart = System.DateTime.Now.ToString("yyyy-MM-dd");
+                                string sDateSubdirPart = App._subdir;
                                 Photo photodb = new Photo(0, customerID, System.DateTime.Now.ToString(ContactDetailsActivity.dateTimeFormat), sDateSubdirPart+ File.Separator + App._file.Name, "" ,"");
                                 HomeActivity.dbConnection.Insert(photodb);
+                                senderID = System.Math.Min(HomeActivity.dbConnection.Table<Photo>().Where(v => v.CustomerID.Equals(customerID)).Count(), 2);
 
                             }
                             catch (System.Exception ex)
@@ -692,7 +694,7 @@ namespace ElleZa
                             var scanQuery = HomeActivity.dbConnection.Table<Photo>().Where(v => v.CustomerID.Equals(customerID));
                             string oldPhotoFilename = "";
                             int tempPhotoId = 0;
-                            string sDateSubdirPart = System.DateTime.Now.ToString("yyyy-MM-dd");
+                            string sDateSubdirPart = App._subdir;
                             if (senderID == 1)
                             {
                                 oldPhotoFilename = scanQuery.ElementAt(0).PhotoFilename;
