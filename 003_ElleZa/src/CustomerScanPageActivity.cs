@@ -90,15 +90,15 @@ namespace ElleZa
             };
 
             btnEmailPhone = FindViewById<Button>(Resource.Id.customerscanpage_btn_editEmailPhone);
-            // currentCustomerScan is still null if OnResume found no matching scan, so this
-            // handler would throw in that case.
+            // currentCustomerScan is still null if OnResume found no matching scan, so the names
+            // are passed as null in that case.
             btnEmailPhone.Click += delegate
             {
 
                 Intent intent = new Intent(this, typeof(EmailPhoneEditorActivity));
                 intent.PutExtra("CustomerID", customerID);
-                intent.PutExtra("LastName", currentCustomerScan.LastName);
-                intent.PutExtra("FirstName", currentCustomerScan.FirstName);
+                intent.PutExtra("LastName", currentCustomerScan?.LastName);
+                intent.PutExtra("FirstName", currentCustomerScan?.FirstName);
                 StartActivityForResult(intent, EMAIL_CALLBACK_ID);
             };
             
