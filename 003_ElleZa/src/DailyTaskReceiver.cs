@@ -185,12 +185,11 @@ namespace ElleZa
                         string dateModifier = "-" + device.ElementAt(0).AutoDeleteDays.ToString() + " days";
                         HomeActivity.dbConnection.Execute("DELETE FROM Customer WHERE AddDate <= date('now', ?)", dateModifier);
                         // Without AutoDeleteTaggedCustomers, only old customers with an empty
-                        // TagCode are removed; rows with a NULL TagCode are not matched by
-                        // TagCode=''.
+                        // or NULL TagCode are removed.
                         if (device.ElementAt(0).AutoDeleteCustomers && device.ElementAt(0).AutoDeleteTaggedCustomers)
                             HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE LastScan <= date('now', ?)", dateModifier);
                         else if (device.ElementAt(0).AutoDeleteCustomers)
-                            HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE LastScan <= date('now', ?) AND TagCode=''", dateModifier);
+                            HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE LastScan <= date('now', ?) AND (TagCode IS NULL OR TagCode='')", dateModifier);
                     }
                     catch (System.Exception ex)
                     {
