@@ -1005,6 +1005,8 @@ namespace ElleZa
          // Everything below, renames included, sits in one transaction, so a failure before Commit
          // can be rolled back with no table left half moved.
          HomeActivity.dbConnection.BeginTransaction();
+         try
+         {
 
          // The rename is skipped if a CustStatus_old is left over, and then CustStatus is still
          // there; CreateTable is skipped and rows are inserted again into the same table.
@@ -1085,6 +1087,12 @@ namespace ElleZa
         HomeActivity.dbConnection.Execute("DROP TABLE Photo_old;", new object[0]);
         // Version 31 is written only after this commit returns, outside the transaction.
         HomeActivity.dbConnection.Commit();
+         }
+         catch (Exception)
+         {
+            HomeActivity.dbConnection.Rollback();
+            throw;
+         }
       }
       public void checkForVersion31Updates()
       {
@@ -1244,9 +1252,8 @@ namespace ElleZa
          }
       }
       /// <summary>
-      /// The probed column names differ from the names added: UpdateMRZ for MRZVersion and
-      /// KioskModeColumn for KioskMode. Those checks stay false, so a rerun retries the ALTER and
-      /// throws on the duplicate column.
+      /// Each probe checks the same column name its ALTER adds, so a rerun skips columns that
+      /// already exist.
       /// </summary>
       public void checkForVersion37Updates()
       {
@@ -1259,7 +1266,7 @@ namespace ElleZa
 
          foreach (SQLiteConnection.ColumnInfo ci in x)
          {
-            if (ci.Name == "UpdateMRZ")
+            if (ci.Name == "MRZVersion")
                updateMRZExists = true;
 
             if (ci.Name == "SaveMRZFace")
@@ -1271,7 +1278,7 @@ namespace ElleZa
             if (ci.Name == "PincodeProtectTagging")
                pincodeProtectTaggingExists = true;
 
-            if (ci.Name == "KioskModeColumn")
+            if (ci.Name == "KioskMode")
                kioskModeExists = true;
          }
          if (!updateMRZExists)                                             
