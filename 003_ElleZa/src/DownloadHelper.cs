@@ -17,7 +17,7 @@ namespace ElleZa
             using (Stream stream = await client.OpenReadTaskAsync(urlToDownload))
             {
                 var buffer = new byte[4096];
-                totalBytes = int.Parse(client.ResponseHeaders[HttpResponseHeader.ContentLength]);
+                int.TryParse(client.ResponseHeaders[HttpResponseHeader.ContentLength], out totalBytes);
 
                 for (;;)
                 {
