@@ -121,16 +121,22 @@ namespace ElleZa
             path = HomeActivity.getDirectoryPath() + "/IDVL_Upgrade.apk";
 
             // web client downloads apk stored in link when launched.
-            using (WebClient webClient = new WebClient())
+            WebClient webClient = new WebClient();
+            webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
+            webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(ProgressChanged);
+            System.Threading.Tasks.Task.Run(() =>
             {
-                webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
-                webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(ProgressChanged);
                 using (webClient.OpenRead("http://updates.example/mrz/MRZUpgrade.apk"))
                 {
                     totalBytes = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]);
                 }
-                webClient.DownloadFileAsync(new System.Uri("http://updates.example/mrz/MRZUpgrade.apk"), path);
-            }
+            }).ContinueWith(t =>
+            {
+                using (webClient)
+                {
+                    webClient.DownloadFileAsync(new System.Uri("http://updates.example/mrz/MRZUpgrade.apk"), path);
+                }
+            }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         protected override void OnResume()
