@@ -100,18 +100,25 @@ namespace ElleZa
             };
 
             path = HomeActivity.getDirectoryPath() + "/IDVL_Upgrade.apk";
-            using (WebClient client = new WebClient())
+            System.Threading.Tasks.Task.Run(() =>
             {
-                client.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
-                client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(ProgressChanged);
-
-                using (client.OpenRead("http://downloads.example/app/app.apk"))
+                using (WebClient headerClient = new WebClient())
+                using (headerClient.OpenRead("http://downloads.example/app/app.apk"))
                 {
-                    totalBytes = Convert.ToInt64(client.ResponseHeaders["Content-Length"]);
+                    totalBytes = Convert.ToInt64(headerClient.ResponseHeaders["Content-Length"]);
                 }
 
-                client.DownloadFileAsync(new System.Uri("http://downloads.example/app/app.apk"), path);
-            }
+                RunOnUiThread(() =>
+                {
+                    using (WebClient client = new WebClient())
+                    {
+                        client.DownloadFileCompleted += new AsyncCompletedEventHandler(Completed);
+                        client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(ProgressChanged);
+
+                        client.DownloadFileAsync(new System.Uri("http://downloads.example/app/app.apk"), path);
+                    }
+                });
+            });
         }
         protected override void OnResume()
         {
