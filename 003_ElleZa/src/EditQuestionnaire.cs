@@ -40,6 +40,7 @@ namespace ElleZa
         private System.Timers.Timer titleBarTimer;
         public int ID = 0;
         Button nextButton;
+        bool valuesLoaded = false;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -136,29 +137,33 @@ namespace ElleZa
                 // having a device preference of Landscape needs int 9
                 this.RequestedOrientation = Android.Content.PM.ScreenOrientation.ReversePortrait;
             }
-            if (questionnaires.Count > 0)
+            if (!valuesLoaded)
             {
-                Questionnaire q1 = questionnaires[0];
-                selectedQuestionnaire = q1;
-            }
-            valueEditText.Text = selectedQuestionnaire.Prompt;
-            if (selectedQuestionnaire.Required == true)
-                requiredCheckbox.Checked = true;
-            for (int i = 0; i < typeOfQuestionSpinner.Count; i++)
-            {
-                if (selectedQuestionnaire.QuestionType == (String)typeOfQuestionSpinner.GetItemAtPosition(i))
+                valuesLoaded = true;
+                if (questionnaires.Count > 0)
                 {
-                    typeOfQuestionSpinner.SetSelection(i);
+                    Questionnaire q1 = questionnaires[0];
+                    selectedQuestionnaire = q1;
                 }
-            }
-            for (int i = 0; i < typeOfKeyboard.Count; i++)
-            {
-                if (selectedQuestionnaire.InputType == (String)typeOfKeyboard.GetItemAtPosition(i))
+                valueEditText.Text = selectedQuestionnaire.Prompt;
+                if (selectedQuestionnaire.Required == true)
+                    requiredCheckbox.Checked = true;
+                for (int i = 0; i < typeOfQuestionSpinner.Count; i++)
                 {
-                    typeOfKeyboard.SetSelection(i);
+                    if (selectedQuestionnaire.QuestionType == (String)typeOfQuestionSpinner.GetItemAtPosition(i))
+                    {
+                        typeOfQuestionSpinner.SetSelection(i);
+                    }
                 }
+                for (int i = 0; i < typeOfKeyboard.Count; i++)
+                {
+                    if (selectedQuestionnaire.InputType == (String)typeOfKeyboard.GetItemAtPosition(i))
+                    {
+                        typeOfKeyboard.SetSelection(i);
+                    }
+                }
+                optionsTextView.Text = selectedQuestionnaire.QuestionChoices;
             }
-            optionsTextView.Text = selectedQuestionnaire.QuestionChoices;
             newTitleBar.updateTimeandBattery();
             titleBarTimer.Start();
         }
