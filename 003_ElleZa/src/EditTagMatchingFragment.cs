@@ -97,6 +97,14 @@ namespace ElleZa
                 TableQuery<Device> query = HomeActivity.dbConnection.Table<Device>();
                 if (query.Count() == 0)
                 {
+                    newDevice = new Device
+                    {
+                        TagMatchFirstLastDOB = cbFirstLastDOB.Checked,
+                        TagMatchIDLast = cbLastNameIDNumber.Checked,
+                        TagMatchFirstLast = cbFirstLastName.Checked,
+                        TagMatchID = cbIDNumber.Checked,
+                        TagMatchLastDOB = cbLastNameDOB.Checked
+                    };
                     HomeActivity.dbConnection.Insert(newDevice);
                 }
                 else
