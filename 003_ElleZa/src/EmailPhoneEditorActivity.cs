@@ -130,7 +130,7 @@ namespace ElleZa
 
             Button btnSignature = (Button)FindViewById(Resource.Id.btnSignature);
 
-            if (newDevice.SignatureEnabled)
+            if (newDevice != null && newDevice.SignatureEnabled)
             {
                 btnSignature.Click += (s, f) =>
                 {
