@@ -29,8 +29,8 @@ namespace ElleZa
         static string button1Text = "";
         static string button2Text = "";
         /// <summary>
-        /// The two-button factory never resets this, so a third-button text left by an earlier
-        /// three-button call still appears.
+        /// The two-button factory resets this to empty, so a third-button text left by an earlier
+        /// three-button call does not appear.
         /// </summary>
         static string button3Text = "";
 
@@ -53,6 +53,7 @@ namespace ElleZa
             generic = true;
             button1Text = but1;
             button2Text = but2;
+            button3Text = "";
             return frag;
         }
 
