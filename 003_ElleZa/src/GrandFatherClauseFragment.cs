@@ -110,7 +110,22 @@ namespace ElleZa
 
                 if (dev1.Count() == 0)
                 {
-                    HomeActivity.dbConnection.Insert(newDevice);
+                    int newAge;
+                    if (int.TryParse(etAge.Text, out newAge))
+                    {
+                        newDevice = new Device();
+                        if (primaryAge)
+                        {
+                            newDevice.PrimaryAgeGrandfatherAge = newAge;
+                            newDevice.PrimaryAgeGrandfatherDate = etDate.DateTime;
+                        }
+                        else
+                        {
+                            newDevice.SecondaryAgeGrandfatherAge = newAge;
+                            newDevice.SecondaryAgeGrandfatherDate = etDate.DateTime;
+                        }
+                        HomeActivity.dbConnection.Insert(newDevice);
+                    }
                 }
                 else
                 {
