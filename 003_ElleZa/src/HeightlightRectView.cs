@@ -40,10 +40,10 @@ namespace ElleZa
         // Always recomputed. Height 900 puts the top edge at 600, the start of the lower third.
         startY=2 *(Bottom - Top) / 3;
         if(endWidth == 0)
-            endWidth = (Right) - (Right - Left) / 25;
+            endWidth = (Right - Left) - (Right - Left) / 25;
         endHeight = (Bottom - Top) / 25;
             // endWidth is passed as the right coordinate, not as a width.
-            canvas.DrawRect((Left + (float)startX), (Top + (float)startY), endWidth, (Bottom - endHeight), paint); 
+            canvas.DrawRect((float)startX, (float)startY, endWidth, ((Bottom - Top) - endHeight), paint); 
             base.OnDraw(canvas);
         }
  
