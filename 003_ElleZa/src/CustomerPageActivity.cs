@@ -512,7 +512,14 @@ namespace ElleZa
                 senderID = 2;
             }
             TelephonyManager manager = (TelephonyManager)GetSystemService(Android.Content.Context.TelephonyService);
-            string imei = manager.DeviceId;
+            string imei = "";
+            try
+            {
+                imei = manager.DeviceId;
+            }
+            catch (Java.Lang.SecurityException)
+            {
+            }
 
             // all pics will go to a folder per date. Makes it easier to browse to the pics via device explorer
 
@@ -585,7 +592,14 @@ namespace ElleZa
                 senderID = 2;
             }
             TelephonyManager manager = (TelephonyManager)GetSystemService(Android.Content.Context.TelephonyService);
-            string deviceId = manager.DeviceId;
+            string deviceId = "";
+            try
+            {
+                deviceId = manager.DeviceId;
+            }
+            catch (Java.Lang.SecurityException)
+            {
+            }
 
             // all pics will go to a folder per date. Makes it easier to browse to the pics via device explorer
 

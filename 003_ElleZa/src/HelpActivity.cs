@@ -536,7 +536,14 @@ namespace ElleZa
                 string mymessage = "";
                 string DeviceIDDevices = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
                 TelephonyManager telManager = (TelephonyManager)GetSystemService(Context.TelephonyService);
-                string IMEINumber = telManager.DeviceId;
+                string IMEINumber = "";
+                try
+                {
+                    IMEINumber = telManager.DeviceId;
+                }
+                catch (Java.Lang.SecurityException)
+                {
+                }
                 WifiManager wifiManager = (WifiManager)GetSystemService(Context.WifiService);
                 string MACAddress = wifiManager.ConnectionInfo.MacAddress;
                 string serialNum = "";
@@ -804,7 +811,10 @@ namespace ElleZa
                 {
                     DateTime tempDate1 = DateTime.Now + new TimeSpan(365000, 0, 0, 0);
                     long longExpiration = tempDate1.Ticks;
-                    long.TryParse(custStatuses[i].TagExpiration, out longExpiration);
+                    if (!long.TryParse(custStatuses[i].TagExpiration, out longExpiration))
+                    {
+                        longExpiration = tempDate1.Ticks;
+                    }
                     tempDate1 = new DateTime(longExpiration);
                     TagsToServer tagsToServer = new TagsToServer(custStatuses[i].CustomerID, custStatuses[i].FirstName, custStatuses[i].LastName, custStatuses[i].TagCode, device.NetLog, DateTime.Now, custStatuses[i].TagNote, tempDate1, custStatuses[i].TagMessage, custStatuses[i].DLNumber, custStatuses[i].DOB);
                     sendData.DbSetUpTagsToServerValues(tagsToServer);

@@ -1365,7 +1365,14 @@ namespace ElleZa
                 {
                     var idWithoutHyphens = Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
                     TelephonyManager telephonyManager = (TelephonyManager)GetSystemService(Context.TelephonyService);
-                    var uuid = telephonyManager.DeviceId;
+                    var uuid = "";
+                    try
+                    {
+                        uuid = telephonyManager.DeviceId;
+                    }
+                    catch (Java.Lang.SecurityException)
+                    {
+                    }
                     var wifiManager = (Android.Net.Wifi.WifiManager)GetSystemService(Context.WifiService);
                     var macAddress = wifiManager.ConnectionInfo.MacAddress;
                     var bt = BluetoothAdapter.DefaultAdapter;

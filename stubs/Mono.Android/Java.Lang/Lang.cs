@@ -25,6 +25,8 @@ namespace Java.Lang
         public Exception(string message) : base(message) { }
     }
 
+    public class SecurityException : Exception { }
+
     public class IllegalArgumentException : Exception
     {
         public IllegalArgumentException(string message) : base(message) { }
