@@ -655,9 +655,9 @@ namespace ElleZa
                                                 break;
                                             case ((int)ZipcodeFields.AcceptableCities):
                                                 if (String.IsNullOrEmpty(Cities))
-                                                    Cities = strParsed[(int)ZipcodeFields.PrimaryCity];
+                                                    Cities = strParsed[(int)ZipcodeFields.AcceptableCities];
                                                 else
-                                                    Cities += ";" + strParsed[(int)ZipcodeFields.PrimaryCity];
+                                                    Cities += ";" + strParsed[(int)ZipcodeFields.AcceptableCities];
                                                 break;
                                             case ((int)ZipcodeFields.State):
                                                 State = strParsed[(int)ZipcodeFields.State];
@@ -971,7 +971,8 @@ namespace ElleZa
                 }
 
                 case PASSPORT_RETURN:
-                    Toast.MakeText(this, data.GetStringExtra("Data"), ToastLength.Short).Show();
+                    if (data != null)
+                        Toast.MakeText(this, data.GetStringExtra("Data"), ToastLength.Short).Show();
                     break;
             }
         }
@@ -980,7 +981,8 @@ namespace ElleZa
             var cursor = ContentResolver.Query(uri, null, null, null, null);
             cursor.MoveToFirst();
             var document_id = cursor.GetString(0);
-            document_id = document_id.Split(':')[1];
+            var document_parts = document_id.Split(':');
+            document_id = document_parts[document_parts.Length - 1];
             cursor.Close();
 
             cursor = ContentResolver.Query(
