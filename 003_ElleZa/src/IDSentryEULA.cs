@@ -132,7 +132,7 @@ namespace ElleZa
             }
         }
 
-        private void openURL()
+        private async void openURL()
         {
             if ((int)Build.VERSION.SdkInt > 22)
             {
@@ -142,12 +142,12 @@ namespace ElleZa
             {
                 try
                 {
-                    // This download runs on the UI thread and blocks it until the text arrives or
-                    // fails; a failure is only toasted.
+                    // This download runs without blocking the UI thread; the text is shown when it
+                    // arrives, and a failure is only toasted.
                     using (var client = new WebClient())
                     {
                         client.Headers.Add("User-Agent: Other");
-                        textViewAlt.Text = client.DownloadString("https://www.terms.example/files/eula_privacy.txt");
+                        textViewAlt.Text = await client.DownloadStringTaskAsync("https://www.terms.example/files/eula_privacy.txt");
                     }
                 }
                 catch (System.Exception e)
