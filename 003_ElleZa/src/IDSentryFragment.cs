@@ -326,9 +326,10 @@ namespace ElleZa
 
             // The task runs the async lambda without being awaited; the spinner is shown and
             // hidden through RunOnUiThread because this code runs off the UI thread.
+            var activity = Activity;
             Task taskkfirst = new Task(async () =>
             {
-                Activity.RunOnUiThread(() =>
+                activity.RunOnUiThread(() =>
                 {
                     progressdialog.SetCancelable(false);
                     progressdialog.Indeterminate = true;
@@ -338,7 +339,14 @@ namespace ElleZa
                 });
 
                 SendDataToServer sendData1 = new SendDataToServer();
-                await sendData1.SubmitProblemIdToIDSentry(ContactDetailsActivity.currentRawData);
+                try
+                {
+                    await sendData1.SubmitProblemIdToIDSentry(ContactDetailsActivity.currentRawData);
+                }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine(ex.Message);
+                }
 
                 // The spinner closes on success and on failure alike; the user is not told the
                 // outcome.
@@ -346,7 +354,7 @@ namespace ElleZa
                 {
                     try
                     {
-                        Activity.RunOnUiThread(() =>
+                        activity.RunOnUiThread(() =>
                         {
                             //close spinner
                             progressdialog.Hide();
@@ -357,7 +365,7 @@ namespace ElleZa
                     catch (Exception exx)
                     {
                         //close spinner
-                        Activity.RunOnUiThread(() =>
+                        activity.RunOnUiThread(() =>
                         {
                         progressdialog.Hide();
                         progressdialog.Dismiss();
@@ -366,7 +374,7 @@ namespace ElleZa
                 }
                 else
                 {
-                    Activity.RunOnUiThread(() =>
+                    activity.RunOnUiThread(() =>
                     {
                         //close spinner
                         progressdialog.Hide();
