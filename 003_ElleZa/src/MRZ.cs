@@ -36,8 +36,8 @@ namespace ElleZa
       int lines = data.Count();
 
       // Reads the first character before checking the line count. An empty array or an empty first
-      // line therefore throws rather than returning None.
-      char docType = data[0][0];
+      // line gives '\0', which the checks below turn into None.
+      char docType = (lines > 0 && data[0].Length > 0) ? data[0][0] : '\0';
 
       // Only exactly three lines of 30 count as TD1. A third line of any other length falls
       // through to the two-line checks.
