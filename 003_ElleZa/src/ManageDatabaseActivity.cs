@@ -252,11 +252,12 @@ namespace ElleZa
                     }
                     else if (deleteCustomers)
                     {
-                        HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE LastScan <= date('now','-" + dataToDelete.ToString() + " days') AND TagCode=''");
+                        HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE LastScan <= date('now','-" + dataToDelete.ToString() + " days') AND (TagCode IS NULL OR TagCode='')");
                     }
                 }
                 else
                 {
+                    var untaggedStatuses = deleteCustomers && !deleteTaggedCustomers ? HomeActivity.dbConnection.Query<CustStatus>("SELECT * FROM CustStatus WHERE TagCode IS NULL OR TagCode=''") : new List<CustStatus>();
                     if (deleteScans)
                     {
                         HomeActivity.dbConnection.DeleteAll<Customer>();
@@ -267,7 +268,7 @@ namespace ElleZa
                     }
                     else if (deleteCustomers)
                     {
-                        HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE TagCode=''");
+                        HomeActivity.dbConnection.Execute("DELETE FROM CustStatus WHERE TagCode IS NULL OR TagCode=''");
                     }
                     HomeActivity.dbConnection.DeleteAll<OtherData>();
 
@@ -280,7 +281,7 @@ namespace ElleZa
                         filePath.Mkdirs();
                     }
 
-                    var photos = HomeActivity.dbConnection.Table<Photo>();
+                    var photos = HomeActivity.dbConnection.Table<Photo>().ToList();
                     if (deleteCustomers && deleteTaggedCustomers)
                     {
                         //Delete all Photos
@@ -293,7 +294,7 @@ namespace ElleZa
                     }
                     else
                     {
-                        var allStatuses = new List<CustStatus>();
+                        var allStatuses = untaggedStatuses;
                         List<string> untaggedCustIDs = new List<string>();
                         for (int i = 0; i < allStatuses.Count; i++)
                             untaggedCustIDs.Add(allStatuses[i].CustomerID);
@@ -335,6 +336,8 @@ namespace ElleZa
         //Export as CSV
         private async void ExportScansTask()
         {
+            try
+            {
             await Task.Run(() =>
             {
                 RunOnUiThread(() =>
@@ -458,11 +461,19 @@ namespace ElleZa
                     "Would you like to send this file?", fileName, "AlmeLin Scan Export");
                 });
             });
+            }
+            catch (Exception ex)
+            {
+                progressdialog.Dismiss();
+                ShowMessage(ex.Message);
+            }
         }
 
         //Export Customers as CSV
         private async void ExportCustomersTask()
         {
+            try
+            {
             await Task.Run(() =>
             {
                 RunOnUiThread(() =>
@@ -588,6 +599,12 @@ namespace ElleZa
                     "Would you like to send this file?", fileName, "AlmeLin Customer Export");
                 });
             });
+            }
+            catch (Exception ex)
+            {
+                progressdialog.Dismiss();
+                ShowMessage(ex.Message);
+            }
         }
         #endregion
 
@@ -1039,6 +1056,13 @@ namespace ElleZa
             catch (Exception ex)
             {
                 ShowMessage(ex.Message);
+                try
+                {
+                    HomeActivity.dbConnection = new SQLite.Net.SQLiteConnection(new SQLite.Net.Platform.SQLCipher.XamarinAndroid.SQLitePlatformAndroid(PinHandler.GetSVal()), HomeActivity.dbPath, true);
+                }
+                catch (Exception)
+                {
+                }
             }
 
         }
