@@ -43,15 +43,19 @@ namespace ElleZa
             try
             {
                 Customer item = items[position];
-                // Rows are reused through convertView; a recycled row keeps the old date, name or
-                // icon when a field of the new item is null.
+                // Rows are reused through convertView; a null date or name clears the recycled
+                // row's text, while a null sex keeps its old icon.
                 LinearLayout view = (convertView ?? context.LayoutInflater.Inflate(Resource.Layout.HistoryListItem, parent, false)) as LinearLayout;
                 if (view != null)
                 {
                     if (item.AddDate != null)
                         (view.FindViewById(Resource.Id.tvHistoryDate) as TextView).SetText(item.AddDate.ToString(), TextView.BufferType.Normal);
+                    else
+                        (view.FindViewById(Resource.Id.tvHistoryDate) as TextView).SetText("", TextView.BufferType.Normal);
                     if (item.LastName != null && item.FirstName != null)
                         (view.FindViewById(Resource.Id.tvHistoryName) as TextView).SetText(item.LastName + ", " + item.FirstName, TextView.BufferType.Normal);
+                    else
+                        (view.FindViewById(Resource.Id.tvHistoryName) as TextView).SetText("", TextView.BufferType.Normal);
 
                     if (item.Sex != null)
                     {

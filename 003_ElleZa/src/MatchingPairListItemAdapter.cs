@@ -50,8 +50,8 @@ namespace ElleZa
             try
             {
                 var item = items[position];
-                // A recycled view is reused as is. Null fields skip their SetText, so a recycled
-                // row can keep the text of the row it showed before.
+                // A recycled view is reused as is. Null fields clear their text, so a recycled
+                // row does not keep the text of the row it showed before.
                 var view = convertView ?? context.LayoutInflater.Inflate(Resource.Layout.matching_pair_report_row, parent, false); // ?? is the new short hand for if conditional
                 var currentRow = view as LinearLayout;
 
@@ -59,18 +59,28 @@ namespace ElleZa
                 {
                     if (item.FirstName != null && item.LastName != null)
                         currentRow.FindViewById<TextView>(Resource.Id.row_name).SetText("Name: " + item.FirstName + " " + item.LastName, TextView.BufferType.Normal);
+                    else
+                        currentRow.FindViewById<TextView>(Resource.Id.row_name).SetText("", TextView.BufferType.Normal);
 
                     if (item.DOB != null)
                         currentRow.FindViewById<TextView>(Resource.Id.row_dob).SetText("DOB: " + item.DOB, TextView.BufferType.Normal);
+                    else
+                        currentRow.FindViewById<TextView>(Resource.Id.row_dob).SetText("", TextView.BufferType.Normal);
 
                     if (item.Address1 != null)
                         currentRow.FindViewById<TextView>(Resource.Id.row_address).SetText("Address: " + item.Address1, TextView.BufferType.Normal);
+                    else
+                        currentRow.FindViewById<TextView>(Resource.Id.row_address).SetText("", TextView.BufferType.Normal);
 
                     if (item.RecordAddDate != null)
                         currentRow.FindViewById<TextView>(Resource.Id.row_added).SetText("Added: " + item.RecordAddDate, TextView.BufferType.Normal);
+                    else
+                        currentRow.FindViewById<TextView>(Resource.Id.row_added).SetText("", TextView.BufferType.Normal);
 
                     if (item.LastScan != null)
                         currentRow.FindViewById<TextView>(Resource.Id.row_last_scan).SetText("Last Scanned: " + item.LastScan, TextView.BufferType.Normal);
+                    else
+                        currentRow.FindViewById<TextView>(Resource.Id.row_last_scan).SetText("", TextView.BufferType.Normal);
 
                 }
 

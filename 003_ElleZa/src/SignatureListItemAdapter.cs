@@ -65,10 +65,11 @@ namespace ElleZa
 
                     (view.FindViewById<TextView>(Resource.Id.txtSignatureDateSubmitted)).SetText(item.TimeSubmitted.ToString(), TextView.BufferType.Normal);
 
-                    // FileName may be null; the reused row then keeps the previous item's file
-                    // name.
+                    // FileName may be null; the reused row's file name is then cleared.
                     if (item.FileName != null)
                         (view.FindViewById<TextView>(Resource.Id.txtSignatureFileName)).SetText(item.FileName, TextView.BufferType.Normal);
+                    else
+                        (view.FindViewById<TextView>(Resource.Id.txtSignatureFileName)).SetText("", TextView.BufferType.Normal);
                 }
 
                 return view;

@@ -42,12 +42,16 @@ namespace ElleZa
                 var currentView = view as LinearLayout;
                 if (currentView != null)
                 {
-                    // Unlike the other adapters, a null field is not written at all, so a recycled
-                    // view keeps the text from the row it showed before.
+                    // As in the other adapters, a null field clears its text, so a recycled view
+                    // does not keep the text from the row it showed before.
                     if (item.Code != null)
                         currentView.FindViewById<TextView>(Resource.Id.tvCode).SetText(item.Code, TextView.BufferType.Normal);
+                    else
+                        currentView.FindViewById<TextView>(Resource.Id.tvCode).SetText("", TextView.BufferType.Normal);
                     if (item.Message != null)
                         currentView.FindViewById<TextView>(Resource.Id.tvMessage).SetText(item.Message, TextView.BufferType.Normal);
+                    else
+                        currentView.FindViewById<TextView>(Resource.Id.tvMessage).SetText("", TextView.BufferType.Normal);
                 }
                 return currentView;
             }
