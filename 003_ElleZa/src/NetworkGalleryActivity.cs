@@ -180,12 +180,13 @@ namespace ElleZa
     public void loadCurrentPhoto()
     {
       // The async lambda runs on the pool. Failures are caught inside it and shown as toasts.
-      // currentIndex is read when the task runs, not when loadCurrentPhoto is called.
+      // currentIndex is read when loadCurrentPhoto is called, not when the task runs.
+      int requestedIndex = currentIndex;
       Task tsk = new Task(async () =>
       {
         SendDataToServer sendData = new SendDataToServer(ContactDetailsActivity.thisActivity.newDevice.NetAddress, ContactDetailsActivity.thisActivity.newDevice.NetLog, ContactDetailsActivity.thisActivity.newDevice.NetKey);
 
-        PhotoFromServer photoFromServer = new PhotoFromServer(customerID, currentIndex);
+        PhotoFromServer photoFromServer = new PhotoFromServer(customerID, requestedIndex);
         try
         {
           await sendData.DownloadImageAsync(photoFromServer);
@@ -205,7 +206,7 @@ namespace ElleZa
               // Decoding happens off the UI thread. Only SetImageBitmap is posted back to it.
               Bitmap bitmap = await BitmapFactory.DecodeStreamAsync(ms);
               Bitmap bm = bitmap;
-              ContactDetailsActivity.thisActivity.RunOnUiThread(() => ivUserPhoto.SetImageBitmap(bm));
+              ContactDetailsActivity.thisActivity.RunOnUiThread(() => { if (requestedIndex == currentIndex) ivUserPhoto.SetImageBitmap(bm); });
             }
             catch (Exception ex)
             {
