@@ -28,8 +28,9 @@ namespace ElleZa
         private List<byte[]> imageDataList;
         /// <summary>
         /// Despite the name this is a plain flag, not a lock. Once it is set to true,
-        /// OnPreviewFrame and OnPictureTaken ignore further frames. Only the cancellation path and
-        /// the error path in tryToAnalyzeData set it back to false.
+        /// OnPreviewFrame and OnPictureTaken ignore further frames. The cancellation path, the end
+        /// of an analysis started from OnPreviewFrame and the error path in tryToAnalyzeData set
+        /// it back to false.
         /// </summary>
         private bool syncObj = false;
         private int currentPicCounter = 0;
@@ -86,6 +87,7 @@ namespace ElleZa
         protected override void OnResume()
         {
             base.OnResume();
+            cameraSurface?.Holder.AddCallback(this);
             // The orientation is chosen from a device setting held by HomeActivity. It is
             // re-applied on every resume, so a change there takes effect the next time this screen
             // comes forward.
@@ -164,6 +166,7 @@ namespace ElleZa
                     if (!haveEnoughToAnalyze)
                     {
                         await tryToAnalyzeData(imageData, camera);
+                        syncObj = false;
                     }
                     //if still not found
                     else
@@ -197,7 +200,6 @@ namespace ElleZa
             if (camera == null)
             {
                 camera = Camera.Open();
-                camera.AutoFocus(this);
                 var pa = camera.GetParameters();
 
                 // Continuous focus combined with the torch keeps the small print readable at close
@@ -227,6 +229,7 @@ namespace ElleZa
                 camera.SetPreviewCallback(this);
                 camera.SetPreviewDisplay(holder);
                 camera.StartPreview();
+                camera.AutoFocus(this);
             }
         }
 

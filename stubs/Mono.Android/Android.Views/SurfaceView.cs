@@ -33,7 +33,7 @@ namespace Android.Views
 
             public void AddCallback(ISurfaceHolderCallback callback)
             {
-                callbacks.Add(callback);
+                if (!callbacks.Contains(callback)) callbacks.Add(callback);
                 HostRuntime.Host.Post(() => { if (callbacks.Contains(callback)) callback.SurfaceCreated(this); });
             }
             public void RemoveCallback(ISurfaceHolderCallback callback) => callbacks.Remove(callback);
