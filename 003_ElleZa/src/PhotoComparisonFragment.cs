@@ -24,8 +24,8 @@ namespace ElleZa
         public Android.Graphics.Bitmap newBitmap;
         private Action<bool> m_DialogResultAction;
         /// <summary>
-        /// Only read when the dialog is dismissed; nothing in this class sets it to true, so
-        /// DialogClosed reports false unless a caller assigns it.
+        /// Only read when the dialog is dismissed; set to true when the user taps Replace, so
+        /// DialogClosed reports that choice.
         /// </summary>
         public bool replaceImage = false;
         /// <summary>
@@ -108,6 +108,7 @@ namespace ElleZa
 
             // The callback runs before Dismiss, so the caller sees the choice before DialogClosed
             // is raised.
+            replaceImage = true;
             m_DialogResultAction( true );
 
             d.Dismiss();
