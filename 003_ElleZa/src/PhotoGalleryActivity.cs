@@ -43,6 +43,7 @@ namespace ElleZa
         private Button btnBack;
         private Button btnSwitch;
         Timer titleBarTimer;
+        private System.Collections.Generic.List<Bitmap> galleryBitmaps;
 
         protected override void OnCreate( Bundle savedInstanceState )
         {
@@ -149,18 +150,18 @@ namespace ElleZa
                     // be lower than the row count.
                     Java.IO.File file = new Java.IO.File( App._dir, photo.PhotoFilename );
                     if( file.Exists() )
-                        imageBitmaps.Add( Android.Graphics.BitmapFactory.DecodeFile( file.AbsolutePath ) );
+                    {
+                        Bitmap bitmap = DecodeTile( file.AbsolutePath );
+                        if( bitmap != null )
+                            imageBitmaps.Add( bitmap );
+                    }
                 }
 
                 var gridView = FindViewById<GridView>( Resource.Id.gridview );
                 gridView.Adapter = new ImageAdapter( this, imageBitmaps );
 
-                // The bitmaps are recycled right after they are handed to the adapter, while the
-                // adapter still holds and later draws them.
-                for( int i = imageBitmaps.Count - 1; i >= 0; i-- )
-                {
-                    imageBitmaps[i].Recycle();
-                }
+                // The bitmaps are kept until the activity is destroyed, since the adapter draws them.
+                galleryBitmaps = imageBitmaps;
 
                 gridView.ItemClick += gridView_ItemClick;
 
@@ -200,10 +201,9 @@ namespace ElleZa
                         Java.IO.File outputFile = new Java.IO.File( App._freepicdir, file.Name );
                         if( outputFile.Exists() )
                         {
-                            // Default options decode at full size; no sampling is applied.
-                            BitmapFactory.Options options = new BitmapFactory.Options();
-
-                            imageBitmaps.Add( Android.Graphics.BitmapFactory.DecodeFile( outputFile.AbsolutePath, options ) );
+                            Bitmap bitmap = DecodeTile( outputFile.AbsolutePath );
+                            if( bitmap != null )
+                                imageBitmaps.Add( bitmap );
                         }
                     }
                 }
@@ -216,11 +216,8 @@ namespace ElleZa
                 var gridView = FindViewById<GridView>( Resource.Id.gridview );
                 gridView.Adapter = new ImageAdapter( this, imageBitmaps );
 
-                // Same early recycle as in the customer branch.
-                foreach( Bitmap bitmap in imageBitmaps )
-                {
-                    bitmap.Recycle();
-                }
+                // Kept until the activity is destroyed, as in the customer branch.
+                galleryBitmaps = imageBitmaps;
 
                 gridView.ItemClick += gridView_ItemClick;
 
@@ -234,6 +231,22 @@ namespace ElleZa
         void gridView_ItemClick( object sender, AdapterView.ItemClickEventArgs args )
         {
             Toast.MakeText( this, args.Position.ToString(), ToastLength.Short ).Show();
+        }
+
+        /// <summary>
+        /// The bounds are read first so the picture is sampled down to no less than the 150-pixel
+        /// tile; null when the file can't be decoded.
+        /// </summary>
+        private static Bitmap DecodeTile( string path )
+        {
+            BitmapFactory.Options options = new BitmapFactory.Options();
+            options.InJustDecodeBounds = true;
+            BitmapFactory.DecodeFile( path, options );
+            options.InSampleSize = 1;
+            while( options.OutWidth / ( options.InSampleSize * 2 ) >= 150 && options.OutHeight / ( options.InSampleSize * 2 ) >= 150 )
+                options.InSampleSize *= 2;
+            options.InJustDecodeBounds = false;
+            return BitmapFactory.DecodeFile( path, options );
         }
 
         protected override void OnResume()
@@ -270,6 +283,13 @@ namespace ElleZa
         {
             base.OnDestroy();
             titleBarTimer.Dispose();
+            if( galleryBitmaps != null )
+            {
+                foreach( Bitmap bitmap in galleryBitmaps )
+                {
+                    bitmap.Recycle();
+                }
+            }
         }
 
         void OnTimerEvent( Object sender, EventArgs e )
