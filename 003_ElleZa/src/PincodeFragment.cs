@@ -69,9 +69,10 @@ namespace ElleZa
                     else
                     {
                         // Reached when a device row exists but network is off or there is no admin
-                        // row; with no admin row, ElementAt(0) fails here.
+                        // row; with no admin row, the default PIN is kept.
                         networkConnect = false;
-                        targetPincode = adminResults.ElementAt( 0 ).AdminPinCode;
+                        if( adminResults.Count() > 0 )
+                            targetPincode = adminResults.ElementAt( 0 ).AdminPinCode;
                     }
                 }
                 else if( adminResults.Count() > 0 )
