@@ -103,6 +103,8 @@ namespace ElleZa
                 var dbDevice = HomeActivity.dbConnection.Table<Device>();
                 if (dbDevice.Count() == 0)// does not exist
                 {
+                    newDevice.TrackQuantity = track;
+                    newDevice.QuantityTimeFrame = int.Parse(spinnerQuantityTracker.GetItemAtPosition(spinnerQuantityTracker.SelectedItemPosition).ToString());
                     HomeActivity.dbConnection.Insert(newDevice);
                 }
                 else // exists.
