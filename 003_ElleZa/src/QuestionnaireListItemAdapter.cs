@@ -27,6 +27,7 @@ namespace ElleZa
         /// move it is no longer the caller's instance.
         /// </summary>
         List<Questionnaire> items = new List<Questionnaire>();
+        Dictionary<View, Questionnaire> boundItems = new Dictionary<View, Questionnaire>();
         LeadCaptureActivity leadCaptureActivity;
 
         public QuestionnaireListItemAdapter(Activity context, List<Questionnaire> items, LeadCaptureActivity leadA)
@@ -87,26 +88,33 @@ namespace ElleZa
                         }
                     }
 
+                    boundItems[view] = item;
                     activeCheckBox = view.FindViewById<CheckBox>(Resource.Id.questionActiveCheckBox);
                     activeCheckBox.Checked = item.Active;
-                    // The handler is added each time the row is bound, so a recycled row keeps
-                    // earlier handlers tied to earlier items alongside this one.
+                    // The handler is added only when the row is first inflated and acts on the
+                    // question the row is currently bound to.
+                    if (convertView == null)
                     activeCheckBox.CheckedChange += (a, b) =>
                     {
-                        // Flips the stored value instead of reading the event's new state, so it
-                        // stays in step only while one handler runs per change.
-                        item.Active = !item.Active;
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Active = ? WHERE ID = ?", item.Active, item.ID);
+                        // Stores the event's new state; rebinding a row to a question with the
+                        // same state writes nothing.
+                        var current = boundItems[view];
+                        if (current.Active == b.IsChecked)
+                            return;
+                        current.Active = b.IsChecked;
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Active = ? WHERE ID = ?", current.Active, current.ID);
                     };
 
                     btnUp = view.FindViewById<Button>(Resource.Id.questionUpButton);
+                    if (convertView == null)
                     btnUp.Click += (a, b) =>
                     {
                         // With fewer than two questions there is nothing to swap with.
                         if (items.Count < 2)
                             return;
 
-                        int currentOrder = item.OrderNumber;
+                        var current = boundItems[view];
+                        int currentOrder = current.OrderNumber;
                         int aboveOrder = 0;
                         int aboveQuestionID = 0;
 
@@ -115,7 +123,7 @@ namespace ElleZa
                         this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
                         for (int i = 0; i < this.items.Count; i++)
                         {
-                            if (this.items[i].ID == item.ID)
+                            if (this.items[i].ID == current.ID)
                             {
                                 // The top question cannot move up.
                                 if (i == 0)
@@ -132,26 +140,28 @@ namespace ElleZa
 
                         // The two updates swap order numbers, e.g. orders 3 and 2 become 2 and 3;
                         // both must run or two questions end up with the same number.
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", aboveOrder, item.ID);
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", aboveOrder, current.ID);
                         HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, aboveQuestionID);
                         // The caller reloads the list from the database so the new order is shown.
                         leadCaptureActivity.refreshLeadCaptureQuestionList();
                     };
 
                     btnDown = view.FindViewById<Button>(Resource.Id.questionDownButton);
+                    if (convertView == null)
                     btnDown.Click += (a, b) =>
                     {
                         if (items.Count < 2)
                             return;
 
-                        int currentOrder = item.OrderNumber;
+                        var current = boundItems[view];
+                        int currentOrder = current.OrderNumber;
                         int belowOrder = 0;
                         int belowQuestionID = 0;
 
                         this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
                         for (int i = 0; i < this.items.Count; i++)
                         {
-                            if (this.items[i].ID == item.ID)
+                            if (this.items[i].ID == current.ID)
                             {
                                 // The last question cannot move down.
                                 if (i == this.items.Count - 1)
@@ -167,7 +177,7 @@ namespace ElleZa
                         }
 
                         // Same swap as the up button, with the question below.
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", belowOrder, item.ID);
+                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", belowOrder, current.ID);
                         HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, belowQuestionID);
                         leadCaptureActivity.refreshLeadCaptureQuestionList();
                     };
