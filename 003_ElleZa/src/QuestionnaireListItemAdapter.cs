@@ -64,11 +64,15 @@ namespace ElleZa
                 var view = (convertView ?? context.LayoutInflater.Inflate(Resource.Layout.QuestionnaireListItem, parent, false)) as LinearLayout;
                 if (view != null)
                 {
-                    // A null prompt leaves the text a recycled row already had.
+                    // A null prompt or type clears whatever text a recycled row already had.
                     if (item.Prompt != null)
                     {
                         questionPrompt = view.FindViewById<TextView>(Resource.Id.questionPrompt);
                         questionPrompt.SetText(item.Prompt, TextView.BufferType.Normal);
+                    }
+                    else
+                    {
+                        view.FindViewById<TextView>(Resource.Id.questionPrompt).Text = string.Empty;
                     }
 
                     if (item.QuestionType != null)
@@ -86,6 +90,10 @@ namespace ElleZa
                                 questionOptions.Text += "\n" + options[j];
                             }
                         }
+                    }
+                    else
+                    {
+                        view.FindViewById<TextView>(Resource.Id.questionOptions).Text = string.Empty;
                     }
 
                     boundItems[view] = item;

@@ -49,17 +49,25 @@ namespace ElleZa
                 var view = (convertView ?? context.LayoutInflater.Inflate(Resource.Layout.QuestionnaireListItem, parent, false)) as LinearLayout;
                 if (view != null)
                 {
-                    // A null prompt or answer leaves whatever text a recycled row already had.
+                    // A null prompt or answer clears whatever text a recycled row already had.
                     if (item.QuestionnairePrompt != null)
                     {
                         questionPrompt = view.FindViewById<TextView>(Resource.Id.questionPrompt);
                         questionPrompt.SetText(item.QuestionnairePrompt, TextView.BufferType.Normal);
+                    }
+                    else
+                    {
+                        view.FindViewById<TextView>(Resource.Id.questionPrompt).Text = string.Empty;
                     }
 
                     if (item.QuestionnaireAnswer != null)
                     {
                         questionOptions = view.FindViewById<TextView>(Resource.Id.questionOptions);
                         questionOptions.SetText(item.QuestionnaireAnswer, TextView.BufferType.Normal);
+                    }
+                    else
+                    {
+                        view.FindViewById<TextView>(Resource.Id.questionOptions).Text = string.Empty;
                     }
 
                     activeCheckBox = view.FindViewById<CheckBox>(Resource.Id.questionActiveCheckBox);
