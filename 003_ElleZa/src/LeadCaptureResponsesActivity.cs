@@ -110,7 +110,7 @@ namespace ElleZa
                     using (FileStream fs = new FileStream(fileName, FileMode.Create))
                         foreach (QuestionnaireResponse r in questionnaireResponses)
                         {
-                            AddText(fs, r.TimeSubmitted + "," + r.LastName + "," + r.FirstName + "," + r.QuestionnairePrompt + "," + r.QuestionnaireAnswer + ",");
+                            AddText(fs, r.TimeSubmitted + "," + r.LastName + "," + r.FirstName + "," + QuestionnaireFullResponseActivity.CsvField(r.QuestionnairePrompt) + "," + QuestionnaireFullResponseActivity.CsvField(r.QuestionnaireAnswer) + ",");
                             AddNewLine(fs);
                         }
                     SendEmailMessage(fileName + " successfully saved in Documents/ElleZa folder.\n\nWould you like to send this file?", fileName, "AlmeLin Customer Export");

@@ -285,10 +285,18 @@ namespace ElleZa
             fs.Write(info, 0, info.Length);
         }
 
+        internal static string CsvField(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
+
         private async void ExportResponses()
         {
             // This is an async void method, so an exception thrown inside the Task is not caught
-            // by the try/catch around the button's ExportResponses call.
+            // by the try/catch around the button's ExportResponses call; it is caught here.
+            try
+            {
             await Task.Run(() =>
 
             {
@@ -325,8 +333,8 @@ namespace ElleZa
                 {
                     StringBuilder sb = new StringBuilder();
                     // Each header and data cell is followed by a comma, so every line ends with a
-                    // trailing comma. Values are written without quoting, so a comma inside an
-                    // address or answer shifts the columns after it. Header columns and data
+                    // trailing comma. Address, answer and other free-text values that contain a
+                    // comma, quote or line break are quoted so the columns stay aligned. Header columns and data
                     // columns must be checked by the same option flags, in the same order, or the
                     // columns will not line up.
                     if (questionnaireOptions.IncludeHeaders == true)
@@ -441,47 +449,47 @@ namespace ElleZa
                         }
                         if (questionnaireOptions.ExportAddress == true)
                         {
-                            sb.Append(current.Address);
+                            sb.Append(CsvField(current.Address));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportCity == true)
                         {
-                            sb.Append(current.City);
+                            sb.Append(CsvField(current.City));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportState == true)
                         {
-                            sb.Append(current.State);
+                            sb.Append(CsvField(current.State));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportZipcode == true)
                         {
-                            sb.Append(current.Zipcode);
+                            sb.Append(CsvField(current.Zipcode));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportDOB == true)
                         {
-                            sb.Append(current.DOB);
+                            sb.Append(CsvField(current.DOB));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportExpiration == true)
                         {
-                            sb.Append(current.Expiration);
+                            sb.Append(CsvField(current.Expiration));
                             sb.Append(",");
                         }
                         if (questionnaireOptions.ExportSex == true)
                         {
-                            sb.Append(current.Sex);
+                            sb.Append(CsvField(current.Sex));
                             sb.Append(",");
                         }
                         for (int q = 0; q < current.QuestionAnswers.Count; q++)
                         {
                             if (questionnaireOptions.IncludeQuestionsInRow == true)
                             {
-                                sb.Append(current.QuestionAnswers[q].Question);
+                                sb.Append(CsvField(current.QuestionAnswers[q].Question));
                                 sb.Append(",");
                             }
-                            sb.Append(current.QuestionAnswers[q].Answer);
+                            sb.Append(CsvField(current.QuestionAnswers[q].Answer));
                             sb.Append(",");
                         }
 
@@ -505,6 +513,12 @@ namespace ElleZa
                 });
 
             });
+            }
+            catch (Exception er)
+            {
+                progressdialog.Dismiss();
+                ShowMessage(er.Message);
+            }
         }
 
         void AddNewLine(FileStream fs)
@@ -680,12 +694,16 @@ namespace ElleZa
                     questionPrompt = view.FindViewById<TextView>(Resource.Id.lblQuestion_DateTime);
                     questionPrompt.SetText(cstTime.ToString(), TextView.BufferType.Normal);
                     // The name and question-count line is set only when both names are present and
-                    // the count is nonzero. Otherwise a recycled view keeps whatever text it
-                    // showed before.
+                    // the count is nonzero. Otherwise the line is cleared so a recycled view
+                    // shows nothing stale.
                     if (item.FirstName != null && item.LastName != null && item.NumberOfResponses != 0)
                     {
                         questionOptions = view.FindViewById<TextView>(Resource.Id.lblQuestionnaireOptions);
                         questionOptions.SetText(item.FirstName + " " + item.LastName + "\nNumber of Questions: " + item.NumberOfResponses.ToString(), TextView.BufferType.Normal);
+                    }
+                    else
+                    {
+                        view.FindViewById<TextView>(Resource.Id.lblQuestionnaireOptions).SetText("", TextView.BufferType.Normal);
                     }
 
                     activeCheckBox = view.FindViewById<Android.Widget.CheckBox>(Resource.Id.cbOptionsActive);
