@@ -399,7 +399,18 @@ namespace ElleZa
             else
             {
                 // Only an empty result reaches this branch, so the feedback reads "0 results". The
-                // detail buttons keep whatever enabled state they already had.
+                // record buttons are disabled and the fields go back to the searched terms.
+                btnSearchEmail.Enabled = false;
+                btnSearchTag.Enabled = false;
+                btnSearchMoreInfo.Enabled = false;
+                btnSearchNext.Enabled = false;
+                btnSearchPrevious.Enabled = false;
+                etSearchIDNumber.Text = originalSearchIDNumber;
+                etSearchFirst.Text = originalSearchFirstName;
+                etSearchLastName.Text = originalSearchLastName;
+                etSearchState.Text = "";
+                etSearchTag.Text = "";
+                etSearchEmail.Text = "";
                 tvFeedback.Text = customers.Count.ToString() + " results";
             }
         }
