@@ -91,7 +91,7 @@ namespace ElleZa
                                                         ));
 
                     // newDevice is set only when the Device table has a row; otherwise this throws
-                    // and the catch below ends the save silently.
+                    // and the catch below ends the save with a message.
                     string bitmapText = newDevice.SignaturePrompt;
 
 
@@ -151,7 +151,7 @@ namespace ElleZa
                 }
                 catch (Exception e)
                 {
-
+                    Toast.MakeText(this, "Signature could not be saved: " + e.Message, ToastLength.Long).Show();
                 }
 
 
@@ -209,7 +209,7 @@ namespace ElleZa
             paint.Color = textColor;
             paint.TextAlign = Paint.Align.Left;
             float baseline = -paint.Ascent(); // ascent() is negative
-            int width = (int)(paint.MeasureText(text) + 0.5f);
+            int width = Math.Max(1, (int)(paint.MeasureText(text) + 0.5f));
             int height = (int)(baseline + paint.Descent() + 0.5f);
             Bitmap image = Bitmap.CreateBitmap(width, height, Bitmap.Config.Argb8888);
             Canvas canvas = new Canvas(image);
