@@ -104,7 +104,14 @@ namespace ElleZa
 					SaveLocalTag();
 				}
 				else {
-					SaveTagToNetwork();
+					try
+					{
+						SaveTagToNetwork();
+					}
+					catch (System.Exception ex)
+					{
+						ShowMessage(ex.Message);
+					}
 				}
 				
 			};
@@ -276,7 +283,7 @@ namespace ElleZa
 		{
 			base.OnDestroy();
 			// Background tasks check this flag before touching the UI, so replies that arrive
-			// after the screen closes are dropped.
+			// after the screen closes leave the UI alone.
 			exitedActivity = true;
 			titleBarTimer.Dispose();
 
@@ -383,6 +390,7 @@ namespace ElleZa
 					if ((storedDT - DateTime.Now) < new TimeSpan(18000, 0, 0, 0))
 					{
 						rbHasExpiration.Checked = true;
+						expirationDate = storedDT;
 						tvExpirationDate.Text = storedDT.ToString("MM / dd / yyyy");
 						llTagEditorDate.Visibility = ViewStates.Visible;
 					}
@@ -447,17 +455,19 @@ namespace ElleZa
 						if (sendData.responseSuccess)
 						{ 
 						try {
+								// Parsing happens before the UI action is posted, so its
+								// exceptions reach the cached-tags fallback in the surrounding catch.
+								TagCodesReturnObject deserializedProduct = JsonConvert.DeserializeObject<TagCodesReturnObject>(sendData.ResponseFromServer);
+								var serverTagCodes = deserializedProduct.response.tagCodes;
+								if (serverTagCodes == null)
+									throw new JsonSerializationException("No tag codes in response");
 								RunOnUiThread(() =>
 								{
 
 									progressdialog.Hide();
 									progressdialog.Dismiss();
 									Toast.MakeText(this, "Connected to Network", ToastLength.Short).Show();
-									// Parsing happens inside the posted UI action, so its
-									// exceptions are thrown on the UI thread and skip the
-									// cached-tags fallback in the surrounding catch.
-									TagCodesReturnObject deserializedProduct = JsonConvert.DeserializeObject<TagCodesReturnObject>(sendData.ResponseFromServer);
-									alertCodes = deserializedProduct.response.tagCodes;
+									alertCodes = serverTagCodes;
 									if (deserializedProduct.allowLastNameCheck)
 									{
 										btnLastNameTagList.Visibility = ViewStates.Visible;
@@ -596,7 +606,7 @@ namespace ElleZa
 					try
 					{
 						await sendData.SendTagData(tts);
-						if (!exitedActivity)
+						if (!exitedActivity || sendData.responseSuccess)
 						{
 							if (sendData.responseSuccess)
 							{
@@ -611,6 +621,7 @@ namespace ElleZa
 								}
 								catch (System.Exception ex)
 								{
+									if (!exitedActivity)
 									RunOnUiThread(() => {
 										progressdialog.Hide();
 										progressdialog.Dismiss();
@@ -618,6 +629,7 @@ namespace ElleZa
 									});
 								}
 							}
+							if (!exitedActivity)
 							RunOnUiThread(() => {
 								progressdialog.Hide();
 								progressdialog.Dismiss();
@@ -672,7 +684,7 @@ namespace ElleZa
 					try
 					{
 						await sendData.ClearTagData(tts);
-						if (!exitedActivity)
+						if (!exitedActivity || sendData.responseSuccess)
 						{
 							if (sendData.responseSuccess)
 							{
@@ -681,6 +693,7 @@ namespace ElleZa
 									TagReturnObject newtag = JsonConvert.DeserializeObject<TagReturnObject>(sendData.ResponseFromServer);
 									sendData.DbRemoveTempTagsToServer(tts);
 
+									if (!exitedActivity)
 									RunOnUiThread(() => {
 										progressdialog.Hide();
 										progressdialog.Dismiss();
@@ -691,6 +704,7 @@ namespace ElleZa
 								}
 								catch (System.Exception ex)
 								{
+									if (!exitedActivity)
 									RunOnUiThread(() => {
 										progressdialog.Hide();
 										progressdialog.Dismiss();
