@@ -164,9 +164,8 @@ namespace ElleZa
                 var code = items[e.Position].Code;
 
                 // Rows are matched on all five columns, so exact duplicates are removed together.
-                // A row with a NULL in any of these columns never matches "=?" in SQL and stays in
-                // the table.
-                HomeActivity.dbConnection.Execute("DELETE FROM BannedVIP WHERE LastName=? AND FirstName=? AND DLNumber=? AND DOB=? AND Code=?", lastName, firstName, dlNumber, dob, code);
+                // "IS ?" is used so that a NULL in any of these columns matches a NULL value.
+                HomeActivity.dbConnection.Execute("DELETE FROM BannedVIP WHERE LastName IS ? AND FirstName IS ? AND DLNumber IS ? AND DOB IS ? AND Code IS ?", lastName, firstName, dlNumber, dob, code);
 
                 loadList();
             });
