@@ -20,6 +20,10 @@ namespace ElleZa
         private Dialog thisDialog;
         static string message = "";
 
+        public EnableOCRFragement()
+        {
+        }
+
         public EnableOCRFragement(Context c, Action<bool> dialogResultAction)
         {
             m_DialogResultAction = dialogResultAction;
@@ -47,7 +51,7 @@ namespace ElleZa
         private void HandlePositiveButtonClick(object sender, DialogClickEventArgs e)
         {
             AlertDialog alertDialog = (AlertDialog)sender;
-            m_DialogResultAction(true);
+            m_DialogResultAction?.Invoke(true);
             if (cbDontRemind.Checked == true)
             {
                 TableQuery<Device> query = HomeActivity.dbConnection.Table<Device>();

@@ -36,6 +36,10 @@ namespace ElleZa
 
         public const int EULA_CALLBACK_ID = 5399;
 
+        public IDSentryFragment()
+        {
+        }
+
         public IDSentryFragment(Context cont, Action<bool> dialogResultAction)
         {
             context = cont;
@@ -55,6 +59,8 @@ namespace ElleZa
             // Calls base.OnCreate, not base.OnCreateDialog; the dialog is built here from the
             // builder.
             base.OnCreate(savedInstanceState);
+            if (context == null)
+                context = Activity;
 
             AlertDialog.Builder builder = new AlertDialog.Builder(Activity, Android.Resource.Style.ThemeDeviceDefault);
             LayoutInflater inflater = Activity.LayoutInflater;
@@ -303,7 +309,7 @@ namespace ElleZa
             {
                 // The callback is invoked here and again in OnDismiss, so the caller receives
                 // false twice.
-                DialogResultAction.Invoke(false);
+                DialogResultAction?.Invoke(false);
                 Dismiss();
             };
 
@@ -394,7 +400,7 @@ namespace ElleZa
         public override void OnDismiss(IDialogInterface dialog)
         {
             // Every dismissal, including after licence acceptance, reports false to the caller.
-            DialogResultAction.Invoke(false);
+            DialogResultAction?.Invoke(false);
             base.OnDismiss(dialog);
         }
 

@@ -36,6 +36,10 @@ namespace ElleZa
 
         public event EventHandler<DialogEventArgs> DialogClosed;
 
+        public PhotoComparisonFragment()
+        {
+        }
+
         public PhotoComparisonFragment( Action<bool> dialogResultAction, Android.Graphics.Bitmap b1, Android.Graphics.Bitmap b2 )
         {
             m_DialogResultAction = dialogResultAction;
@@ -109,7 +113,7 @@ namespace ElleZa
             // The callback runs before Dismiss, so the caller sees the choice before DialogClosed
             // is raised.
             replaceImage = true;
-            m_DialogResultAction( true );
+            m_DialogResultAction?.Invoke( true );
 
             d.Dismiss();
         }
@@ -118,7 +122,7 @@ namespace ElleZa
         {
             AlertDialog d = (AlertDialog) sender;
 
-            m_DialogResultAction( false );
+            m_DialogResultAction?.Invoke( false );
 
             d.Dismiss();
         }

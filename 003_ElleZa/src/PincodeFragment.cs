@@ -26,6 +26,10 @@ namespace ElleZa
         AlertDialog dialog;
         private int activityCode = 0;
 
+        public PincodeFragment()
+        {
+        }
+
         public PincodeFragment( Action<bool> dialogResultAction )
         {
             m_DialogResultAction = dialogResultAction;
@@ -133,22 +137,22 @@ namespace ElleZa
                     string HexC = PinHandler.GetHexC( etPincode.Text );
                     if( HexC.Equals( targetPincode ) )
                     {
-                        m_DialogResultAction( true );
+                        m_DialogResultAction?.Invoke( true );
                     }
                     else
                     {
-                        m_DialogResultAction( false );
+                        m_DialogResultAction?.Invoke( false );
                     }
                 }
                 else
                 {
                     if( etPincode.Text.Equals( targetPincode ) )
                     {
-                        m_DialogResultAction( true );
+                        m_DialogResultAction?.Invoke( true );
                     }
                     else
                     {
-                        m_DialogResultAction( false );
+                        m_DialogResultAction?.Invoke( false );
                     }
                 }
             }
@@ -168,7 +172,7 @@ namespace ElleZa
             InputMethodManager inputMgr = (InputMethodManager) Activity.Application.GetSystemService( Context.InputMethodService );
             inputMgr.HideSoftInputFromWindow( etPincode.WindowToken, 0 );
 
-            m_DialogResultAction( false );
+            m_DialogResultAction?.Invoke( false );
 
             d.Dismiss();
         }

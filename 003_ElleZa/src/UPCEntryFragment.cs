@@ -26,6 +26,10 @@ namespace ElleZa
         bool networkConnect = false;
         int activityCode = 0;
 
+        public UPCEntryFragment()
+        {
+        }
+
         public UPCEntryFragment(Action<bool> dialogResultAction)
         {
             //this manages the response of the dialog
@@ -68,7 +72,7 @@ namespace ElleZa
 
 
             // Do Positive stuff              
-            m_DialogResultAction(true);
+            m_DialogResultAction?.Invoke(true);
 
 
             dialog.Dismiss();
@@ -80,7 +84,7 @@ namespace ElleZa
 
 
             // Do Negative Stuff                
-            m_DialogResultAction(false);
+            m_DialogResultAction?.Invoke(false);
 
             dialog.Dismiss();
         }
