@@ -26,6 +26,9 @@ namespace ElleZa
         private Android.Content.Context context;
         private bool hideDisagree = false;
 
+        public UserAgreementFragment()
+        {
+        }
         public UserAgreementFragment(Android.Content.Context c, Action<bool> dialogResultAction)
         {
             m_DialogResultAction = dialogResultAction;
@@ -44,6 +47,10 @@ namespace ElleZa
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (context == null)
+                context = Activity;
+            if (savedInstanceState != null)
+                hideDisagree = savedInstanceState.GetBoolean("hideDisagree", hideDisagree);
             AlertDialog.Builder builder = new AlertDialog.Builder(Activity, 16974394);
 
             LayoutInflater inflater = this.Activity.LayoutInflater;
@@ -92,12 +99,17 @@ namespace ElleZa
             AlertDialog dialog = builder.Create();
             return dialog;
         }
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutBoolean("hideDisagree", hideDisagree);
+        }
         private void HandlePositiveButtonClick(object sender, DialogClickEventArgs e)
         {
             var dlg = (AlertDialog)sender;
             // The callback runs before the preference is stored and before the dialog is
             // dismissed.
-            m_DialogResultAction(true);
+            m_DialogResultAction?.Invoke(true);
 
             if (cbDontRemind.Checked)
             {
@@ -117,7 +129,7 @@ namespace ElleZa
         private void HandleNegativeButtonClick(object sender, DialogClickEventArgs e)
         {
             var dlg = (AlertDialog)sender;
-            m_DialogResultAction(false);
+            m_DialogResultAction?.Invoke(false);
             dlg.Dismiss();
         }
     }

@@ -4,7 +4,12 @@ using Android.Runtime;
 namespace Android.OS
 {
     public class BaseBundle : Java.Lang.Object { }
-    public sealed class Bundle : BaseBundle { }
+    public sealed class Bundle : BaseBundle
+    {
+        readonly System.Collections.Generic.Dictionary<string, bool> booleans = new System.Collections.Generic.Dictionary<string, bool>();
+        public void PutBoolean(string key, bool value) => booleans[key] = value;
+        public bool GetBoolean(string key, bool defaultValue) => booleans.TryGetValue(key, out bool value) ? value : defaultValue;
+    }
     public interface IBinder : IJavaObject { }
     public interface IParcelable : IJavaObject { }
 }
