@@ -63,7 +63,8 @@ namespace ElleZa
                     else
                     {
                         networkConnect = false;
-                        targetPincode = table.ElementAt(0).AdminPinCode;
+                        if (table.Count() > 0)
+                            targetPincode = table.ElementAt(0).AdminPinCode;
                     }
                 }
                 else if (table.Count() > 0)
