@@ -55,8 +55,8 @@ namespace ElleZa.Tests
         [Fact]
         public void ImpossibleBirthDatesFailTheCheckWithAgeZero()
         {
-            // No month 13, a year out of range, under 5, over 100.
-            foreach (var (mmdd, year) in new[] { ("1399", "1990"), ("0101", "1899"), ("0101", (Today.Year - 2).ToString()), ("0101", (Today.Year - 102).ToString()) })
+            // No month 13, a year out of range, under 5, over 100, letters from a misread day or year.
+            foreach (var (mmdd, year) in new[] { ("1399", "1990"), ("0101", "1899"), ("0101", (Today.Year - 2).ToString()), ("0101", (Today.Year - 102).ToString()), ("12ab", "1990"), ("0101", "19a0") })
             {
                 var age = new AgeClass(21, 18);
                 Assert.False(age.CheckAge(mmdd, year, "20300101"));
@@ -69,6 +69,7 @@ namespace ElleZa.Tests
         {
             var age = new AgeClass(21, 18);
             Assert.False(age.ConvertExpirationYYYYMMDD("20301301"));
+            Assert.False(age.ConvertExpirationYYYYMMDD("20300a01"));
             Assert.True(age.CheckAge("0101", "1980", "2030"));
             Assert.Equal(0, age.ID_EXP_Year);
             Assert.False(age.CalculateAgeStatusWDayExpiration());

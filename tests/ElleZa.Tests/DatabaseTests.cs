@@ -91,6 +91,26 @@ namespace ElleZa.Tests
         }
 
         [Fact]
+        public void DeleteAll_CustomersButNotTagged_TakesTheUntaggedCustomersPhotos()
+        {
+            OpenDatabaseScreen();
+            HomeActivity.dbConnection.Insert(new CustStatus { CustomerID = "D2", LastName = "NULLTAG" });
+            HomeActivity.dbConnection.Insert(new CustStatus { CustomerID = "D3", LastName = "TAGGED", TagCode = "1" });
+            foreach (string id in new[] { "D1", "D1", "D2", "D3" })
+            {
+                string name = id + "-" + Guid.NewGuid().ToString("N") + ".jpg";
+                File.WriteAllText(Path.Combine(App._dir.AbsolutePath, name), "");
+                HomeActivity.dbConnection.Insert(new Photo(0, id, "", name, "", ""));
+            }
+
+            AppHost.Run("tap btndeleteall", "type daysToDelete 0", "check deleteCustomerCheck", "dialog positive", "dialog positive", "opendb");
+            Assert.Equal("D3", HomeActivity.dbConnection.Table<CustStatus>().Single().CustomerID);
+            Photo kept = HomeActivity.dbConnection.Table<Photo>().Single();
+            Assert.Equal("D3", kept.CustomerID);
+            Assert.Equal(new[] { kept.PhotoFilename }, Directory.GetFiles(App._dir.AbsolutePath, "D*.jpg").Select(Path.GetFileName));
+        }
+
+        [Fact]
         public void Diagnostics_WriteTheDeviceIdsAndRawReads_ThenTheEmailIntent()
         {
             OpenDatabaseScreen();
@@ -122,15 +142,28 @@ namespace ElleZa.Tests
             AppHost.Start(opendb: true);
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "OLD", AddDate = "2001-01-01 10:00:00" });
             HomeActivity.dbConnection.Insert(new Customer { CustomerID = "D1", FirstName = "NEW", AddDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
-            HomeActivity.dbConnection.Execute("UPDATE Device SET AutoDelete = ?, AutoDeleteDays = ?, AutoExportScans = ?, AutoExportScansTime = ?, AutoExportScansLastCompleted = ?",
-                "true", 30, true, 7, DateTime.Now.AddDays(-8));
+            // Old customers with no tag (NULL) go, tagged ones stay.
+            HomeActivity.dbConnection.Insert(new CustStatus { CustomerID = "D2", LastScan = "2001-01-01 10:00:00" });
+            HomeActivity.dbConnection.Insert(new CustStatus { CustomerID = "D3", LastScan = "2001-01-01 10:00:00", TagCode = "1" });
+            HomeActivity.dbConnection.Execute("UPDATE Device SET AutoDelete = ?, AutoDeleteDays = ?, AutoDeleteCustomers = ?, AutoExportScans = ?, AutoExportScansTime = ?, AutoExportScansLastCompleted = ?",
+                "true", 30, true, true, 7, DateTime.Now.AddDays(-8));
             AppHost.Run("start HomeActivity", "opendb", "alarm");
 
             Assert.Equal("NEW", HomeActivity.dbConnection.Table<Customer>().Single().FirstName);
+            Assert.Equal("D3", HomeActivity.dbConnection.Table<CustStatus>().Single().CustomerID);
             Assert.True(DateTime.Now - HomeActivity.dbConnection.Table<Device>().First().AutoExportScansLastCompleted < TimeSpan.FromMinutes(1));
             // The export runs on its own, unawaited.
             for (int i = 0; i < 50 && Directory.GetFiles(Folder, "CustomerScans_*.csv").Length == 0; i++) Thread.Sleep(100);
             Assert.Single(Directory.GetFiles(Folder, "CustomerScans_*.csv"));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task DatabaseUpdate_RunAgainFromVersion37_SkipsTheColumnsItHasAndReachesTheLast()
+        {
+            AppHost.Start(network: false, opendb: true);
+            HomeActivity.dbConnection.Execute("UPDATE Version SET DBVersion = ?", "37");
+            await new DatabaseUpdater().CheckDatabaseUpdater();
+            Assert.Equal("51", HomeActivity.dbConnection.Table<Version>().First().DBVersion);
         }
 
         [Fact]

@@ -93,6 +93,8 @@ namespace ElleZa.Tests
             Assert.Contains("lvQuestions ListView 1 rows", AppHost.Run("item lvQuestions 0", "dialog neutral", "dialog positive"));
             Assert.Equal("second@example.com", HomeActivity.dbConnection.Table<QuestionnaireResponse>().Single().QuestionnaireAnswer);
 
+            // An answer with a comma in it, which the export keeps in its own column.
+            HomeActivity.dbConnection.Execute("UPDATE QuestionnaireResponse SET QuestionnaireAnswer = ?", "second@example.com, at the door");
             string full = AppHost.Run("tap btnViewResponses");
             Assert.Contains("JANE SMITH\\nNumber of Questions: 1", full);
             Assert.Contains("A: second@example.com", AppHost.Run("item lvResponses 0"));
@@ -102,7 +104,7 @@ namespace ElleZa.Tests
             Assert.Contains("act=android.intent.action.SEND typ=message/rfc822", export);
             string csv = File.ReadAllText(Directory.GetFiles(HomeActivity.getDirectoryPath(), "Survey_*.csv").Single());
             Assert.Contains(",JANE,", csv);
-            Assert.Contains("second@example.com", csv);
+            Assert.Contains(",\"second@example.com, at the door\",", csv);
             Assert.DoesNotContain("SMITH", csv);
 
             Assert.Contains("Toast: Incorrect pin", AppHost.Run("tap btnDeleteResponses", "type etPincode 1111", "dialog positive"));

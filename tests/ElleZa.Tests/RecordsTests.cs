@@ -123,6 +123,9 @@ namespace ElleZa.Tests
             string byFirst = AppHost.Run("tap btnSearchClear", "type etSearchFirstName ann", "tap btnSearch");
             Assert.Contains("tvSearchTagFeedback TextView \"1 of 2 results\"", byFirst);
             Assert.Contains("tvSearchTagFeedback TextView \"2 of 2 results\"", AppHost.Run("tap btnSearchNext"));
+            // A search that finds none after one that found some leaves no record to open.
+            string stale = AppHost.Run("type etSearchIDNumber Z999", "tap btnSearch");
+            Assert.EndsWith(" disabled", stale.Split('\n').Last(l => l.StartsWith("btnSearchMoreInfo ")));
 
             string none = AppHost.Run("tap btnSearchClear", "type etSearchLastName zed", "tap btnSearch");
             Assert.Contains("tvSearchTagFeedback TextView \"0 results\"", none);
@@ -168,6 +171,12 @@ namespace ElleZa.Tests
             Assert.Contains("rbHasExpiration RadioButton \"Has Expiration\" [x]", again);
             Assert.Contains("rbNoExpiration RadioButton \"No Expiration\" [ ]", again);
             Assert.Contains("tvExpirationDate TextView \"" + DateTime.Today.AddDays(365).ToString("MM / dd / yyyy") + "\"", again);
+
+            // Saved again without picking a date, the tag keeps the expiry it has.
+            string stored = DateTime.Today.AddDays(30).Ticks.ToString();
+            HomeActivity.dbConnection.Execute("UPDATE CustStatus SET TagExpiration = ?", stored);
+            AppHost.Run("back", "tap btnSearch", "tap btnSearchTag", "type etTagEditNote new note", "tap btnSave");
+            Assert.Equal(("new note", stored), (JaneStatus().TagNote, JaneStatus().TagExpiration));
         }
 
         [Fact]
@@ -231,6 +240,16 @@ namespace ElleZa.Tests
             Assert.NotEqual(photo.PhotoFilename, replaced.PhotoFilename);
             Assert.False(File.Exists(PhotoPath(photo)));
             Assert.True(File.Exists(PhotoPath(replaced)));
+        }
+
+        [Fact]
+        public void CustomerPhoto_TakenWithTheSecondSlotFirst_IsTheFirstPhotoAndOpens()
+        {
+            ScanJane();
+            HomeActivity.Feature_Photos = true;
+            AppHost.Run(Camera(), "start SearchActivity", "type etSearchIDNumber 1234567", "tap btnSearch", "tap btnSearchMoreInfo", "tap UserPic2");
+            Assert.Single(HomeActivity.dbConnection.Table<Photo>().ToList());
+            Assert.Contains("buttons: negative [Back]  positive [Replace]", AppHost.Run("tap UserPic1"));
         }
 
         [Fact]

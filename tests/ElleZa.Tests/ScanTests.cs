@@ -165,6 +165,13 @@ namespace ElleZa.Tests
             Assert.Contains("Tag Message: 911", again);
             Assert.Contains("Tag Note: call the manager", again);
             Assert.Contains("*911 Tag Displayed*", Scans().Last().ReadStatus);
+
+            // An empty expiry is a tag that never expires.
+            HomeActivity.dbConnection.Execute("UPDATE CustStatus SET TagExpiration = ''");
+            AppHost.Run("dialog positive", "wait 2");
+            string noExpiry = AppHost.Run(Adult());
+            Assert.Contains("Tag Message: 911", noExpiry);
+            Assert.DoesNotContain("Tag Expiration:", noExpiry);
         }
 
         [Fact]
@@ -201,6 +208,9 @@ namespace ElleZa.Tests
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):0\"", AppHost.Run(Adult()));
             AppHost.Run("type quantity_given 2.5", "dialog positive", "wait 2");
             Assert.Contains("user_info TextView \"Quantity last 24 hour(s):2.5\"", AppHost.Run(Adult()));
+            // Submit with the field left empty records nothing.
+            Assert.DoesNotContain("the app threw", AppHost.Run("dialog positive"));
+            Assert.Single(HomeActivity.dbConnection.Table<QuantityTracker>().ToList());
             Assert.StartsWith(DateTime.Now.ToString("yyyy-MM-dd "), HomeActivity.dbConnection.Table<QuantityTracker>().First().AddDate);
         }
 
