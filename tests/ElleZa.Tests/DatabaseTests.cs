@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Database management (issue 13): Setup's Database screen, the daily task and the start on boot.
+    // Database management: Setup's Database screen, the daily task and the start on boot.
     public class DatabaseTests
     {
         static string Folder => HomeActivity.getDirectoryPath();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Help, about and hidden codes, the ID-check information screens, and the remaining screens and services (issue 17).
+    // Help, about and hidden codes, the ID-check information screens, and the remaining screens and services.
     public class HelpTests
     {
         static string EnterCode(string code) => AppHost.Run("tap aboutbutton", "dialog negative", "type - " + code, "dialog positive");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Lead capture (issue 14): the questions, the answers on the scan screen, the responses and their export.
+    // Lead capture: the questions, the answers on the scan screen, the responses and their export.
     public class LeadCaptureTests
     {
         // Jane Smith's licence (the ANSI sample), in the Launcher's escapes.

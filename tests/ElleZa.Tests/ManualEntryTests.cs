@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Manual ID entry from the scan screen (issue 9): ManualEntryActivity, MatchingPairActivity, ManualEntryEditActivity.
+    // Manual ID entry from the scan screen: ManualEntryActivity, MatchingPairActivity, ManualEntryEditActivity.
     public class ManualEntryTests
     {
         internal static readonly string[] ScanScreen = { "start ContactDetailsActivity", "tap btnIDSentryEULADecline" };

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Issue 16: the jobs that call the outside servers, through their replacement (stubs/ServiceProxy) as the device's proxy.
+    // The jobs that call the outside servers, through their replacement (stubs/ServiceProxy) as the device's proxy.
     public class OutsideServersTests : IDisposable
     {
         // A licence of Maine, expired in 2022 (AddedFeaturesLogin's sample), as the scanner reads it.

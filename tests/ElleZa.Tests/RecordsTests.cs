@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Customer records (issue 10): history, search, customer pages, tags, e-mail and phone, signatures and photos.
+    // Customer records: history, search, customer pages, tags, e-mail and phone, signatures and photos.
     [Collection("AndroidCrossPlatform")]
     public class RecordsTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // The scan screen (issue 8): an ID read by the laser reaches ScanReceiver, is parsed, checked, shown and kept.
+    // The scan screen: an ID read by the laser reaches ScanReceiver, is parsed, checked, shown and kept.
     [Collection("AndroidCrossPlatform")]
     public class ScanTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // The sync server's jobs (issue 15): network login, and the scan screen in server mode against the replacement server.
+    // The sync server's jobs: network login, and the scan screen in server mode against the replacement server.
     public class ServerModeTests : IDisposable
     {
         // Jane Smith's licence (the ANSI test vector of BarcodeParserTests), in the Launcher's escapes.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Settings (issue 12): the PIN gate, basic configuration, advanced options, kept fields, setup utilities, server mode.
+    // Settings: the PIN gate, basic configuration, advanced options, kept fields, setup utilities, server mode.
     public class SettingsTests
     {
         // Jane Smith (Maine, born 1949), valid until 2032, in the Launcher's escapes.

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // The start (issue 7): LoginActivity, the licence check that stays shut, and the ways behind the gates.
+    // The start: LoginActivity, the licence check that stays shut, and the ways behind the gates.
     public class StartTests
     {
         [Fact]

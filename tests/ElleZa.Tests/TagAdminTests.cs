@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // Tag administration (issue 11): tag codes, tagged customers, the Banned/VIP import list, valid addresses.
+    // Tag administration: tag codes, tagged customers, the Banned/VIP import list, valid addresses.
     public class TagAdminTests
     {
         static string[] Then(string[] first, params string[] more) => first.Concat(more).ToArray();
