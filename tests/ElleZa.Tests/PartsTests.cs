@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // 001_AamvaHandler and 002_BrabeNex: what their requests give back when the service can't be reached,
+    // AamvaHandler and BrabeNex: what their requests give back when the service can't be reached,
     // and their models read from a reply.
     public class PartsTests
     {

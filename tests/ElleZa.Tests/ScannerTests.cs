@@ -8,7 +8,7 @@ using Xunit;
 
 namespace ElleZa.Tests
 {
-    // 004_Talrilor and 005_Android: the scanner configured through the bindings, as the app does it.
+    // Talrilor and ScanDevice: the scanner configured through the bindings, as the app does it.
     public class ScannerTests
     {
         [Fact]
