@@ -274,10 +274,10 @@ namespace ElleZa
                                         ContactDetailsActivity.thisActivity.sentryFlashingDrawable.Start();
                                     });
 
-                                    // This is a blocking call despite its name. A null result
+                                    // This is a blocking call. A null result
                                     // means the request failed, and it is shown with the blue
                                     // icon.
-                                    var response = SendRawDataForAnalysisAsync(rawDataInReadable, ContactDetailsActivity.SerialNumber);
+                                    var response = SendRawDataForAnalysis(rawDataInReadable, ContactDetailsActivity.SerialNumber);
 
                                     if (null != response)
                                     {
@@ -391,7 +391,7 @@ namespace ElleZa
         /// Runs synchronously on the calling thread. Any failure, whether network or service, is
         /// reported as null.
         /// </summary>
-        private static TestedID SendRawDataForAnalysisAsync(string rawData, string deviceID)
+        private static TestedID SendRawDataForAnalysis(string rawData, string deviceID)
         {
             try
             {

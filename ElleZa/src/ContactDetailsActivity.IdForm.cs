@@ -225,7 +225,7 @@ namespace ElleZa
                     {
                         string tmp = ppData.DateOfBirth.Substring(0, 2);
                         int n = -1;
-                        string day_year = "";
+                        string birthYear = "";
                         // int.TryParse writes 0 when it fails, so n never stays at -1 after this
                         // call and the century prefix is always added.
                         int.TryParse(tmp, out n);
@@ -233,18 +233,16 @@ namespace ElleZa
                         {
                             if (n < (DateTime.Now.Year - 2000))
                             {
-                                day_year = "20" + tmp;
+                                birthYear = "20" + tmp;
                             }
                             else
                             {
-                                day_year = "19" + tmp;
+                                birthYear = "19" + tmp;
                             }
                         }
 
-                        // The name says month, but this holds the four-character mmdd tail.
-                        string month = ppData.DateOfBirth.Substring(2, 4);
-                        string year = month;
-                        birthDate = year + day_year;
+                        string monthDay = ppData.DateOfBirth.Substring(2, 4);
+                        birthDate = monthDay + birthYear;
                     }
 
                 }
@@ -293,23 +291,22 @@ namespace ElleZa
                     {
                         string tmp = ppData.ExpirationDate.Substring(0, 2);
                         int n = -1;
-                        string day_year = "";
+                        string expiryYear = "";
                         int.TryParse(tmp, out n);
                         if (n != -1)
                         {
                             if (n <= 70)
                             {
-                                day_year = "20" + tmp;
+                                expiryYear = "20" + tmp;
                             }
                             else
                             {
-                                day_year = "19" + tmp;
+                                expiryYear = "19" + tmp;
                             }
                         }
 
-                        string month = ppData.ExpirationDate.Substring(2, 4);
-                        string expiry_year = month;
-                        expirationDate = day_year + expiry_year;
+                        string monthDay = ppData.ExpirationDate.Substring(2, 4);
+                        expirationDate = expiryYear + monthDay;
                     }
 
                 }
@@ -493,11 +490,11 @@ namespace ElleZa
             bool yearCheck = false;
             // Age is reset so that a failed parse cannot display the previous customer's age.
             thisActivity.AgeVerifier.Age_Year = 0;
-            string bday_month = "";
+            string dobMonthDay = "";
 
             if (limitData == false || thisActivity.limitCollection.DOB == true)
             {
-                string cMonth = "";
+                string dobYear = "";
 
                 // ConvertExpirationYYYYMMDD sets the ID_EXP parts that are shown here. When it
                 // fails the expiry is cleared, so CheckAge and the later expiry branch treat the
@@ -505,7 +502,7 @@ namespace ElleZa
                 if (thisActivity.AgeVerifier.ConvertExpirationYYYYMMDD(expirationDate) == true)
                 {
 
-                    cMonth = thisActivity.AgeVerifier.ID_EXP_Month.ToString("00");
+                    string cMonth = thisActivity.AgeVerifier.ID_EXP_Month.ToString("00");
                     string cDay = thisActivity.AgeVerifier.ID_EXP_Day.ToString("00");
                     string cYear = thisActivity.AgeVerifier.ID_EXP_Year.ToString("0000");
                     string cExp = cMonth + "/" + cDay + "/" + cYear;
@@ -522,34 +519,33 @@ namespace ElleZa
                 int m_birthday = int.Parse(birthDate.Substring(0, 2));
 
                 // A leading pair of 12 or less is taken to be a month, which means the date is
-                // mmddyyyy. Otherwise the string is yyyymmdd. bday_month always ends up as the
-                // mmdd part and cMonth as the year.
+                // mmddyyyy. Otherwise the string is yyyymmdd. dobMonthDay always ends up as the
+                // mmdd part and dobYear as the year.
                 if (m_birthday < 13)
                 {
-                    bday_month = birthDate.Substring(0, 4);
-                    cMonth = birthDate.Substring(4, 4);
+                    dobMonthDay = birthDate.Substring(0, 4);
+                    dobYear = birthDate.Substring(4, 4);
                 }
                 else
                 {
-                    cMonth = birthDate.Substring(0, 4);
-                    bday_month = birthDate.Substring(4, 4);
+                    dobYear = birthDate.Substring(0, 4);
+                    dobMonthDay = birthDate.Substring(4, 4);
                 }
 
                 // The arguments are the mmdd part, the year and the expiry. The return value
                 // decides whether the record goes on or the scan is rejected.
-                bool check = thisActivity.AgeVerifier.CheckAge(bday_month, cMonth, expirationDate);
+                bool check = thisActivity.AgeVerifier.CheckAge(dobMonthDay, dobYear, expirationDate);
 
                 if (check == true)
                 {
                     SetText(Resource.Id.tvAge, thisActivity.AgeVerifier.Age_Year.ToString("###"));
 
-                    // The variable names do not match their contents. The values are month, day
-                    // and year, and they are shown as mm/dd/yyyy.
-                    string cDay = thisActivity.AgeVerifier.ID_DOB_Month.ToString("00");
-                    string cYear = thisActivity.AgeVerifier.ID_DOB_Day.ToString("00");
-                    string cMonth1 = thisActivity.AgeVerifier.ID_DOB_Year.ToString("0000");
-                    string cExp = cDay + "/" + cYear + "/" + cMonth1;
-                    SetText(Resource.Id.tvDOB, cExp);
+                    // Shown as mm/dd/yyyy.
+                    string cMonth = thisActivity.AgeVerifier.ID_DOB_Month.ToString("00");
+                    string cDay = thisActivity.AgeVerifier.ID_DOB_Day.ToString("00");
+                    string cYear = thisActivity.AgeVerifier.ID_DOB_Year.ToString("0000");
+                    string cDob = cMonth + "/" + cDay + "/" + cYear;
+                    SetText(Resource.Id.tvDOB, cDob);
 
                 }
                 else
@@ -631,9 +627,9 @@ namespace ElleZa
                             var player = MediaPlayer.Create(thisActivity, Resource.Raw.match);
                             player.SetVolume(currentVolume, currentVolume);
                             mediaPlayers.Add(player);
-                            // bday_month is in mmdd form, so comparing it with today's "MMdd"
+                            // dobMonthDay is in mmdd form, so comparing it with today's "MMdd"
                             // detects a birthday whatever the birth year.
-                            if (bday_month == DateTime.Now.ToString("MMdd") && thisActivity.newDevice.DontPlayHappyBirthday == false)
+                            if (dobMonthDay == DateTime.Now.ToString("MMdd") && thisActivity.newDevice.DontPlayHappyBirthday == false)
                             {
                                 var player2 = MediaPlayer.Create(thisActivity, thisActivity.sound_birthday);
                                 player2.SetVolume(currentVolume, currentVolume);

@@ -1217,21 +1217,20 @@ namespace ElleZa
 
       }
       /// <summary>
-      /// The flag is named includeChallengeQuestions but records whether DisableChallengeQuestions
-      /// exists; the default 0 leaves challenge questions on.
+      /// The default 0 of the added column leaves challenge questions on.
       /// </summary>
       public void checkForVersion35Updates()
       {
          List<SQLiteConnection.ColumnInfo> x = HomeActivity.dbConnection.GetTableInfo("Device");
-         bool includeChallengeQuestions = false;
+         bool disableChallengeQuestionsExists = false;
 
          foreach (SQLiteConnection.ColumnInfo ci in x)
          {
             if (ci.Name == "DisableChallengeQuestions")
-               includeChallengeQuestions = true;
+               disableChallengeQuestionsExists = true;
 
          }
-         if (!includeChallengeQuestions)
+         if (!disableChallengeQuestionsExists)
             HomeActivity.dbConnection.Execute("ALTER TABLE Device ADD COLUMN DisableChallengeQuestions BIT DEFAULT 0", new object[0]);
       }
       /// <summary>

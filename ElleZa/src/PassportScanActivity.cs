@@ -27,12 +27,11 @@ namespace ElleZa
         private Camera camera;
         private List<byte[]> imageDataList;
         /// <summary>
-        /// Despite the name this is a plain flag, not a lock. Once it is set to true,
-        /// OnPreviewFrame and OnPictureTaken ignore further frames. The cancellation path, the end
-        /// of an analysis started from OnPreviewFrame and the error path in tryToAnalyzeData set
-        /// it back to false.
+        /// Once it is set to true, OnPreviewFrame and OnPictureTaken ignore further frames. The
+        /// cancellation path, the end of an analysis started from OnPreviewFrame and the error path
+        /// in tryToAnalyzeData set it back to false.
         /// </summary>
-        private bool syncObj = false;
+        private bool frameInAnalysis = false;
         private int currentPicCounter = 0;
         private HeightlightRectView customView;
 
@@ -132,11 +131,11 @@ namespace ElleZa
             {
                 return;
             }
-            if (syncObj)
+            if (frameInAnalysis)
             {
                 return;
             }
-            // The frame is copied into a JPEG here, on the callback thread, before syncObj is set.
+            // The frame is copied into a JPEG here, on the callback thread, before frameInAnalysis is set.
             // This means the preview buffer is not kept beyond this call.
             byte[] imageData = ResizeImageAndroid(data);
             RunOnUiThread(() =>
@@ -149,7 +148,7 @@ namespace ElleZa
             });
             // The flag is set before the task starts, so frames that arrive meanwhile are dropped
             // rather than queued.
-            syncObj = true;
+            frameInAnalysis = true;
             try
             {
                 // The token only affects a task that has not started yet. Once the task is
@@ -166,7 +165,7 @@ namespace ElleZa
                     if (!haveEnoughToAnalyze)
                     {
                         await tryToAnalyzeData(imageData, camera);
-                        syncObj = false;
+                        frameInAnalysis = false;
                     }
                     //if still not found
                     else
@@ -184,7 +183,7 @@ namespace ElleZa
             }
             catch (System.OperationCanceledException)
             {
-                syncObj = false;
+                frameInAnalysis = false;
             }
             catch (Exception e)
             {
@@ -393,7 +392,7 @@ namespace ElleZa
         }
 
         /// <summary>
-        /// Any exception here is reported on the UI thread, which also clears syncObj so frames are
+        /// Any exception here is reported on the UI thread, which also clears frameInAnalysis so frames are
         /// accepted again, and lowers currentPicCounter.
         /// </summary>
         public async Task tryToAnalyzeData(byte[] bitmap, Camera camera1)
@@ -407,7 +406,7 @@ namespace ElleZa
                 RunOnUiThread(() =>
                 {
                     Toast.MakeText(this, e.Message + "\n1" + e.Message, ToastLength.Short).Show();
-                    syncObj = false;
+                    frameInAnalysis = false;
                     currentPicCounter = currentPicCounter - 1;
                 });
             }
@@ -709,7 +708,7 @@ namespace ElleZa
                 {
                     return;
                 }
-                if (syncObj)
+                if (frameInAnalysis)
                 {
                     return;
                 }

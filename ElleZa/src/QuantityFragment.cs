@@ -54,12 +54,12 @@ namespace ElleZa
                 //default setups
                 spinnerQuantityTracker = view.FindViewById<Spinner>(Resource.Id.quantityTrackerSpinner);
 
-                ArrayAdapter genderAdapter = ArrayAdapter.CreateFromResource(Activity, Resource.Array.quantity_array, Android.Resource.Layout.SimpleSpinnerItem);
+                ArrayAdapter quantityAdapter = ArrayAdapter.CreateFromResource(Activity, Resource.Array.quantity_array, Android.Resource.Layout.SimpleSpinnerItem);
 
-                genderAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+                quantityAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
 
-                spinnerQuantityTracker.Adapter = genderAdapter;
-                int spinnerPosition = genderAdapter.GetPosition(newDevice.QuantityTimeFrame.ToString());
+                spinnerQuantityTracker.Adapter = quantityAdapter;
+                int spinnerPosition = quantityAdapter.GetPosition(newDevice.QuantityTimeFrame.ToString());
                 spinnerQuantityTracker.SetSelection(spinnerPosition);
 
                 builder.SetView(view);

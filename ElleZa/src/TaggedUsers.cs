@@ -131,12 +131,12 @@ namespace ElleZa
                 lvHistoryItems.Adapter = historyListItemAdapter;
 
                 //This is to prevent the event from being assigned multiple times
-                lvHistoryItems.ItemClick -= loadCustomerPage;
+                lvHistoryItems.ItemClick -= confirmDeleteEntry;
                 // This subscription follows the unsubscribe above, so reloading after a delete
                 // does not attach the handler twice.
                 if (lvHistoryItems != null)
                 {
-                    lvHistoryItems.ItemClick += loadCustomerPage;
+                    lvHistoryItems.ItemClick += confirmDeleteEntry;
                 }
             }
             catch (Exception ex)
@@ -146,9 +146,9 @@ namespace ElleZa
         }
 
         /// <summary>
-        /// Despite its name, this asks for confirmation and then deletes the tapped entry.
+        /// Asks for confirmation and then deletes the tapped entry.
         /// </summary>
-        public void loadCustomerPage(object sender, AdapterView.ItemClickEventArgs e)
+        public void confirmDeleteEntry(object sender, AdapterView.ItemClickEventArgs e)
         {
             AlertDialog.Builder builder = new AlertDialog.Builder(this, Android.Resource.Style.ThemeMaterialLightDialogAlert);
             builder.SetMessage("Do you want to delete this item?");
