@@ -144,52 +144,50 @@ namespace ElleZa
                 // On an empty table the Device built in OnCreateDialog receives the control
                 // values and is inserted.
                 bool isEmpty = result.Count() == 0;
+                var device = isEmpty ? newDevice : result.ElementAt(0);
+
+                device.AutoExportScans = btnAutoExportScans.Checked;
+                device.AutoExportCustomers = btnAutoExportCustomers.Checked;
+
+                int customersTime = spinnerCustomersTime.SelectedItemPosition;
+                int scansTime = spinnerScansTime.SelectedItemPosition;
+
+                // Reverse mapping, position to days: 0 to 1, 1 to 7, anything else to 30. It
+                // must stay the inverse of the mapping used in OnCreateDialog.
+                if (customersTime == 0)
                 {
-                    var device = isEmpty ? newDevice : result.ElementAt(0);
+                    device.AutoExportCustomersTime = 1;
+                }
+                else if (customersTime == 1)
+                {
+                    device.AutoExportCustomersTime = 7;
+                }
+                else
+                {
+                    device.AutoExportCustomersTime = 30;
+                }
 
-                    device.AutoExportScans = btnAutoExportScans.Checked;
-                    device.AutoExportCustomers = btnAutoExportCustomers.Checked;
+                if (scansTime == 0)
+                {
+                    device.AutoExportScansTime = 1;
+                }
+                else if (scansTime == 1)
+                {
+                    device.AutoExportScansTime = 7;
+                }
+                else
+                {
+                    device.AutoExportScansTime = 30;
+                }
 
-                    int customersTime = spinnerCustomersTime.SelectedItemPosition;
-                    int scansTime = spinnerScansTime.SelectedItemPosition;
-
-                    // Reverse mapping, position to days: 0 to 1, 1 to 7, anything else to 30. It
-                    // must stay the inverse of the mapping used in OnCreateDialog.
-                    if (customersTime == 0)
-                    {
-                        device.AutoExportCustomersTime = 1;
-                    }
-                    else if (customersTime == 1)
-                    {
-                        device.AutoExportCustomersTime = 7;
-                    }
-                    else
-                    {
-                        device.AutoExportCustomersTime = 30;
-                    }
-
-                    if (scansTime == 0)
-                    {
-                        device.AutoExportScansTime = 1;
-                    }
-                    else if (scansTime == 1)
-                    {
-                        device.AutoExportScansTime = 7;
-                    }
-                    else
-                    {
-                        device.AutoExportScansTime = 30;
-                    }
-
-                    if (isEmpty)
-                    {
-                        HomeActivity.dbConnection.Insert(device);
-                    }
-                    else
-                    {
-                        // There is no WHERE clause, so all Device rows receive these values.
-                        HomeActivity.dbConnection.Execute("UPDATE Device SET AutoExportScans = ?, AutoExportCustomers = ?, AutoExportScansTime = ?, AutoExportCustomersTime = ?", device.AutoExportScans, device.AutoExportCustomers, device.AutoExportScansTime, device.AutoExportCustomersTime);
-                    }
+                if (isEmpty)
+                {
+                    HomeActivity.dbConnection.Insert(device);
+                }
+                else
+                {
+                    // There is no WHERE clause, so all Device rows receive these values.
+                    HomeActivity.dbConnection.Execute("UPDATE Device SET AutoExportScans = ?, AutoExportCustomers = ?, AutoExportScansTime = ?, AutoExportCustomersTime = ?", device.AutoExportScans, device.AutoExportCustomers, device.AutoExportScansTime, device.AutoExportCustomersTime);
                 }
 
             }

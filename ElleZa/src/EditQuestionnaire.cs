@@ -111,7 +111,7 @@ namespace ElleZa
             questionnaires = HomeActivity.dbConnection.Query<Questionnaire>("SELECT * FROM Questionnaire WHERE ID = ?", ID);
             valueEditText = (EditText)FindViewById(Resource.Id.valueEditText);
             valueEditText.SetFilters(new Android.Text.IInputFilter[] { new Android.Text.InputFilterLengthFilter(1000) });
-            requiredCheckbox = (CheckBox)FindViewById<CheckBox>(Resource.Id.requiredCheckbox);
+            requiredCheckbox = FindViewById<CheckBox>(Resource.Id.requiredCheckbox);
             typeOfQuestionSpinner = FindViewById<Spinner>(Resource.Id.typeOfQuestionSpinner);
             typeOfQuestionSpinner.ItemSelected += new EventHandler<AdapterView.ItemSelectedEventArgs>(spinnerTypeOfQuestion_ItemSelected);
             questionTypeAdapter = ArrayAdapter.CreateFromResource(this, Resource.Array.question_type, Android.Resource.Layout.SimpleSpinnerItem);

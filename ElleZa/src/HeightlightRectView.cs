@@ -43,7 +43,7 @@ namespace ElleZa
             endWidth = (Right - Left) - (Right - Left) / 25;
         endHeight = (Bottom - Top) / 25;
             // endWidth is passed as the right coordinate, not as a width.
-            canvas.DrawRect((float)startX, (float)startY, endWidth, ((Bottom - Top) - endHeight), paint); 
+            canvas.DrawRect(startX, startY, endWidth, ((Bottom - Top) - endHeight), paint); 
             base.OnDraw(canvas);
         }
  

@@ -95,7 +95,7 @@ namespace ElleZa
                 }
             };
 
-            lvListofLocations = (ListView)this.FindViewById<ListView>(Resource.Id.lvListofLocations);
+            lvListofLocations = this.FindViewById<ListView>(Resource.Id.lvListofLocations);
 
             refreshValidAddressList();
         }
