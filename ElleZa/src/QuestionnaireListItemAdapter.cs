@@ -102,93 +102,93 @@ namespace ElleZa
                     // The handler is added only when the row is first inflated and acts on the
                     // question the row is currently bound to.
                     if (convertView == null)
-                    activeCheckBox.CheckedChange += (a, b) =>
-                    {
-                        // Stores the event's new state; rebinding a row to a question with the
-                        // same state writes nothing.
-                        var current = boundItems[view];
-                        if (current.Active == b.IsChecked)
-                            return;
-                        current.Active = b.IsChecked;
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Active = ? WHERE ID = ?", current.Active, current.ID);
-                    };
+                        activeCheckBox.CheckedChange += (a, b) =>
+                        {
+                            // Stores the event's new state; rebinding a row to a question with the
+                            // same state writes nothing.
+                            var current = boundItems[view];
+                            if (current.Active == b.IsChecked)
+                                return;
+                            current.Active = b.IsChecked;
+                            HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET Active = ? WHERE ID = ?", current.Active, current.ID);
+                        };
 
                     btnUp = view.FindViewById<Button>(Resource.Id.questionUpButton);
                     if (convertView == null)
-                    btnUp.Click += (a, b) =>
-                    {
-                        // With fewer than two questions there is nothing to swap with.
-                        if (items.Count < 2)
-                            return;
-
-                        var current = boundItems[view];
-                        int currentOrder = current.OrderNumber;
-                        int aboveOrder = 0;
-                        int aboveQuestionID = 0;
-
-                        // Sorting by OrderNumber makes the list index match the on-screen order,
-                        // so index i - 1 is the question directly above.
-                        this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
-                        for (int i = 0; i < this.items.Count; i++)
+                        btnUp.Click += (a, b) =>
                         {
-                            if (this.items[i].ID == current.ID)
+                            // With fewer than two questions there is nothing to swap with.
+                            if (items.Count < 2)
+                                return;
+
+                            var current = boundItems[view];
+                            int currentOrder = current.OrderNumber;
+                            int aboveOrder = 0;
+                            int aboveQuestionID = 0;
+
+                            // Sorting by OrderNumber makes the list index match the on-screen order,
+                            // so index i - 1 is the question directly above.
+                            this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
+                            for (int i = 0; i < this.items.Count; i++)
                             {
-                                // The top question cannot move up.
-                                if (i == 0)
+                                if (this.items[i].ID == current.ID)
                                 {
-                                    return;
+                                    // The top question cannot move up.
+                                    if (i == 0)
+                                    {
+                                        return;
+                                    }
+
+                                    aboveQuestionID = this.items[i - 1].ID;
+                                    aboveOrder = this.items[i - 1].OrderNumber;
+
+                                    break;
                                 }
-
-                                aboveQuestionID = this.items[i - 1].ID;
-                                aboveOrder = this.items[i - 1].OrderNumber;
-
-                                break;
                             }
-                        }
 
-                        // The two updates swap order numbers, e.g. orders 3 and 2 become 2 and 3;
-                        // both must run or two questions end up with the same number.
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", aboveOrder, current.ID);
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, aboveQuestionID);
-                        // The caller reloads the list from the database so the new order is shown.
-                        leadCaptureActivity.refreshLeadCaptureQuestionList();
-                    };
+                            // The two updates swap order numbers, e.g. orders 3 and 2 become 2 and 3;
+                            // both must run or two questions end up with the same number.
+                            HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", aboveOrder, current.ID);
+                            HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, aboveQuestionID);
+                            // The caller reloads the list from the database so the new order is shown.
+                            leadCaptureActivity.refreshLeadCaptureQuestionList();
+                        };
 
                     btnDown = view.FindViewById<Button>(Resource.Id.questionDownButton);
                     if (convertView == null)
-                    btnDown.Click += (a, b) =>
-                    {
-                        if (items.Count < 2)
-                            return;
-
-                        var current = boundItems[view];
-                        int currentOrder = current.OrderNumber;
-                        int belowOrder = 0;
-                        int belowQuestionID = 0;
-
-                        this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
-                        for (int i = 0; i < this.items.Count; i++)
+                        btnDown.Click += (a, b) =>
                         {
-                            if (this.items[i].ID == current.ID)
+                            if (items.Count < 2)
+                                return;
+
+                            var current = boundItems[view];
+                            int currentOrder = current.OrderNumber;
+                            int belowOrder = 0;
+                            int belowQuestionID = 0;
+
+                            this.items = this.items.OrderBy(o => o.OrderNumber).ToList();
+                            for (int i = 0; i < this.items.Count; i++)
                             {
-                                // The last question cannot move down.
-                                if (i == this.items.Count - 1)
+                                if (this.items[i].ID == current.ID)
                                 {
-                                    return;
+                                    // The last question cannot move down.
+                                    if (i == this.items.Count - 1)
+                                    {
+                                        return;
+                                    }
+
+                                    belowQuestionID = this.items[i + 1].ID;
+                                    belowOrder = this.items[i + 1].OrderNumber;
+
+                                    break;
                                 }
-
-                                belowQuestionID = this.items[i + 1].ID;
-                                belowOrder = this.items[i + 1].OrderNumber;
-
-                                break;
                             }
-                        }
 
-                        // Same swap as the up button, with the question below.
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", belowOrder, current.ID);
-                        HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, belowQuestionID);
-                        leadCaptureActivity.refreshLeadCaptureQuestionList();
-                    };
+                            // Same swap as the up button, with the question below.
+                            HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", belowOrder, current.ID);
+                            HomeActivity.dbConnection.Execute("UPDATE Questionnaire SET OrderNumber = ? WHERE ID = ?", currentOrder, belowQuestionID);
+                            leadCaptureActivity.refreshLeadCaptureQuestionList();
+                        };
                 }
                 return view;
             }
