@@ -28,8 +28,7 @@ namespace ElleZa
         /// </summary>
         public string ResponseFromServer = "";
         /// <summary>
-        /// Left unchanged by exceptions other than HttpRequestException, so after such a failure it
-        /// still holds the previous call's value.
+        /// True only when the last call got a success status.
         /// </summary>
         public bool responseSuccess = false;
         #endregion
@@ -75,6 +74,7 @@ namespace ElleZa
             }
             catch (Exception e)
             {
+                responseSuccess = false;
                 ResponseFromServer = e.Message;
             }
         }
@@ -118,6 +118,7 @@ namespace ElleZa
             }
             catch (Exception e)
             {
+                responseSuccess = false;
                 ResponseFromServer = e.Message;
             }
         }
@@ -139,8 +140,7 @@ namespace ElleZa
                 httpClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
 
-                // A missing or non-Guid "accountId" throws here and ends in the generic catch,
-                // leaving responseSuccess unchanged.
+                // A missing or non-Guid "accountId" throws here and ends in the generic catch.
                 EVSRequestModel eVSRequestModel = new EVSRequestModel()
                 {
                     AccountId = new Guid(userDetailsO["accountId"].ToString()),
@@ -158,17 +158,17 @@ namespace ElleZa
                 ByteArrayContent byteContent = new ByteArrayContent(bytesToSend);
 
 
-                // WebClient.UploadData is synchronous and throws WebException on an error status,
-                // which the generic catch handles; the HttpClient configured above is not what
-                // sends the request.
+                // WebClient.UploadDataTaskAsync throws WebException on an error status, which the
+                // generic catch handles; the HttpClient configured above is not what sends the
+                // request.
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 webClient.Headers[System.Net.HttpRequestHeader.Authorization] = String.Format("Bearer {0}", transactionToken);
                 webClient.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
-                byte[] response = webClient.UploadData("https://transactionsapi.example/ExternalCalls", Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(eVSRequestModel)));
+                byte[] response = await webClient.UploadDataTaskAsync("https://transactionsapi.example/ExternalCalls", Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(eVSRequestModel)));
                 string responseBody = Encoding.UTF8.GetString(response);
 
 
-                    // Reached only when UploadData returned, so true here means the server
+                    // Reached only when UploadDataTaskAsync returned, so true here means the server
                     // answered with a success status.
                     responseSuccess = true;
                     ResponseFromServer = responseBody;
@@ -182,6 +182,7 @@ namespace ElleZa
             }
             catch (Exception e)
             {
+                responseSuccess = false;
                 ResponseFromServer = e.Message;
             }
         }
@@ -226,9 +227,7 @@ namespace ElleZa
                 System.Net.WebClient webClient = new System.Net.WebClient();
                 webClient.Headers[System.Net.HttpRequestHeader.Authorization] = String.Format("Bearer {0}", transactionToken);
                 webClient.Headers[System.Net.HttpRequestHeader.ContentType] = "application/json";
-                // Blocks the calling thread until the server replies, although the method is
-                // async.
-                byte[] response = webClient.UploadData("https://transactionsapi.example/ExternalCalls", Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(eVSRequestModel)));
+                byte[] response = await webClient.UploadDataTaskAsync("https://transactionsapi.example/ExternalCalls", Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(eVSRequestModel)));
                 string responseBody = Encoding.UTF8.GetString(response);
 
 
@@ -244,6 +243,7 @@ namespace ElleZa
             }
             catch (Exception e)
             {
+                responseSuccess = false;
                 ResponseFromServer = e.Message;
             }
         }

@@ -163,6 +163,18 @@ namespace ElleZa.Tests
         }
 
         [Fact]
+        public async Task SubscriptionCalls_AFailedTransactionAfterASuccess_IsNoSuccess()
+        {
+            AppHost.Start(opendb: true);
+            var send = new SendDataToSubscription();
+            await send.GetUserAccountInfo("token", "door-user");
+            Assert.True(send.responseSuccess);
+            await send.SendEVSTransactionExternalRequest("token", new Newtonsoft.Json.Linq.JObject { ["accountId"] = Guid.NewGuid().ToString() });
+            Assert.False(send.responseSuccess);
+            Assert.Contains("404", send.ResponseFromServer);
+        }
+
+        [Fact]
         public void BannedDeviceList_IsStored_AndBlocksThisDevice()
         {
             AppHost.Start();
