@@ -46,6 +46,9 @@ namespace ElleZa
 
             // Create your application here
             SetContentView(Resource.Layout.ViewMessage);
+            FindViewById<TextView>(Resource.Id.FeatureView1).Text = DateReceived;
+            FindViewById<TextView>(Resource.Id.FeatureView2).Text = Sender;
+            FindViewById<TextView>(Resource.Id.FeatureView3).Text = MessageBody;
 
             tvTime = FindViewById<TextView>(Resource.Id.tv_time);
 

@@ -139,7 +139,9 @@ namespace ElleZa.Tests
         {
             AppHost.Start(opendb: true);
             Assert.Contains("Toast: Door 2  :  Shift at 8", AppHost.Run("push \"Door 2\" Shift at 8"));
-            Assert.Contains("== ViewMessageActivity ==", AppHost.Run("start ViewMessageActivity Sender=office MessageBody=hi"));
+            string message = AppHost.Run("start ViewMessageActivity Sender=office MessageBody=hi");
+            Assert.Contains("FeatureView2 TextView \"office\"", message);
+            Assert.Contains("FeatureView3 TextView \"hi\"", message);
             Assert.Contains("== (no activity) ==", AppHost.Run("tap back"));
         }
 
