@@ -29,6 +29,9 @@ namespace ElleZa
         private string targetPincode = "5678";
         private bool networkConnect = false;
         private int activityCode = 0;
+        public VisualConfirmationFragment()
+        {
+        }
         public VisualConfirmationFragment(Action<bool> dialogResultAction)
         {
             m_DialogResultAction = dialogResultAction;
@@ -71,14 +74,14 @@ namespace ElleZa
         {
             var dlg = (AlertDialog)sender;
             // The caller gets the result before the dialog is dismissed.
-            m_DialogResultAction(true);
+            m_DialogResultAction?.Invoke(true);
             dlg.Dismiss();
         }
         private void HandleNegativeButtonClick(object sender, DialogClickEventArgs e)
         {
             var dlg = (AlertDialog)sender;
             // VOID reports false. Dismissing the dialog any other way invokes no callback.
-            m_DialogResultAction(false);
+            m_DialogResultAction?.Invoke(false);
             dlg.Dismiss();
         }
     }
