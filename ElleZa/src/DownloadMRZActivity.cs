@@ -126,7 +126,7 @@ namespace ElleZa
             webClient.DownloadProgressChanged += new DownloadProgressChangedEventHandler(ProgressChanged);
             System.Threading.Tasks.Task.Run(() =>
             {
-                using (webClient.OpenRead("http://updates.example/mrz/MRZUpgrade.apk"))
+                using (webClient.OpenRead("https://updates.example/mrz/MRZUpgrade.apk"))
                 {
                     totalBytes = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]);
                 }
@@ -134,7 +134,7 @@ namespace ElleZa
             {
                 using (webClient)
                 {
-                    webClient.DownloadFileAsync(new System.Uri("http://updates.example/mrz/MRZUpgrade.apk"), path);
+                    webClient.DownloadFileAsync(new System.Uri("https://updates.example/mrz/MRZUpgrade.apk"), path);
                 }
             }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
         }
