@@ -92,6 +92,9 @@ namespace ElleZa.Tests
             Assert.Contains("questionOptions TextView \"first@example.com\"", rows);
             Assert.Contains("lvQuestions ListView 1 rows", AppHost.Run("item lvQuestions 0", "dialog neutral", "dialog positive"));
             Assert.Equal("second@example.com", HomeActivity.dbConnection.Table<QuestionnaireResponse>().Single().QuestionnaireAnswer);
+            // Modify renames the listed response's own question.
+            AppHost.Run("item lvQuestions 0", "dialog positive", "type - Email address?", "dialog positive");
+            Assert.Equal("Email address?", HomeActivity.dbConnection.Table<Questionnaire>().Single().Prompt);
 
             // An answer with a comma in it, which the export keeps in its own column.
             HomeActivity.dbConnection.Execute("UPDATE QuestionnaireResponse SET QuestionnaireAnswer = ?", "second@example.com, at the door");
